@@ -1,0 +1,7 @@
+namespace Selnotor.Ghostcontrol.Management
+{
+    public class Selection
+    {
+        public int HunterIndex;
+    }
+}

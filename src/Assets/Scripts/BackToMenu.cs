@@ -1,0 +1,10 @@
+using Selnotor.Ghostcontrol.Management;
+using UnityEngine;
+
+public class BackToMenu : MonoBehaviour
+{
+    void OnClick()
+    {
+        GameManager.ResetGame();
+    }
+}

@@ -1,0 +1,23 @@
+using UnityEngine;
+
+namespace Selnotor.Ghostcontrol.Interface
+{
+	public class OpenLoadScreen : MonoBehaviour
+	{
+		private void OnClick()
+		{
+			if (Management.GameManager.ContainsState(Management.GameManager.GameState.BlockOtherMenues) || Management.GameManager.GuiReference.GameOver.Main.activeInHierarchy)
+			{
+				Management.GameManager.ScrollingCombatText.HUDText(Management.GameManager.Localization.GetString("SCTBlockedWindow"), Color.white, 0.5f);
+				return;
+			}
+
+			if (Management.GameManager.ContainsState(Management.GameManager.GameState.StoreOpened))
+				return;
+
+			Management.GameManager.GuiReference.SavegameDlg.Update(false);
+			Management.GameManager.GuiReference.SavegameDlg.Show(false);
+			Management.GameManager.PlayGUIClick();
+		}
+	}
+}

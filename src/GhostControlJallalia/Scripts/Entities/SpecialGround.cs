@@ -1,0 +1,10 @@
+using UnityEngine;
+using Selnotor.Ghostcontrol.Management;
+
+namespace Selnotor.Ghostcontrol.Entities
+{
+    public class SpecialGround : MonoBehaviour
+    {
+        public GroundType Ground; 
+    }
+}

@@ -1,0 +1,53 @@
+using System.Linq;
+using Selnotor.Ghostcontrol.Management;
+using UnityEngine;
+using System.Collections.Generic;
+using Garvetra.Helper;
+
+namespace Selnotor.Ghostcontrol.Interface {
+    public class SlimeEffect : BaseEffect
+    {
+        public SlimeEffect(int id, string paramS, int paramI) : base(id, paramS, paramI)
+        {
+            RemoveableDebuff = true;
+            ApplyOnSavegameLoad = true;
+        }
+
+        public override void OnEquip(Management.Hunter hunter)
+        {
+            hunter.Profile.MovementBonus -= ParamI;
+            if (GameManager.BattleManager.CurrentHunter != null)
+            {
+
+                GameManager.BattleLog.Add(GameManager.BattleManager.CurrentHunter.Profile.Name.Split(' ')[GameManager.BattleManager.CurrentHunter.Profile.Name.Split(' ').Count() - 1] +
+                    GameManager.Localization.GetString("BattlelogDebuff") + GameManager.Localization.GetString("Slime"), Color.red);
+
+                GameManager.ScrollingCombatText.HUDTextTransformed(string.Format("{0}", GameManager.Localization.GetString("Slime")), GameManager.BattleManager.CurrentHunter.Gameobject.transform.position, Color.red, "hunter", 1f);
+            }
+        }
+
+        public override void OnUnequip(Management.Hunter hunter)
+        {
+            hunter.Profile.MovementBonus += ParamI;
+        }
+
+        public override void OnEquip(GameMechanics.Car car)
+        {
+        }
+
+        public override void OnUnequip(GameMechanics.Car car)
+        {
+        }
+
+		public override string GetTooltipString()
+		{
+			Dictionary<string, string> tokens = new Dictionary<string, string>
+			{
+				{"[Name]", "l:Slime"},
+				{"[HighlightRed]", "s:HighlightRed"},
+			};
+
+			return "[HighlightRed][Name][-]".FormatEx(tokens, GameManager.DefaultResources);
+		}
+    }
+}
