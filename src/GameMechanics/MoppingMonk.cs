@@ -1,8 +1,5 @@
 using Selnotor.Ghostcontrol.Entities;
 using Selnotor.Ghostcontrol.Management;
-using Selnotor.Ghostcontrol.Serialization;
-using Selnotor.HunterModel;
-using MenuGlass;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -10,7 +7,6 @@ using Garvetra.Helper;
 using Garvetra.Pathfinding;
 using Garvetra.Pathfinding.Core;
 using UnityEngine;
-using Selnotor.Pathfinding;
 
 namespace Selnotor.Ghostcontrol.GameMechanics
 {
@@ -85,7 +81,7 @@ namespace Selnotor.Ghostcontrol.GameMechanics
 				}
 			}
 
-			Hunter hunter;
+			Management.Hunter hunter;
 			if (Profile.CurrentAPs == 2)
 			{
 				if (GameManager.Level.LevelID == 16 && positionYourselfNextRound)
@@ -93,7 +89,7 @@ namespace Selnotor.Ghostcontrol.GameMechanics
 					if (Profile.checkIfHunterNearbyAndInSight(999, out hunter, false, false))
 					{
 						positionYourselfNextRound = false;
-						char[] nameChars = ((Pathfinding.Tile)GameManager.Pathfinding.Grid[hunter.Position.data.GridPosition.Y][hunter.Position.data.GridPosition.X]).name.ToCharArray();
+						char[] nameChars = GameManager.Pathfinding.Grid[hunter.Position.data.GridPosition.Y][hunter.Position.data.GridPosition.X].name.ToCharArray();
 						Vector2i nextPos = new Vector2i(0, 0);
 
 						if (nameChars[0] == 'C' || nameChars[0] == 'D' || nameChars[0] == 'E' || nameChars[0] == 'F' || nameChars[0] == 'G' || nameChars[0] == 'H')
@@ -107,7 +103,7 @@ namespace Selnotor.Ghostcontrol.GameMechanics
                         
                         FilterEdges<EdgeData, VertexData> edgeFilter = new FilterEdges<EdgeData, VertexData>(PathFindingFilter.EdgeFilterBlockWallsAndDecoration);
                         FilterVertex<VertexData> vertexFilter = new FilterVertex<VertexData>(PathFindingFilter.VertexFilterBlockAll);
-						if ((Pathfinding.Tile)GameManager.Pathfinding.Grid[nextPos.Y][nextPos.X] != null && GameManager.Pathfinding.Grid[nextPos.Y][nextPos.X].layer != 0)
+						if (GameManager.Pathfinding.Grid[nextPos.Y][nextPos.X] != null && GameManager.Pathfinding.Grid[nextPos.Y][nextPos.X].layer != 0)
                         {
 							if(GameManager.Pathfinding.Grid[nextPos.Y][nextPos.X].layer != 0 && Profile.MoveToField(FieldPosition.GridPosition, nextPos, 99999, edgeFilter, vertexFilter))
 								return;
@@ -179,7 +175,7 @@ namespace Selnotor.Ghostcontrol.GameMechanics
 			GameManager.BattleManager.Ghosts[0].GameObject.transform.localScale = value;
 		}
 
-        public override void Attack(Hunter hunter, bool specialAttack = false)
+        public override void Attack(Management.Hunter hunter, bool specialAttack = false)
 		{
             if (!Profile.hasAttacked)
             {
@@ -200,7 +196,7 @@ namespace Selnotor.Ghostcontrol.GameMechanics
 
 		public override void ActionOnNodeFinished()
 		{
-			this.GameManager.BattleManager.createPuddle(this.FieldPosition.GridPosition, false);
+			GameManager.BattleManager.createPuddle(this.FieldPosition.GridPosition, false);
 			if (GameManager.BattleManager.Trash.Any(delegate (TimedObject trash)
 			{
 				bool sameColumn = trash.FieldPosition.X == this.FieldPosition.GridPosition.X;

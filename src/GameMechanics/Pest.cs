@@ -1,17 +1,12 @@
 using Selnotor.Ghostcontrol.Entities;
 using Selnotor.Ghostcontrol.Management;
-using Selnotor.Ghostcontrol.Serialization;
-using Selnotor.HunterModel;
-using MenuGlass;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using Garvetra.Helper;
 using Garvetra.Pathfinding;
 using Garvetra.Pathfinding.Core;
-using Garvetra.Waypoints;
 using UnityEngine;
-using Selnotor.Pathfinding;
 
 namespace Selnotor.Ghostcontrol.GameMechanics
 {
@@ -53,7 +48,7 @@ namespace Selnotor.Ghostcontrol.GameMechanics
 				}
 				if (this.Profile.trapTriggered && !Profile.blockFleeing && GameManager.BattleManager.BehaviourActions.Flee(this.Profile.trapPosition, this))
 					return;
-				if (!this.Profile.blockFleeing && this.Profile.checkIfHunterNearbyAndInSight(this.Profile._movementPoints + 1 + this.Profile._attackReach + 2, out Hunter hunter2, false, false) && GameManager.BattleManager.BehaviourActions.Flee(hunter2.Position.data.GridPosition, this))
+				if (!this.Profile.blockFleeing && this.Profile.checkIfHunterNearbyAndInSight(this.Profile._movementPoints + 1 + this.Profile._attackReach + 2, out Management.Hunter hunter2, false, false) && GameManager.BattleManager.BehaviourActions.Flee(hunter2.Position.data.GridPosition, this))
 					return;
 			}
 			else //Night
@@ -79,7 +74,7 @@ namespace Selnotor.Ghostcontrol.GameMechanics
 					this.Profile.hasAttackedLastRound = false;
 					return;
 				}
-				if (!this.Profile.blockFleeing && this.Profile.checkIfHunterNearbyAndInSight(this.Profile._movementPoints + 1 + this.Profile._attackReach + 2, out Hunter hunter2, false, false) && GameManager.BattleManager.BehaviourActions.Flee(hunter2.Position.data.GridPosition, this))
+				if (!this.Profile.blockFleeing && this.Profile.checkIfHunterNearbyAndInSight(this.Profile._movementPoints + 1 + this.Profile._attackReach + 2, out Management.Hunter hunter2, false, false) && GameManager.BattleManager.BehaviourActions.Flee(hunter2.Position.data.GridPosition, this))
 					return;
 			}
 			if (this.Profile.CurrentAPs < 2 && GameManager.BattleManager.BehaviourActions.attackBuilding(this))
@@ -87,7 +82,7 @@ namespace Selnotor.Ghostcontrol.GameMechanics
 			GameManager.BattleManager.BehaviourActions.RandomMove(this.FieldPosition.GridPosition, this);
 		}
 
-		public override void Attack(Hunter hunter, bool specialAttack = false)
+		public override void Attack(Management.Hunter hunter, bool specialAttack = false)
 		{
             if (!Profile.hasAttacked)
             {

@@ -1,9 +1,6 @@
 using System;
 using Selnotor.Ghostcontrol.Management;
-using Selnotor.HunterModel;
 using UnityEngine;
-using MenuGlass;
-using Selnotor.Ghostcontrol.Serialization;
 using Garvetra.Helper;
 
 namespace Selnotor.Ghostcontrol.GameMechanics
@@ -34,11 +31,11 @@ namespace Selnotor.Ghostcontrol.GameMechanics
             GameManager.BattleManager.BehaviourActions.RandomMove(this.FieldPosition.GridPosition, this);
         }
 
-        public override void Attack(Hunter hunter, bool specialAttack = false)
+        public override void Attack(Management.Hunter hunter, bool specialAttack = false)
         {
             if (!Profile.hasAttacked)
             {
-				this.GameManager.SoundManager.PlayRandom2DSound(this.GameManager.SoundManager.PestlingAttack, ref this.GameManager.SoundManager.PreloadedAttack, Pestling.uuid, SoundGroup.Effects);
+				GameManager.SoundManager.PlayRandom2DSound(GameManager.SoundManager.PestlingAttack, ref GameManager.SoundManager.PreloadedAttack, Pestling.uuid, SoundGroup.Effects);
 				Profile.hasAttacked = true;
 			}
 
@@ -60,7 +57,7 @@ namespace Selnotor.Ghostcontrol.GameMechanics
 
 		public override void OnDiscovered()
 		{
-			this.GameManager.SoundManager.PlayRandom2DSound(this.GameManager.SoundManager.PestlingDiscovered, ref this.GameManager.SoundManager.PreloadedDiscovered, Pestling.uuid, SoundGroup.Effects);
+			GameManager.SoundManager.PlayRandom2DSound(GameManager.SoundManager.PestlingDiscovered, ref GameManager.SoundManager.PreloadedDiscovered, Pestling.uuid, SoundGroup.Effects);
 		}
 
 		public override void OnHit()
@@ -68,7 +65,7 @@ namespace Selnotor.Ghostcontrol.GameMechanics
 			Profile.Stunned = 999;
 			string res = Strings.FormatEx("l:SCTStunned", GameManager.DefaultResources);
 			GameManager.ScrollingCombatText.HUDTextTransformed(String.Format("{0}", res), this.GameObject.transform.position, Color.yellow, "ghost", 1f);
-			this.GameManager.SoundManager.PlayRandom2DSound(this.GameManager.SoundManager.PestlingHit, ref this.GameManager.SoundManager.PreloadedHit, Pestling.uuid, SoundGroup.Effects);
+			GameManager.SoundManager.PlayRandom2DSound(GameManager.SoundManager.PestlingHit, ref GameManager.SoundManager.PreloadedHit, Pestling.uuid, SoundGroup.Effects);
 		}
 
 		public override void Prepare()

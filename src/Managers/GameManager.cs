@@ -28,8 +28,8 @@ namespace Selnotor.Ghostcontrol.Management {
 		public static GuiReferenceCollector GuiReference;
 		public static SceneManager SceneManager;
 		public static Finances Finances;
-		public static Localization Localization;
-		public static Localization CitySpecifics;
+		public static Garvetra.Core.Localization Localization;
+		public static Garvetra.Core.Localization CitySpecifics;
 		public static GameTimeSimulator GameTimeSimulator;
 		public static GameTime GameTime;
 		public static LevelPathfinding Pathfinding;
@@ -40,7 +40,7 @@ namespace Selnotor.Ghostcontrol.Management {
 		public static SoundManager SoundManager;
 		public static PrefabManager PrefabManager;
 		public static MarkerManager MarkerManager;
-		public static Smartphone Smartphone;
+		public static Interface.Smartphone Smartphone;
 		public static TintColors TintColors;
 		public static CityPathfinding CityPathfinding;
 		public static CursorManager CursorManager;
@@ -240,7 +240,7 @@ namespace Selnotor.Ghostcontrol.Management {
 		public static Objectives Objectives;
 		#region init
 		static GameManager() {
-			Debug.Log("GameManager initializing");
+			UnityEngine.Debug.Log("GameManager initializing");
 			Init();
 		}
 		public static void Init() {
@@ -251,7 +251,7 @@ namespace Selnotor.Ghostcontrol.Management {
             Statistics = new Statistics();
             GameTimeSimulator = new GameTimeSimulator();
             CurrentCity = (City) Enum.Parse (typeof(City), Settings.GetString ("StartingCity"));
-            Localization = new Localization(GameDb, "Localization");
+            Localization = new Garvetra.Core.Localization(GameDb, "Localization");
             if (Savegames.ContainsGlobalSingleton ("Language")) {
 				Localization.CurrentLanguage = Savegames.GetGlobalSingleton<string>("Language");
 				if(Savegames.ContainsGlobalSingleton("ShoutoutLanguage"))
@@ -278,7 +278,7 @@ namespace Selnotor.Ghostcontrol.Management {
 			
             Console = new ScriptConsole();
             AchievementController = new AchievementController();
-            CitySpecifics = new Localization(GameDb, "CitySpecifics");
+            CitySpecifics = new Garvetra.Core.Localization(GameDb, "CitySpecifics");
             CitySpecifics.CurrentLanguage = CurrentCity.ToString();
 
             DefaultResources = new Dictionary<string, IGettable>  { { "l", Localization }, { "s", Settings}, { "c", CitySpecifics} };
@@ -292,6 +292,7 @@ namespace Selnotor.Ghostcontrol.Management {
             Selection = new Selection();
             LineOfSight = new LineOfSight();
             CallManager = new CallManager();
+            BattleLog = new BattleLog();
             Phase = (GamePhase) Settings.GetInteger ("DefaultGamePhase", 1);
 
 			Cars = new Selnotor.Ghostcontrol.GameMechanics.Cars();
@@ -330,6 +331,7 @@ namespace Selnotor.Ghostcontrol.Management {
             CurrentTeamPositionOnMap = MarkerManager.GetMarker().HQs[CurrentHQID];
 			CityPathfinding = new CityPathfinding ();
 			CityPathfinding.Build ();
+			WallToggler = GuiReference.WallToggleButton.GetComponent<MakeWallsInvisible>();
 			Newspaper = new Newspaper();
 			Phase = GamePhase.One;
 			GameTime.Speed = GameTime.SimulationSpeed.Pause;
@@ -366,6 +368,10 @@ namespace Selnotor.Ghostcontrol.Management {
 			RemoveState(state);
 		}
 		#endregion
+
+		public static void Debug(string text) {
+			UnityEngine.Debug.Log(text);
+		}
 
 		public static void PlayGUIClick() {
 			AudioSource.PlayClipAtPoint(SoundManager.GUIClick, Camera.main.transform.position, SoundManager.SoundEffectVolume);

@@ -81,7 +81,7 @@ namespace Selnotor.Ghostcontrol.Interface
                 
             int debuffSum = 0;
             int sanitySum = 0;
-            foreach (Hunter h in hunter)
+            foreach (Management.Hunter h in hunter)
             {
                 if (h.Profile.CurrentSanity < h.Profile.Sanity.Max)
                 {

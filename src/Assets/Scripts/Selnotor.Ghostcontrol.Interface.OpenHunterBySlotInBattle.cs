@@ -19,7 +19,7 @@ namespace Selnotor.Ghostcontrol.Interface
         private bool _eventsRegistered;
         
         public int HunterIndex;
-        public Hunter Hunter;
+        public Management.Hunter Hunter;
 
         private void Start()
         {

@@ -7,6 +7,7 @@ using Selnotor.Ghostcontrol.Inventory;
 using Selnotor.Ghostcontrol.Management;
 using Garvetra.Helper;
 using UnityEngine;
+using Hunter = Selnotor.Ghostcontrol.Management.Hunter;
 
 namespace Selnotor.Ghostcontrol.Interface
 {

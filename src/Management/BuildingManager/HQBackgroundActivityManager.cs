@@ -221,7 +221,7 @@ namespace Selnotor.Ghostcontrol.Management
 
                         couchHunter = (GameObject)UnityEngine.Object.Instantiate (GameManager.PrefabManager.HQHunter, pos, Quaternion.identity);
 
-                        if (GameManager.BattleManager.Hunters [1].Profile.Gender == Profile.GenderEnum.Male) {
+                        if (GameManager.BattleManager.Hunters [1].Profile.Gender == Gender.Male) {
                             couchHunter.GetComponent<tk2dSpriteAnimator> ().Play ("CouchHunter_male_s");
                         } else {
                             couchHunter.GetComponent<tk2dSpriteAnimator> ().Play ("CouchHunter_female_s");
@@ -232,7 +232,7 @@ namespace Selnotor.Ghostcontrol.Management
 
                         couchHunter = (GameObject)UnityEngine.Object.Instantiate (GameManager.PrefabManager.HQHunter, pos, Quaternion.identity);
 
-                        if (GameManager.BattleManager.Hunters [1].Profile.Gender == Profile.GenderEnum.Male) {
+                        if (GameManager.BattleManager.Hunters [1].Profile.Gender == Gender.Male) {
                             couchHunter.GetComponent<tk2dSpriteAnimator> ().Play ("CouchHunter_male_e");
                         } else {
                             couchHunter.GetComponent<tk2dSpriteAnimator> ().Play ("CouchHunter_female_e");

@@ -15,20 +15,9 @@ using HutongGames.PlayMaker;
 using HutongGames.PlayMaker.Actions;
 using UnityEngine;
 using SimpleSQL;
-using Selnotor.Helper;
 using Selnotor.Ghostcontrol;
-using Selnotor.Ghostcontrol.Input;
-using Selnotor.Ghostcontrol.Level;
-using Selnotor.Ghostcontrol.UI;
-using Selnotor.Ghostcontrol.Base;
-using Selnotor.Ghostcontrol.Audio;
-using Selnotor.Ghostcontrol.Player;
-using Selnotor.Ghostcontrol.Profile;
 using Selnotor.Ghostcontrol.Management;
 using Selnotor.Ghostcontrol.GameMechanics;
-using Selnotor.Ghostcontrol.Challenge;
-using Selnotor.Ghostcontrol.Utilities;
-using Selnotor.Ghostcontrol.UtilityExtras;
 
 namespace Selnotor.Ghostcontrol.Management
 {

@@ -16,20 +16,9 @@ using HutongGames.PlayMaker;
 using HutongGames.PlayMaker.Actions;
 using UnityEngine;
 using SimpleSQL;
-using Selnotor.Helper;
 using Selnotor.Ghostcontrol;
-using Selnotor.Ghostcontrol.Input;
-using Selnotor.Ghostcontrol.Level;
-using Selnotor.Ghostcontrol.UI;
-using Selnotor.Ghostcontrol.Base;
-using Selnotor.Ghostcontrol.Audio;
-using Selnotor.Ghostcontrol.Player;
-using Selnotor.Ghostcontrol.Profile;
 using Selnotor.Ghostcontrol.Management;
 using Selnotor.Ghostcontrol.GameMechanics;
-using Selnotor.Ghostcontrol.Challenge;
-using Selnotor.Ghostcontrol.Utilities;
-using Selnotor.Ghostcontrol.UtilityExtras;
 
 namespace Selnotor.Ghostcontrol.Management
 {
@@ -160,23 +149,23 @@ namespace Selnotor.Ghostcontrol.Management
 		[global::UnityEngine.HideInInspector]
 		public bool LevelWon;
 		
-		public void Show(int ghostsRemoved, int salary, int damageDealt, bool levelWon, global::System.Collections.Generic.List<global::Selnotor.Ghostcontrol.Hunter> oldHunters, bool allPanicked, bool allInsane, bool demolished)
+		public void Show(int ghostsRemoved, int salary, int damageDealt, bool levelWon, global::System.Collections.Generic.List<global::Selnotor.Ghostcontrol.Management.Hunter> oldHunters, bool allPanicked = false, bool allInsane = false, bool demolished = false)
 		{
-			global::Selnotor.Ghostcontrol.UI.UITooltip.ShowText(null, "nothing");
+			global::UITooltip.ShowText(null, "nothing");
 			this.LevelWon = levelWon;
-			global::Selnotor.Ghostcontrol.Level.GameManager.GuiReference.HunterInventories.CloseAll();
-			global::Selnotor.Ghostcontrol.Level.GameManager.GameTime.UpdateLighting();
-			global::Selnotor.Ghostcontrol.Level.GameManager.AddState(global::Selnotor.Ghostcontrol.Level.GameManager.GameState.BlockOtherMenues);
+			global::Selnotor.Ghostcontrol.Management.GameManager.GuiReference.HunterInventories.CloseAll();
+			global::Selnotor.Ghostcontrol.Management.GameManager.GameTime.UpdateLighting();
+			global::Selnotor.Ghostcontrol.Management.GameManager.AddState(global::Selnotor.Ghostcontrol.Management.GameManager.GameState.BlockOtherMenues);
 			this.CashEarnedValue = salary - damageDealt;
 			if (this.CashEarnedValue > 0)
 			{
-				global::Selnotor.Ghostcontrol.Level.GameManager.Finances.Deposit(this.CashEarnedValue, true);
+				global::Selnotor.Ghostcontrol.Management.GameManager.Finances.Deposit(this.CashEarnedValue, true);
 			}
 			else
 			{
-				global::Selnotor.Ghostcontrol.Level.GameManager.Finances.Withdraw(-this.CashEarnedValue);
+				global::Selnotor.Ghostcontrol.Management.GameManager.Finances.Withdraw(-this.CashEarnedValue);
 			}
-			global::Selnotor.Ghostcontrol.UI.UITooltip.ShowText(null, "nothing");
+			global::UITooltip.ShowText(null, "nothing");
 			global::System.Collections.Generic.Dictionary<string, string> format = new global::System.Collections.Generic.Dictionary<string, string>() {
 				{"[HighlightGreen]", "s:HighlightGreen"},
 				{"[HighlightGold]", "s:HighlightGold"},
@@ -185,7 +174,7 @@ namespace Selnotor.Ghostcontrol.Management
 				{"[QuoteEnd]", "l:QuoteEnd"},
 				{"[None]", "l:None"},
 				{"[NoColor]", "[-]"},
-				{"[Currency]", global::Selnotor.Ghostcontrol.Level.GameManager.CitySpecifics.GetString("CurrencySymbol")},
+				{"[Currency]", global::Selnotor.Ghostcontrol.Management.GameManager.CitySpecifics.GetString("CurrencySymbol")},
 				{"[GhostsRemoved]", ghostsRemoved.ToString(global::System.Globalization.CultureInfo.InvariantCulture)},
 				{"[Salary]", salary.ToString(global::System.Globalization.CultureInfo.InvariantCulture)},
 				{"[Damage]", damageDealt.ToString(global::System.Globalization.CultureInfo.InvariantCulture)},
@@ -200,7 +189,7 @@ namespace Selnotor.Ghostcontrol.Management
 				{"[Hunter1MoralUps]", "(+" + oldHunters[0].Profile.MoralUps.ToString(global::System.Globalization.CultureInfo.InvariantCulture) + ")"}
 			};
 			string bbCode = "[HighlightGreen][GhostsRemoved][NoColor]";
-			this.GhostsRemoved.text = global::Garvetra.Helper.Strings.FormatEx(bbCode, format, global::Selnotor.Ghostcontrol.Level.GameManager.DefaultResources);
+			this.GhostsRemoved.text = global::Garvetra.Helper.Strings.FormatEx(bbCode, format, global::Selnotor.Ghostcontrol.Management.GameManager.DefaultResources);
 			if (oldHunters.Count > 2)
 			{
 				format.Add("[Hunter3Name]", oldHunters[2].Profile.Name);
@@ -222,7 +211,7 @@ namespace Selnotor.Ghostcontrol.Management
 					bbCode = "[HighlightGold][Hunter3Name][NoColor]";
 					this.hunter2Portrait.GetComponent<UISprite>().spriteName = oldHunters[2].Profile.PortraitIndex.ToString();
 				}
-				this.Hunter2Name.text = global::Garvetra.Helper.Strings.FormatEx(bbCode, format, global::Selnotor.Ghostcontrol.Level.GameManager.DefaultResources);
+				this.Hunter2Name.text = global::Garvetra.Helper.Strings.FormatEx(bbCode, format, global::Selnotor.Ghostcontrol.Management.GameManager.DefaultResources);
 				if (oldHunters[2].Profile.LevelUps <= 0)
 				{
 					bbCode = oldHunters[2].Profile.Level.ToString();
@@ -231,7 +220,7 @@ namespace Selnotor.Ghostcontrol.Management
 				{
 					bbCode = oldHunters[2].Profile.Level + "[HighlightGreen][Hunter3LevelUps][NoColor]";
 				}
-				this.Hunter2LevelValue.text = global::Garvetra.Helper.Strings.FormatEx(bbCode, format, global::Selnotor.Ghostcontrol.Level.GameManager.DefaultResources);
+				this.Hunter2LevelValue.text = global::Garvetra.Helper.Strings.FormatEx(bbCode, format, global::Selnotor.Ghostcontrol.Management.GameManager.DefaultResources);
 				if (oldHunters[2].Profile.Sanity.Max == oldHunters[2].Profile.CurrentSanity)
 				{
 					bbCode = oldHunters[2].Profile.CurrentSanity.ToString();
@@ -240,7 +229,7 @@ namespace Selnotor.Ghostcontrol.Management
 				{
 					bbCode = oldHunters[2].Profile.CurrentSanity + "[HighlightRed][Hunter3SanityUps][NoColor]";
 				}
-				this.Hunter2SanityValue.text = global::Garvetra.Helper.Strings.FormatEx(bbCode, format, global::Selnotor.Ghostcontrol.Level.GameManager.DefaultResources);
+				this.Hunter2SanityValue.text = global::Garvetra.Helper.Strings.FormatEx(bbCode, format, global::Selnotor.Ghostcontrol.Management.GameManager.DefaultResources);
 				if (oldHunters[2].Profile.StrengthUps <= 0)
 				{
 					bbCode = oldHunters[2].Profile.CurrentStrength.ToString();
@@ -249,7 +238,7 @@ namespace Selnotor.Ghostcontrol.Management
 				{
 					bbCode = oldHunters[2].Profile.CurrentStrength.ToString(global::System.Globalization.CultureInfo.InvariantCulture) + "[HighlightGreen][Hunter3StrengthUps][NoColor]";
 				}
-				this.Hunter2StrengthValue.text = global::Garvetra.Helper.Strings.FormatEx(bbCode, format, global::Selnotor.Ghostcontrol.Level.GameManager.DefaultResources);
+				this.Hunter2StrengthValue.text = global::Garvetra.Helper.Strings.FormatEx(bbCode, format, global::Selnotor.Ghostcontrol.Management.GameManager.DefaultResources);
 				if (oldHunters[2].Profile.ConstitutionUps <= 0)
 				{
 					bbCode = oldHunters[2].Profile.CurrentConstitution.ToString(global::System.Globalization.CultureInfo.InvariantCulture);
@@ -258,7 +247,7 @@ namespace Selnotor.Ghostcontrol.Management
 				{
 					bbCode = oldHunters[2].Profile.CurrentConstitution.ToString(global::System.Globalization.CultureInfo.InvariantCulture) + "[HighlightGreen][Hunter3ConstitutionUps][NoColor]";
 				}
-				this.Hunter2ConstitutionValue.text = global::Garvetra.Helper.Strings.FormatEx(bbCode, format, global::Selnotor.Ghostcontrol.Level.GameManager.DefaultResources);
+				this.Hunter2ConstitutionValue.text = global::Garvetra.Helper.Strings.FormatEx(bbCode, format, global::Selnotor.Ghostcontrol.Management.GameManager.DefaultResources);
 				if (oldHunters[2].Profile.IntelligenceUps <= 0)
 				{
 					bbCode = oldHunters[2].Profile.CurrentIntelligence.ToString(global::System.Globalization.CultureInfo.InvariantCulture);
@@ -267,7 +256,7 @@ namespace Selnotor.Ghostcontrol.Management
 				{
 					bbCode = oldHunters[2].Profile.CurrentIntelligence.ToString(global::System.Globalization.CultureInfo.InvariantCulture) + "[HighlightGreen][Hunter3IntelligenceUps][NoColor]";
 				}
-				this.Hunter2IntelligenceValue.text = global::Garvetra.Helper.Strings.FormatEx(bbCode, format, global::Selnotor.Ghostcontrol.Level.GameManager.DefaultResources);
+				this.Hunter2IntelligenceValue.text = global::Garvetra.Helper.Strings.FormatEx(bbCode, format, global::Selnotor.Ghostcontrol.Management.GameManager.DefaultResources);
 				if (oldHunters[2].Profile.AimUps <= 0)
 				{
 					bbCode = oldHunters[2].Profile.CurrentAim.ToString(global::System.Globalization.CultureInfo.InvariantCulture);
@@ -276,7 +265,7 @@ namespace Selnotor.Ghostcontrol.Management
 				{
 					bbCode = oldHunters[2].Profile.CurrentAim.ToString(global::System.Globalization.CultureInfo.InvariantCulture) + "[HighlightGreen][Hunter3AimUps][NoColor]";
 				}
-				this.Hunter2AimValue.text = global::Garvetra.Helper.Strings.FormatEx(bbCode, format, global::Selnotor.Ghostcontrol.Level.GameManager.DefaultResources);
+				this.Hunter2AimValue.text = global::Garvetra.Helper.Strings.FormatEx(bbCode, format, global::Selnotor.Ghostcontrol.Management.GameManager.DefaultResources);
 				if (oldHunters[2].Profile.MoralUps <= 0)
 				{
 					bbCode = oldHunters[2].Profile.CurrentMoral.ToString(global::System.Globalization.CultureInfo.InvariantCulture);
@@ -285,7 +274,7 @@ namespace Selnotor.Ghostcontrol.Management
 				{
 					bbCode = oldHunters[2].Profile.CurrentMoral.ToString(global::System.Globalization.CultureInfo.InvariantCulture) + "[HighlightGreen][Hunter3MoralUps][NoColor]";
 				}
-				this.Hunter2MoralValue.text = global::Garvetra.Helper.Strings.FormatEx(bbCode, format, global::Selnotor.Ghostcontrol.Level.GameManager.DefaultResources);
+				this.Hunter2MoralValue.text = global::Garvetra.Helper.Strings.FormatEx(bbCode, format, global::Selnotor.Ghostcontrol.Management.GameManager.DefaultResources);
 			}
 			else
 			{
@@ -312,7 +301,7 @@ namespace Selnotor.Ghostcontrol.Management
 					this.hunter3Portrait.GetComponent<UISprite>().spriteName = oldHunters[1].Profile.PortraitIndex.ToString();
 					bbCode = "[HighlightGold][Hunter2Name][NoColor]";
 				}
-				this.Hunter3Name.text = global::Garvetra.Helper.Strings.FormatEx(bbCode, format, global::Selnotor.Ghostcontrol.Level.GameManager.DefaultResources);
+				this.Hunter3Name.text = global::Garvetra.Helper.Strings.FormatEx(bbCode, format, global::Selnotor.Ghostcontrol.Management.GameManager.DefaultResources);
 				if (oldHunters[1].Profile.LevelUps <= 0)
 				{
 					bbCode = oldHunters[1].Profile.Level.ToString(global::System.Globalization.CultureInfo.InvariantCulture);
@@ -321,7 +310,7 @@ namespace Selnotor.Ghostcontrol.Management
 				{
 					bbCode = oldHunters[1].Profile.Level.ToString(global::System.Globalization.CultureInfo.InvariantCulture) + "[HighlightGreen][Hunter2LevelUps][NoColor]";
 				}
-				this.Hunter3LevelValue.text = global::Garvetra.Helper.Strings.FormatEx(bbCode, format, global::Selnotor.Ghostcontrol.Level.GameManager.DefaultResources);
+				this.Hunter3LevelValue.text = global::Garvetra.Helper.Strings.FormatEx(bbCode, format, global::Selnotor.Ghostcontrol.Management.GameManager.DefaultResources);
 				if (oldHunters[1].Profile.Sanity.Max == oldHunters[1].Profile.CurrentSanity)
 				{
 					bbCode = oldHunters[1].Profile.CurrentSanity.ToString(global::System.Globalization.CultureInfo.InvariantCulture);
@@ -330,7 +319,7 @@ namespace Selnotor.Ghostcontrol.Management
 				{
 					bbCode = oldHunters[1].Profile.CurrentSanity.ToString(global::System.Globalization.CultureInfo.InvariantCulture) + "[HighlightRed][Hunter2SanityUps][NoColor]";
 				}
-				this.Hunter3SanityValue.text = global::Garvetra.Helper.Strings.FormatEx(bbCode, format, global::Selnotor.Ghostcontrol.Level.GameManager.DefaultResources);
+				this.Hunter3SanityValue.text = global::Garvetra.Helper.Strings.FormatEx(bbCode, format, global::Selnotor.Ghostcontrol.Management.GameManager.DefaultResources);
 				if (oldHunters[1].Profile.StrengthUps <= 0)
 				{
 					bbCode = oldHunters[1].Profile.CurrentStrength.ToString(global::System.Globalization.CultureInfo.InvariantCulture);
@@ -339,7 +328,7 @@ namespace Selnotor.Ghostcontrol.Management
 				{
 					bbCode = oldHunters[1].Profile.CurrentStrength.ToString(global::System.Globalization.CultureInfo.InvariantCulture) + "[HighlightGreen][Hunter2StrengthUps][NoColor]";
 				}
-				this.Hunter3StrengthValue.text = global::Garvetra.Helper.Strings.FormatEx(bbCode, format, global::Selnotor.Ghostcontrol.Level.GameManager.DefaultResources);
+				this.Hunter3StrengthValue.text = global::Garvetra.Helper.Strings.FormatEx(bbCode, format, global::Selnotor.Ghostcontrol.Management.GameManager.DefaultResources);
 				if (oldHunters[1].Profile.ConstitutionUps <= 0)
 				{
 					bbCode = oldHunters[1].Profile.CurrentConstitution.ToString(global::System.Globalization.CultureInfo.InvariantCulture);
@@ -348,7 +337,7 @@ namespace Selnotor.Ghostcontrol.Management
 				{
 					bbCode = oldHunters[1].Profile.CurrentConstitution.ToString(global::System.Globalization.CultureInfo.InvariantCulture) + "[HighlightGreen][Hunter2ConstitutionUps][NoColor]";
 				}
-				this.Hunter3ConstitutionValue.text = global::Garvetra.Helper.Strings.FormatEx(bbCode, format, global::Selnotor.Ghostcontrol.Level.GameManager.DefaultResources);
+				this.Hunter3ConstitutionValue.text = global::Garvetra.Helper.Strings.FormatEx(bbCode, format, global::Selnotor.Ghostcontrol.Management.GameManager.DefaultResources);
 				if (oldHunters[1].Profile.IntelligenceUps <= 0)
 				{
 					bbCode = oldHunters[1].Profile.CurrentIntelligence.ToString(global::System.Globalization.CultureInfo.InvariantCulture);
@@ -357,7 +346,7 @@ namespace Selnotor.Ghostcontrol.Management
 				{
 					bbCode = oldHunters[1].Profile.CurrentIntelligence.ToString(global::System.Globalization.CultureInfo.InvariantCulture) + "[HighlightGreen][Hunter2IntelligenceUps][NoColor]";
 				}
-				this.Hunter3IntelligenceValue.text = global::Garvetra.Helper.Strings.FormatEx(bbCode, format, global::Selnotor.Ghostcontrol.Level.GameManager.DefaultResources);
+				this.Hunter3IntelligenceValue.text = global::Garvetra.Helper.Strings.FormatEx(bbCode, format, global::Selnotor.Ghostcontrol.Management.GameManager.DefaultResources);
 				if (oldHunters[1].Profile.AimUps <= 0)
 				{
 					bbCode = oldHunters[1].Profile.CurrentAim.ToString(global::System.Globalization.CultureInfo.InvariantCulture);
@@ -366,7 +355,7 @@ namespace Selnotor.Ghostcontrol.Management
 				{
 					bbCode = oldHunters[1].Profile.CurrentAim.ToString(global::System.Globalization.CultureInfo.InvariantCulture) + "[HighlightGreen][Hunter2AimUps][NoColor]";
 				}
-				this.Hunter3AimValue.text = global::Garvetra.Helper.Strings.FormatEx(bbCode, format, global::Selnotor.Ghostcontrol.Level.GameManager.DefaultResources);
+				this.Hunter3AimValue.text = global::Garvetra.Helper.Strings.FormatEx(bbCode, format, global::Selnotor.Ghostcontrol.Management.GameManager.DefaultResources);
 				if (oldHunters[1].Profile.MoralUps <= 0)
 				{
 					bbCode = oldHunters[1].Profile.CurrentMoral.ToString(global::System.Globalization.CultureInfo.InvariantCulture);
@@ -375,7 +364,7 @@ namespace Selnotor.Ghostcontrol.Management
 				{
 					bbCode = oldHunters[1].Profile.CurrentMoral.ToString(global::System.Globalization.CultureInfo.InvariantCulture) + "[HighlightGreen][Hunter2MoralUps][NoColor]";
 				}
-				this.Hunter3MoralValue.text = global::Garvetra.Helper.Strings.FormatEx(bbCode, format, global::Selnotor.Ghostcontrol.Level.GameManager.DefaultResources);
+				this.Hunter3MoralValue.text = global::Garvetra.Helper.Strings.FormatEx(bbCode, format, global::Selnotor.Ghostcontrol.Management.GameManager.DefaultResources);
 			}
 			else
 			{
@@ -391,7 +380,7 @@ namespace Selnotor.Ghostcontrol.Management
 				this.hunter1Portrait.GetComponent<UISprite>().spriteName = oldHunters[0].Profile.PortraitIndex.ToString();
 				bbCode = "[HighlightGold][Hunter1Name][NoColor]";
 			}
-			this.Hunter1Name.text = global::Garvetra.Helper.Strings.FormatEx(bbCode, format, global::Selnotor.Ghostcontrol.Level.GameManager.DefaultResources);
+			this.Hunter1Name.text = global::Garvetra.Helper.Strings.FormatEx(bbCode, format, global::Selnotor.Ghostcontrol.Management.GameManager.DefaultResources);
 			if (oldHunters[0].Profile.LevelUps <= 0)
 			{
 				bbCode = oldHunters[0].Profile.Level.ToString(global::System.Globalization.CultureInfo.InvariantCulture);
@@ -400,7 +389,7 @@ namespace Selnotor.Ghostcontrol.Management
 			{
 				bbCode = oldHunters[0].Profile.Level + "[HighlightGreen][Hunter1LevelUps][NoColor]";
 			}
-			this.Hunter1LevelValue.text = global::Garvetra.Helper.Strings.FormatEx(bbCode, format, global::Selnotor.Ghostcontrol.Level.GameManager.DefaultResources);
+			this.Hunter1LevelValue.text = global::Garvetra.Helper.Strings.FormatEx(bbCode, format, global::Selnotor.Ghostcontrol.Management.GameManager.DefaultResources);
 			if (oldHunters[0].Profile.Sanity.Max == oldHunters[0].Profile.CurrentSanity)
 			{
 				bbCode = oldHunters[0].Profile.CurrentSanity.ToString(global::System.Globalization.CultureInfo.InvariantCulture);
@@ -409,7 +398,7 @@ namespace Selnotor.Ghostcontrol.Management
 			{
 				bbCode = oldHunters[0].Profile.CurrentSanity + "[HighlightRed][Hunter1SanityUps][NoColor]";
 			}
-			this.Hunter1SanityValue.text = global::Garvetra.Helper.Strings.FormatEx(bbCode, format, global::Selnotor.Ghostcontrol.Level.GameManager.DefaultResources);
+			this.Hunter1SanityValue.text = global::Garvetra.Helper.Strings.FormatEx(bbCode, format, global::Selnotor.Ghostcontrol.Management.GameManager.DefaultResources);
 			if (oldHunters[0].Profile.StrengthUps <= 0)
 			{
 				bbCode = oldHunters[0].Profile.CurrentStrength.ToString(global::System.Globalization.CultureInfo.InvariantCulture);
@@ -418,7 +407,7 @@ namespace Selnotor.Ghostcontrol.Management
 			{
 				bbCode = oldHunters[0].Profile.CurrentStrength + "[HighlightGreen][Hunter1StrengthUps][NoColor]";
 			}
-			this.Hunter1StrengthValue.text = global::Garvetra.Helper.Strings.FormatEx(bbCode, format, global::Selnotor.Ghostcontrol.Level.GameManager.DefaultResources);
+			this.Hunter1StrengthValue.text = global::Garvetra.Helper.Strings.FormatEx(bbCode, format, global::Selnotor.Ghostcontrol.Management.GameManager.DefaultResources);
 			if (oldHunters[0].Profile.ConstitutionUps <= 0)
 			{
 				bbCode = oldHunters[0].Profile.CurrentConstitution.ToString(global::System.Globalization.CultureInfo.InvariantCulture);
@@ -427,7 +416,7 @@ namespace Selnotor.Ghostcontrol.Management
 			{
 				bbCode = oldHunters[0].Profile.CurrentConstitution + "[HighlightGreen][Hunter1ConstitutionUps][NoColor]";
 			}
-			this.Hunter1ConstitutionValue.text = global::Garvetra.Helper.Strings.FormatEx(bbCode, format, global::Selnotor.Ghostcontrol.Level.GameManager.DefaultResources);
+			this.Hunter1ConstitutionValue.text = global::Garvetra.Helper.Strings.FormatEx(bbCode, format, global::Selnotor.Ghostcontrol.Management.GameManager.DefaultResources);
 			if (oldHunters[0].Profile.IntelligenceUps <= 0)
 			{
 				bbCode = oldHunters[0].Profile.CurrentIntelligence.ToString(global::System.Globalization.CultureInfo.InvariantCulture);
@@ -436,7 +425,7 @@ namespace Selnotor.Ghostcontrol.Management
 			{
 				bbCode = oldHunters[0].Profile.CurrentIntelligence + "[HighlightGreen][Hunter1IntelligenceUps][NoColor]";
 			}
-			this.Hunter1IntelligenceValue.text = global::Garvetra.Helper.Strings.FormatEx(bbCode, format, global::Selnotor.Ghostcontrol.Level.GameManager.DefaultResources);
+			this.Hunter1IntelligenceValue.text = global::Garvetra.Helper.Strings.FormatEx(bbCode, format, global::Selnotor.Ghostcontrol.Management.GameManager.DefaultResources);
 			if (oldHunters[0].Profile.AimUps <= 0)
 			{
 				bbCode = oldHunters[0].Profile.CurrentAim.ToString(global::System.Globalization.CultureInfo.InvariantCulture);
@@ -445,7 +434,7 @@ namespace Selnotor.Ghostcontrol.Management
 			{
 				bbCode = oldHunters[0].Profile.CurrentAim.ToString(global::System.Globalization.CultureInfo.InvariantCulture) + "[HighlightGreen][Hunter1AimUps][NoColor]";
 			}
-			this.Hunter1AimValue.text = global::Garvetra.Helper.Strings.FormatEx(bbCode, format, global::Selnotor.Ghostcontrol.Level.GameManager.DefaultResources);
+			this.Hunter1AimValue.text = global::Garvetra.Helper.Strings.FormatEx(bbCode, format, global::Selnotor.Ghostcontrol.Management.GameManager.DefaultResources);
 			if (oldHunters[0].Profile.MoralUps <= 0)
 			{
 				bbCode = oldHunters[0].Profile.CurrentMoral.ToString(global::System.Globalization.CultureInfo.InvariantCulture);
@@ -454,11 +443,11 @@ namespace Selnotor.Ghostcontrol.Management
 			{
 				bbCode = oldHunters[0].Profile.CurrentMoral.ToString(global::System.Globalization.CultureInfo.InvariantCulture) + "[HighlightGreen][Hunter1MoralUps][NoColor]";
 			}
-			this.Hunter1MoralValue.text = global::Garvetra.Helper.Strings.FormatEx(bbCode, format, global::Selnotor.Ghostcontrol.Level.GameManager.DefaultResources);
+			this.Hunter1MoralValue.text = global::Garvetra.Helper.Strings.FormatEx(bbCode, format, global::Selnotor.Ghostcontrol.Management.GameManager.DefaultResources);
 			bbCode = "[HighlightGreen][Currency][Salary][NoColor]";
-			this.Salary.text = global::Garvetra.Helper.Strings.FormatEx(bbCode, format, global::Selnotor.Ghostcontrol.Level.GameManager.DefaultResources);
+			this.Salary.text = global::Garvetra.Helper.Strings.FormatEx(bbCode, format, global::Selnotor.Ghostcontrol.Management.GameManager.DefaultResources);
 			bbCode = "[HighlightRed][Currency][Damage][NoColor]";
-			this.DamageDealt.text = global::Garvetra.Helper.Strings.FormatEx(bbCode, format, global::Selnotor.Ghostcontrol.Level.GameManager.DefaultResources);
+			this.DamageDealt.text = global::Garvetra.Helper.Strings.FormatEx(bbCode, format, global::Selnotor.Ghostcontrol.Management.GameManager.DefaultResources);
 			if (this.CashEarnedValue >= 0)
 			{
 				bbCode = "[HighlightGreen][Currency][CashEarned][NoColor]";
@@ -467,16 +456,16 @@ namespace Selnotor.Ghostcontrol.Management
 			{
 				bbCode = "[HighlightRed][Currency][CashEarned][NoColor]";
 			}
-			this.CashEarned.text = global::Garvetra.Helper.Strings.FormatEx(bbCode, format, global::Selnotor.Ghostcontrol.Level.GameManager.DefaultResources);
-			global::Selnotor.Ghostcontrol.Level.GameManager.AddState(global::Selnotor.Ghostcontrol.Level.GameManager.GameState.BlockOtherMenues);
-			this.AnimatedSprite.namePrefix = levelWon ? global::Selnotor.Ghostcontrol.Level.GameManager.Settings.GetString("CompletionAnimationWon") : global::Selnotor.Ghostcontrol.Level.GameManager.Settings.GetString("CompletionAnimationLost");
-			this.AnimatedSprite.framesPerSecond = global::Selnotor.Ghostcontrol.Level.GameManager.Settings.GetInteger("CompletionAnimationFPS");
+			this.CashEarned.text = global::Garvetra.Helper.Strings.FormatEx(bbCode, format, global::Selnotor.Ghostcontrol.Management.GameManager.DefaultResources);
+			global::Selnotor.Ghostcontrol.Management.GameManager.AddState(global::Selnotor.Ghostcontrol.Management.GameManager.GameState.BlockOtherMenues);
+			this.AnimatedSprite.namePrefix = levelWon ? global::Selnotor.Ghostcontrol.Management.GameManager.Settings.GetString("CompletionAnimationWon") : global::Selnotor.Ghostcontrol.Management.GameManager.Settings.GetString("CompletionAnimationLost");
+			this.AnimatedSprite.framesPerSecond = global::Selnotor.Ghostcontrol.Management.GameManager.Settings.GetInteger("CompletionAnimationFPS");
 			this.AnimatedSprite.loop = true;
 			this.AnimatedSprite.GetComponent<UISprite>().spriteName = this.AnimatedSprite.namePrefix + "1";
 			global::System.Collections.Generic.List<string> customerFeedbackIDs = new global::System.Collections.Generic.List<string>();
 			if (levelWon)
 			{
-				customerFeedbackIDs = global::Garvetra.Helper.DatabaseHelper.GetIDs<string>(global::Selnotor.Ghostcontrol.Level.GameManager.GameDb, "Localization", "Identifier", new string[] {
+				customerFeedbackIDs = global::Garvetra.Helper.DatabaseHelper.GetIDs<string>(global::Selnotor.Ghostcontrol.Management.GameManager.GameDb, "Localization", "Identifier", new string[] {
 					"Category"
 				}, new object[] {
 					"CompletionSuccess"
@@ -486,7 +475,7 @@ namespace Selnotor.Ghostcontrol.Management
 			{
 				if (allPanicked)
 				{
-					customerFeedbackIDs = global::Garvetra.Helper.DatabaseHelper.GetIDs<string>(global::Selnotor.Ghostcontrol.Level.GameManager.GameDb, "Localization", "Identifier", new string[] {
+					customerFeedbackIDs = global::Garvetra.Helper.DatabaseHelper.GetIDs<string>(global::Selnotor.Ghostcontrol.Management.GameManager.GameDb, "Localization", "Identifier", new string[] {
 						"Category"
 					}, new object[] {
 						"CompletionFailedPanicked"
@@ -496,7 +485,7 @@ namespace Selnotor.Ghostcontrol.Management
 				{
 					if (allInsane)
 					{
-						customerFeedbackIDs = global::Garvetra.Helper.DatabaseHelper.GetIDs<string>(global::Selnotor.Ghostcontrol.Level.GameManager.GameDb, "Localization", "Identifier", new string[] {
+						customerFeedbackIDs = global::Garvetra.Helper.DatabaseHelper.GetIDs<string>(global::Selnotor.Ghostcontrol.Management.GameManager.GameDb, "Localization", "Identifier", new string[] {
 							"Category"
 						}, new object[] {
 							"CompletionFailedInsane"
@@ -504,7 +493,7 @@ namespace Selnotor.Ghostcontrol.Management
 					}
 					else
 					{
-						customerFeedbackIDs = global::Garvetra.Helper.DatabaseHelper.GetIDs<string>(global::Selnotor.Ghostcontrol.Level.GameManager.GameDb, "Localization", "Identifier", new string[] {
+						customerFeedbackIDs = global::Garvetra.Helper.DatabaseHelper.GetIDs<string>(global::Selnotor.Ghostcontrol.Management.GameManager.GameDb, "Localization", "Identifier", new string[] {
 							"Category"
 						}, new object[] {
 							"CompletionFailedDemolish"
@@ -513,9 +502,9 @@ namespace Selnotor.Ghostcontrol.Management
 				}
 			}
 			global::Garvetra.Helper.Collections.Shuffle<string>(customerFeedbackIDs);
-			this.CustomerFeedback.text = global::Selnotor.Ghostcontrol.Level.GameManager.Localization.GetString(customerFeedbackIDs[0]);
-			this.CustomerFeedback.text = global::Garvetra.Helper.Strings.FormatEx(this.CustomerFeedback.text, format, global::Selnotor.Ghostcontrol.Level.GameManager.DefaultResources);
-			global::Selnotor.Ghostcontrol.Level.GameManager.CursorManager.ResetToDefault();
+			this.CustomerFeedback.text = global::Selnotor.Ghostcontrol.Management.GameManager.Localization.GetString(customerFeedbackIDs[0]);
+			this.CustomerFeedback.text = global::Garvetra.Helper.Strings.FormatEx(this.CustomerFeedback.text, format, global::Selnotor.Ghostcontrol.Management.GameManager.DefaultResources);
+			global::Selnotor.Ghostcontrol.Management.GameManager.CursorManager.ResetToDefault();
 			this.Main.SetActive(true);
 		}
 		
@@ -529,7 +518,7 @@ namespace Selnotor.Ghostcontrol.Management
 			this.Main.SetActive(false);
 			if (this.LevelWon)
 			{
-				if (global::Selnotor.Ghostcontrol.Level.GameManager.Level.LevelSetting.Equals("Boss"))
+				if (global::Selnotor.Ghostcontrol.Management.GameManager.Level.LevelSetting.Equals("Boss"))
 				{
 					global::UnityEngine.GameObject.FindGameObjectWithTag("StoryController").GetComponent<PlayMakerFSM>().SendEvent("OnBossLevelDone");
 				}
@@ -538,7 +527,7 @@ namespace Selnotor.Ghostcontrol.Management
 					global::UnityEngine.GameObject.FindGameObjectWithTag("StoryController").GetComponent<PlayMakerFSM>().SendEvent("OnMissionDone");
 				}
 			}
-			global::Selnotor.Ghostcontrol.Level.GameManager.RemoveStateDelayed(global::Selnotor.Ghostcontrol.Level.GameManager.GameState.BlockOtherMenues);
+			global::Selnotor.Ghostcontrol.Management.GameManager.RemoveStateDelayed(global::Selnotor.Ghostcontrol.Management.GameManager.GameState.BlockOtherMenues);
 		}
 	}
 }

@@ -14,20 +14,9 @@ using HutongGames.PlayMaker;
 using HutongGames.PlayMaker.Actions;
 using UnityEngine;
 using SimpleSQL;
-using Selnotor.Helper;
 using Selnotor.Ghostcontrol;
-using Selnotor.Ghostcontrol.Input;
-using Selnotor.Ghostcontrol.Level;
-using Selnotor.Ghostcontrol.UI;
-using Selnotor.Ghostcontrol.Base;
-using Selnotor.Ghostcontrol.Audio;
-using Selnotor.Ghostcontrol.Player;
-using Selnotor.Ghostcontrol.Profile;
 using Selnotor.Ghostcontrol.Management;
 using Selnotor.Ghostcontrol.GameMechanics;
-using Selnotor.Ghostcontrol.Challenge;
-using Selnotor.Ghostcontrol.Utilities;
-using Selnotor.Ghostcontrol.UtilityExtras;
 
 namespace Selnotor.Ghostcontrol.Management
 {
@@ -49,14 +38,14 @@ namespace Selnotor.Ghostcontrol.Management
 		
 		public void Show()
 		{
-			global::Selnotor.Ghostcontrol.Level.GameManager.AddState(global::Selnotor.Ghostcontrol.Level.GameManager.GameState.BlockOtherMenues);
+			global::Selnotor.Ghostcontrol.Management.GameManager.AddState(global::Selnotor.Ghostcontrol.Management.GameManager.GameState.BlockOtherMenues);
 			this.Main.SetActive(true);
 		}
 		
 		public void Hide()
 		{
-			global::Selnotor.Ghostcontrol.Level.GameManager.GameTime.Speed = global::Selnotor.Ghostcontrol.GameMechanics.GameTime.SimulationSpeed.Normal;
-			global::Selnotor.Ghostcontrol.Level.GameManager.RemoveStateDelayed(global::Selnotor.Ghostcontrol.Level.GameManager.GameState.BlockOtherMenues);
+			global::Selnotor.Ghostcontrol.Management.GameManager.GameTime.Speed = global::Selnotor.Ghostcontrol.GameMechanics.GameTime.SimulationSpeed.Normal;
+			global::Selnotor.Ghostcontrol.Management.GameManager.RemoveStateDelayed(global::Selnotor.Ghostcontrol.Management.GameManager.GameState.BlockOtherMenues);
 			this.Main.SetActive(false);
 		}
 	}

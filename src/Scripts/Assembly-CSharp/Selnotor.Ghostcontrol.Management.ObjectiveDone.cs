@@ -14,20 +14,9 @@ using HutongGames.PlayMaker;
 using HutongGames.PlayMaker.Actions;
 using UnityEngine;
 using SimpleSQL;
-using Selnotor.Helper;
 using Selnotor.Ghostcontrol;
-using Selnotor.Ghostcontrol.Input;
-using Selnotor.Ghostcontrol.Level;
-using Selnotor.Ghostcontrol.UI;
-using Selnotor.Ghostcontrol.Base;
-using Selnotor.Ghostcontrol.Audio;
-using Selnotor.Ghostcontrol.Player;
-using Selnotor.Ghostcontrol.Profile;
 using Selnotor.Ghostcontrol.Management;
 using Selnotor.Ghostcontrol.GameMechanics;
-using Selnotor.Ghostcontrol.Challenge;
-using Selnotor.Ghostcontrol.Utilities;
-using Selnotor.Ghostcontrol.UtilityExtras;
 
 namespace Selnotor.Ghostcontrol.Management
 {
@@ -58,11 +47,11 @@ namespace Selnotor.Ghostcontrol.Management
 		
 		public void Show()
 		{
-			global::Selnotor.Ghostcontrol.Level.GameManager.GameTime.Speed = global::Selnotor.Ghostcontrol.GameMechanics.GameTime.SimulationSpeed.Pause;
+			global::Selnotor.Ghostcontrol.Management.GameManager.GameTime.Speed = global::Selnotor.Ghostcontrol.GameMechanics.GameTime.SimulationSpeed.Pause;
 			this.ObjectiveLabel1.text = "[84D0F0]" + this.currentLabel + "[-]";
 			this.ObjectiveLabel2.text = "[84D0F0]" + this.nextLabel + "[-]";
 			this.Main.SetActive(true);
-			global::Selnotor.Ghostcontrol.Level.GameManager.SoundManager.Play2DSound(global::Selnotor.Ghostcontrol.Level.GameManager.SoundManager.Objective, global::Selnotor.Ghostcontrol.Audio.SoundGroup.Effects);
+			global::Selnotor.Ghostcontrol.Management.GameManager.SoundManager.Play2DSound(global::Selnotor.Ghostcontrol.Management.GameManager.SoundManager.Objective, SoundGroup.Effects);
 		}
 		
 		public void Hide()
@@ -73,7 +62,7 @@ namespace Selnotor.Ghostcontrol.Management
 				this.currentLabel = this.OldCurrentLabel;
 				this.resetLabels = false;
 			}
-			global::Selnotor.Ghostcontrol.Level.GameManager.GameTime.Speed = global::Selnotor.Ghostcontrol.GameMechanics.GameTime.SimulationSpeed.Normal;
+			global::Selnotor.Ghostcontrol.Management.GameManager.GameTime.Speed = global::Selnotor.Ghostcontrol.GameMechanics.GameTime.SimulationSpeed.Normal;
 			this.Main.SetActive(false);
 		}
 	}

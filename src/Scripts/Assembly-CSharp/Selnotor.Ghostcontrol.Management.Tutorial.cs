@@ -14,20 +14,9 @@ using HutongGames.PlayMaker;
 using HutongGames.PlayMaker.Actions;
 using UnityEngine;
 using SimpleSQL;
-using Selnotor.Helper;
 using Selnotor.Ghostcontrol;
-using Selnotor.Ghostcontrol.Input;
-using Selnotor.Ghostcontrol.Level;
-using Selnotor.Ghostcontrol.UI;
-using Selnotor.Ghostcontrol.Base;
-using Selnotor.Ghostcontrol.Audio;
-using Selnotor.Ghostcontrol.Player;
-using Selnotor.Ghostcontrol.Profile;
 using Selnotor.Ghostcontrol.Management;
 using Selnotor.Ghostcontrol.GameMechanics;
-using Selnotor.Ghostcontrol.Challenge;
-using Selnotor.Ghostcontrol.Utilities;
-using Selnotor.Ghostcontrol.UtilityExtras;
 
 namespace Selnotor.Ghostcontrol.Management
 {
@@ -54,7 +43,7 @@ namespace Selnotor.Ghostcontrol.Management
 		
 		public bool HQTutorialCallNecessary;
 		
-		public void Show(string caption, string text, bool button)
+		public void Show(string caption, string text, bool button = true)
 		{
 			this.HeaderLabel.text = caption;
 			this.Tutorialtext.text = text;
@@ -102,12 +91,12 @@ namespace Selnotor.Ghostcontrol.Management
 		
 		public void ShowDirectlyLocalized(string captionID, string textID, bool button)
 		{
-			this.ShowDirectly(global::Selnotor.Ghostcontrol.Level.GameManager.Localization.GetString(captionID).Replace("\\n", global::System.Environment.NewLine), global::Selnotor.Ghostcontrol.Level.GameManager.Localization.GetString(textID).Replace("\\n", global::System.Environment.NewLine), button);
+			this.ShowDirectly(global::Selnotor.Ghostcontrol.Management.GameManager.Localization.GetString(captionID).Replace("\\n", global::System.Environment.NewLine), global::Selnotor.Ghostcontrol.Management.GameManager.Localization.GetString(textID).Replace("\\n", global::System.Environment.NewLine), button);
 		}
 		
 		public void ShowLocalized(string captionID, string textID, bool button)
 		{
-			this.Show(global::Selnotor.Ghostcontrol.Level.GameManager.Localization.GetString(captionID).Replace("\\n", global::System.Environment.NewLine), global::Selnotor.Ghostcontrol.Level.GameManager.Localization.GetString(textID).Replace("\\n", global::System.Environment.NewLine), button);
+			this.Show(global::Selnotor.Ghostcontrol.Management.GameManager.Localization.GetString(captionID).Replace("\\n", global::System.Environment.NewLine), global::Selnotor.Ghostcontrol.Management.GameManager.Localization.GetString(textID).Replace("\\n", global::System.Environment.NewLine), button);
 		}
 		
 		public void Hide()

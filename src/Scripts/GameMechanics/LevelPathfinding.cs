@@ -367,7 +367,7 @@ namespace Selnotor.Ghostcontrol.GameMechanics
             HighlightedFields.Clear();
         }
 
-        public void HighlightField(Vector2i data, Color color, bool addFieldToList)
+        public void HighlightField(Vector2i data, Color color, bool addFieldToList = true)
         {
             if (addFieldToList)
             {

@@ -2,9 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using Garvetra.Helper;
 using Selnotor.Ghostcontrol.Inventory;
-using Selnotor.Ghostcontrol.Equipment;
 using Selnotor.Ghostcontrol.Interface;
-using Selnotor.Ghostcontrol.Storage;
 
 namespace Selnotor.Ghostcontrol.Management
 { 

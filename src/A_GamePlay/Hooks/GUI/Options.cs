@@ -1,6 +1,5 @@
 using UnityEngine;
 using Selnotor.Ghostcontrol.GameMechanics;
-using Selnotor.Ghostcontrol.Storage;
 
 namespace Selnotor.Ghostcontrol.Management
 {

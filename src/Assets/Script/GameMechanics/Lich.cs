@@ -1,15 +1,10 @@
 using Selnotor.Ghostcontrol.Entities;
 using Selnotor.Ghostcontrol.Management;
-using Selnotor.Ghostcontrol.Serialization;
-using Selnotor.HunterModel;
-using MenuGlass;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using Garvetra.Helper;
-using Garvetra.Serialization;
 using UnityEngine;
-using Selnotor.Pathfinding;
 using Garvetra.Pathfinding;
 
 namespace Selnotor.Ghostcontrol.GameMechanics
@@ -70,7 +65,7 @@ namespace Selnotor.Ghostcontrol.GameMechanics
 				}
 			}
 
-			Hunter hunter = null;
+			Management.Hunter hunter = null;
 			if (Profile.checkIfHunterNearbyAndInSight(Profile._movementPoints + 1 + Profile._attackReach + 2, out hunter, false, false)
 				&& UnityEngine.Random.Range(0, 101) > 50
 				&& !Profile.blockFleeing && GameManager.BattleManager.BehaviourActions.Flee(hunter.Position.data.GridPosition, this))
@@ -86,7 +81,7 @@ namespace Selnotor.Ghostcontrol.GameMechanics
 			GameManager.RemoveState(GameManager.GameState.NPCActive);
 		}
 
-		public override void Attack(Hunter hunter, bool specialAttack = false)
+		public override void Attack(Management.Hunter hunter, bool specialAttack = false)
 		{
             if (!Profile.hasAttacked)
             {

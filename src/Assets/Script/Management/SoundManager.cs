@@ -194,12 +194,12 @@ namespace Selnotor.Ghostcontrol.Management
             AudioSource.PlayClipAtPoint(preload[uuid], Camera.main.transform.position, GetSoundGroupLanguage(group));
         }
 
-        public void PlayRandom2DSound(string[] clip, ref Dictionary<short, AudioClip> preload, SoundGroup group)
+        public void PlayRandom2DSound(string[] clip, ref Dictionary<short, AudioClip> preload, SoundGroup group = SoundGroup.Effects)
         {
             PlayRandom2DSound(clip, ref preload, 0, group);
         }
 
-        public void PlayRandom2DSound(string[] clip, ref Dictionary<short, AudioClip> preload, short uuid, SoundGroup group)
+        public void PlayRandom2DSound(string[] clip, ref Dictionary<short, AudioClip> preload, short uuid, SoundGroup group = SoundGroup.Effects)
         {
             var i = (short)UnityEngine.Random.Range(0, clip.Length);
 
@@ -230,7 +230,7 @@ namespace Selnotor.Ghostcontrol.Management
             preload.Clear();
         }
 
-        public void Play2DSound(Sounds sound, SoundGroup group)
+        public void Play2DSound(Sounds sound, SoundGroup group = SoundGroup.Effects)
         {
             Play2DSound(SoundLookup[sound], group);
         }

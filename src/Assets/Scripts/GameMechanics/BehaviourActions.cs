@@ -150,7 +150,7 @@ public class BehaviourActions{
     }
 	public bool ApproachAndAttack(Vector2i FieldPosition, BasicGhost currentGhost, bool asCloseAsPossible = false)
 	{
-		Hunter currentHunter;
+		Management.Hunter currentHunter;
 		if (!asCloseAsPossible && currentGhost.Profile.checkIfHunterNearbyAndInSight(currentGhost.Profile._attackReach + 2, out currentHunter))
 		{
 			currentGhost.Attack(currentHunter);

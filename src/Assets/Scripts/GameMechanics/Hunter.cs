@@ -1142,8 +1142,8 @@ namespace Selnotor.Ghostcontrol.GameMechanics
         }
 
         public
-        bool MoveToField(Vector2i start, Vector2i target, bool ignoreRange, bool ignoreAP, int extraMovementPoints, bool speedSet, float speed
-            , FilterEdges<EdgeData, VertexData> edgeFilter, FilterVertex<VertexData> vertexFilter)
+        bool MoveToField(Vector2i start, Vector2i target, bool ignoreRange = false, bool ignoreAP = false, int extraMovementPoints = 0, bool speedSet = false, float speed = 0
+            , FilterEdges<EdgeData, VertexData> edgeFilter = null, FilterVertex<VertexData> vertexFilter = null)
         {
             //Ziel-Vertices suchen
             Vertex<VertexData> v1 =
@@ -1558,7 +1558,7 @@ namespace Selnotor.Ghostcontrol.GameMechanics
 
                 SpecialGround specialGround = GameManager.Pathfinding.Grid[GUIHunter.Position.data.GridPosition.Y][GUIHunter.Position.data.GridPosition.X].GetComponent<SpecialGround>();
 
-                if (specialGround != null && specialGround.Ground == TileType.Rails)
+                if (specialGround != null && specialGround.Ground == SpecialGround.GroundType.electrified)
                 {
                     _currentNodeIndex = _currentNodeIndex - 1;
                     Rails();
@@ -2101,7 +2101,7 @@ namespace Selnotor.Ghostcontrol.GameMechanics
         }
 
         public
-        void SetCorrectIdleAnimation(BattleStance currentStance, bool playAnimation, bool emptyHands)
+        void SetCorrectIdleAnimation(BattleStance currentStance, bool playAnimation = true, bool emptyHands = false)
         {
             // empty check
             if (GUIHunter == null)
@@ -2474,7 +2474,7 @@ namespace Selnotor.Ghostcontrol.GameMechanics
         }
 
         public
-        void Shoutout(Gender hunterGender, ShoutoutType shoutoutType, bool showShoutoutBubble)
+        void Shoutout(Gender hunterGender, ShoutoutType shoutoutType, bool showShoutoutBubble = true)
         {
             Debug.Log("shoutout");
             string text;

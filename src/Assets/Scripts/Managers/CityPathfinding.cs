@@ -416,7 +416,7 @@ namespace Selnotor.Ghostcontrol.Management
             GameManager.GuiReference.NitroSign.SetActive(false);
         }
 
-        public void Abort(GameObject target)
+        public void Abort(GameObject target = null)
         {
             Debug.Log("abort");
             AbortDrive = true;

@@ -261,7 +261,7 @@ public class HunterProfile {
 
 	public int WalkingDistance {
 		get {
-			var distance = (int) Math.Ceiling( CurrentConstitution / 12f + 1 ) + MovementBonus;
+			var distance = (int) System.Math.Ceiling( CurrentConstitution / 12f + 1 ) + MovementBonus;
 			if (distance > 6) {
 				distance = 6;
 			} else if (distance < 4) {
@@ -516,7 +516,7 @@ public class HunterProfile {
 			return true;
 		} else if (panicTest && !MoralTest( damageValue )) {
 			var text = string.Empty;
-			text = text.FormatEx( "l:SCTPanik", GameManager.DefaultResources );
+			text = "l:SCTPanik".FormatEx( GameManager.DefaultResources );
 			GameManager.ScrollingCombatText.HUDTextTransformed( $"{text}", Hunter.Gameobject.transform.position, Color.red, "hunter" );
 			Panic();
 			return true;
@@ -758,7 +758,7 @@ public class HunterProfile {
 		thisHunterHUD.AP2.gameObject.SetActive( false );
 		thisHunterHUD.AP1Frame.gameObject.SetActive( false );
 		thisHunterHUD.AP2Frame.gameObject.SetActive( false );
-		if (!hunter.hunter.MoveToField( hunter.Position.data.GridPosition, GameManager.BattleManager.entranceField, filterEdges: filter1, filterVertex: filter2 )) {
+		if (!hunter.hunter.MoveToField( hunter.Position.data.GridPosition, GameManager.BattleManager.entranceField, true, true, edgeFilter: filter1, vertexFilter: filter2 )) {
 			Debug.Log( "FEHLER! hunter ist gestorben findet aber keinen weg!" );
 		}
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using Garvetra.Unite;
 using Garvetra.Pathfinding;
 using Garvetra.Pathfinding.Core;
 using Selnotor.Ghostcontrol.Entities;
@@ -90,7 +89,7 @@ namespace Selnotor.Ghostcontrol.GameMechanics
                         }
                     }
 
-                    Hunter foundHunter;
+                    Management.Hunter foundHunter;
 
                     if (!hasTriggered && Profile.checkIfHunterNearbyAndInSight(Profile._movementPoints + 1 + Profile._attackReach + 2, out foundHunter))
                         if (GameManager.BattleManager.BehaviourActions.ApproachAndAttack(this.FieldPosition.GridPosition, this, false))
@@ -144,7 +143,7 @@ namespace Selnotor.Ghostcontrol.GameMechanics
             }
         }
 
-        public override void Attack(Hunter hunter, bool specialAttack = false)
+        public override void Attack(Management.Hunter hunter, bool specialAttack = false)
         {
             if (!Profile.hasAttacked)
             {

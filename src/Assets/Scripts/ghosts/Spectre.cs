@@ -4,7 +4,6 @@ using System.Linq;
 using UnityEngine;
 
 
-using Garvetra.Unite;
 using Garvetra.Helper;
 using Garvetra.Pathfinding;
 using Garvetra.Pathfinding.Core;
@@ -115,7 +114,7 @@ namespace Selnotor.Ghostcontrol.GameMechanics
                     return;
                 }
             }
-            Hunter foundHunter;
+            Management.Hunter foundHunter;
 
             if (Profile.checkIfHunterNearbyAndInSight(Profile._movementPoints + 1 + Profile._attackReach + 2, out foundHunter))
                 if (!hasTriggered)
@@ -152,7 +151,7 @@ namespace Selnotor.Ghostcontrol.GameMechanics
             GameManager.BattleManager.BehaviourActions.RandomMove(this.FieldPosition.GridPosition, this);
         }
 
-        public override void Attack(Hunter hunter, bool specialAttack = false)
+        public override void Attack(Management.Hunter hunter, bool specialAttack = false)
         {
             if (!Profile.hasAttacked)
             {

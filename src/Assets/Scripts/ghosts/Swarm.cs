@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using Garvetra.Unite;
 using Garvetra.Pathfinding;
 using Garvetra.Pathfinding.Core;
 using Selnotor.Ghostcontrol.Entities;
@@ -72,7 +71,7 @@ namespace Selnotor.Ghostcontrol.GameMechanics
                         }
                     }
 
-                    Hunter foundHunter;
+                    Management.Hunter foundHunter;
                     if (Profile.checkIfHunterNearbyAndInSight(Profile._movementPoints + 1 + Profile._attackReach + 2, out foundHunter))
                         if (GameManager.BattleManager.BehaviourActions.ApproachAndAttack(this.FieldPosition.GridPosition, this, false))
                         {
@@ -150,7 +149,7 @@ namespace Selnotor.Ghostcontrol.GameMechanics
                     }
                 }
                 
-                Hunter foundHunter;
+                Management.Hunter foundHunter;
                 if(!hasTriggered)
                     if (Profile.checkIfHunterNearbyAndInSight(Profile._movementPoints + 1 + Profile._attackReach + 2, out foundHunter))
                         if (GameManager.BattleManager.BehaviourActions.ApproachAndAttack(this.FieldPosition.GridPosition, this, false))
@@ -189,7 +188,7 @@ namespace Selnotor.Ghostcontrol.GameMechanics
             GameManager.BattleManager.BehaviourActions.RandomMove(this.FieldPosition.GridPosition, this);
         }
 
-        public override void Attack(Hunter hunter, bool specialAttack = false)
+        public override void Attack(Management.Hunter hunter, bool specialAttack = false)
         {
             if (!Profile.hasAttacked)
             {

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Garvetra.Unite;
 using Garvetra.Pathfinding;
 using Selnotor.Ghostcontrol.Entities;
 using Selnotor.Ghostcontrol.Interface;
@@ -56,7 +55,7 @@ namespace Selnotor.Ghostcontrol.GameMechanics
             GameManager.BattleManager.BehaviourActions.RandomMove(this.FieldPosition.GridPosition, this);
         }
 
-        public override void Attack(Hunter hunter, bool specialAttack = false)
+        public override void Attack(Management.Hunter hunter, bool specialAttack = false)
         {
             if (!Profile.hasAttacked)
             {

@@ -5,6 +5,8 @@ namespace Selnotor.Ghostcontrol.Entities
 {
     public class SpecialGround : MonoBehaviour
     {
+        public enum GroundType { None, electrified }
+
         public GroundType Ground; 
     }
 }

@@ -927,7 +927,7 @@ namespace Selnotor.Ghostcontrol.Management
         /**
          * @return true if another (visible) entity is blocking the selected field (living hunter or sighted ghost)
          */
-        public bool FieldOccuppied(Vector2i pos, bool ignoreHunter, bool ignoreGhosts)
+        public bool FieldOccuppied(Vector2i pos, bool ignoreHunter = false, bool ignoreGhosts = false)
         {
             var nonEmptyFields = new List<Vector2i>();
             if (!ignoreHunter)

@@ -229,7 +229,7 @@ namespace Selnotor.Ghostcontrol.Interface
 			return tooltip;
 		}
 
-		public static string GetHunterToolTip(Hunter referencedHunter)
+		public static string GetHunterToolTip(Management.Hunter referencedHunter)
 		{
 			var isInMarket =
 				GameManager.Market.Contents.Any(h => ((HunterItem)h.Value).ReferencedHunter == referencedHunter);

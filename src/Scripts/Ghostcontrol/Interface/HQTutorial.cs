@@ -1,5 +1,4 @@
 using Selnotor.Ghostcontrol.Entities;
-using Selnotor.Ghostcontrol.Enums;
 using Selnotor.Ghostcontrol.GameMechanics;
 using Selnotor.Ghostcontrol.Management;
 using Selnotor.Ghostcontrol.Inventory;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Selnotor.Ghostcontrol.Enums;
 using Selnotor.Ghostcontrol.GameMechanics;
 using Garvetra.Helper;
 using UnityEngine;

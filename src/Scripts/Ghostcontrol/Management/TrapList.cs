@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Selnotor.Ghostcontrol.Entities;
-using Selnotor.Ghostcontrol.Enums;
 using Selnotor.Ghostcontrol.GameMechanics;
 using Garvetra.Helper;
 using UnityEngine;

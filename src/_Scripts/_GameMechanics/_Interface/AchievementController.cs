@@ -126,7 +126,7 @@ namespace Selnotor.Ghostcontrol.Interface
         {
             GameManager.Statistics.HiredHunter++;
 
-            var hunters = new List<Hunter>();
+            var hunters = new List<Management.Hunter>();
             foreach (var entry in GameManager.CarSeats.Contents.Where(entry => entry.Value != null))
             {
                 var item = entry.Value as HunterItem;

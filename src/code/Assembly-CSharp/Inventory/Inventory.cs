@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Selnotor.Ghostcontrol.GameMechanics;
-using Selnotor.Ghostcontrol.GUI;
 using Selnotor.Ghostcontrol.Interface;
 
 namespace Selnotor.Ghostcontrol.Inventory {
@@ -11,7 +10,7 @@ namespace Selnotor.Ghostcontrol.Inventory {
         public Dictionary<int, BasicItem> Contents;
         public int Slots;
         public InventoryType Type;
-        public Hunter hunter;
+        public Management.Hunter hunter;
 
         public readonly HashSet<OtherItem.ItemType> UniqueLimits = new HashSet<OtherItem.ItemType>();
 

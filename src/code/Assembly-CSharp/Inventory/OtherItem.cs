@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Selnotor.Ghostcontrol.Management;
+using Selnotor.Ghostcontrol.Interface;
 using SimpleSQL;
 using Garvetra.Helper;
 

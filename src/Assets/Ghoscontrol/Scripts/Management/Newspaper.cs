@@ -167,7 +167,7 @@ public class Newspaper
         return true;
     }
 
-    public void OpenNews(bool silent)
+    public void OpenNews(bool silent = true)
     {
         if (CurrentEntryIndex >= PublishedNews.Count)
             return;

@@ -1,9 +1,6 @@
 using UnityEngine;
-using AssemblyCSharp;
 using Selnotor.Ghostcontrol;
-using Selnotor.Ghostcontrol.Location;
 using Garvetra.Helper;
-using Selnotor.Ghostcontrol.Location.Traps;
 
 namespace Selnotor.Ghostcontrol.Management {
 

@@ -224,7 +224,7 @@ namespace Selnotor.Ghostcontrol.GameMechanics
 
                     if (spg != null)
                     {
-                        if (spg.Ground == SpecialGroundTypes.TypeA)
+                        if (spg.Ground == SpecialGround.GroundType.electrified)
                             GameManager.BattleManager.Abilities.Stun(selectedhunter.Position.data.GridPosition, 1, currentGhost);
                     }
                 }
@@ -491,7 +491,7 @@ namespace Selnotor.Ghostcontrol.GameMechanics
                         {
                             if (!GameManager.Statistics.AchievementTrain)
                             {
-                                if (spg.Ground == SpecialGroundTypes.TypeA)
+                                if (spg.Ground == SpecialGround.GroundType.electrified)
                                     GameManager.AchievementController.AchievementTrain();
 
 
@@ -619,7 +619,7 @@ namespace Selnotor.Ghostcontrol.GameMechanics
 
                     if (spg != null)
                     {
-                        if (spg.Ground == SpecialGroundTypes.TypeA)
+                        if (spg.Ground == SpecialGround.GroundType.electrified)
                             GameManager.BattleManager.Abilities.Stun(selectedhunter.Position.data.GridPosition, 1, currentGhost);
                     }
 

@@ -8,7 +8,6 @@ using Garvetra.Core;
 using Garvetra.Pathfinding.Core;
 using Garvetra.Helper;
 using Garvetra.DataStructures;
-using Garvetra.Pathfinding.Core.Algorithms;
 
 namespace Selnotor.Ghostcontrol.GameMechanics
 {
@@ -69,7 +68,7 @@ namespace Selnotor.Ghostcontrol.GameMechanics
 		/// </summary>
 		/// <param name="hunter">The hunter he wants to attack</param>
 		/// <param name="specialAttack">if uses normal or aoe attack</param>
-		public virtual void Attack(Hunter hunter, bool specialAttack = false)
+		public virtual void Attack(Management.Hunter hunter, bool specialAttack = false)
 		{
 			Profile.hasAttackedLastRound = true;
 			Profile.ConsumeAP();

@@ -5,15 +5,11 @@ using System.Linq;
 using UnityEngine;
 
 using Garvetra.Pathfinding.Core;
-using Garvetra.Pathfinding.Core.Collections;
 using Garvetra.Helper;
 using Selnotor.Ghostcontrol.Management;
 using Selnotor.Ghostcontrol.Entities;
 using Selnotor.Ghostcontrol;
 using Selnotor.Ghostcontrol.GameMechanics;
-using Selnotor.Ghostcontrol.GameMechanics.Paths;
-using Selnotor.Ghostcontrol.IO.Configuration;
-using Miletro;
 
 namespace Selnotor.Ghostcontrol.GameMechanics
 {
@@ -84,7 +80,7 @@ namespace Selnotor.Ghostcontrol.GameMechanics
 					}
 				}
 
-				Hunter hunterNearTrap = null;
+				Management.Hunter hunterNearTrap = null;
 				if (!Profile.blockFleeing && !actionDone && Profile.checkIfHunterNearbyAndInSight(Profile._movementPoints + 1 + Profile._attackReach + 2, out hunterNearTrap))
 				{
 					if (GameManager.BattleManager.BehaviourActions.Flee(hunterNearTrap.Position.data.GridPosition, this))
@@ -142,7 +138,7 @@ namespace Selnotor.Ghostcontrol.GameMechanics
 					}
 				}
 
-				Hunter hunterNearTrap = null;
+				Management.Hunter hunterNearTrap = null;
 				if (!actionDone && Profile.checkIfHunterNearbyAndInSight(Profile._movementPoints + 1 + Profile._attackReach + 2, out hunterNearTrap))
 				{
 					if (GameManager.BattleManager.BehaviourActions.ApproachAndAttack(FieldPosition.GridPosition, this))
@@ -175,7 +171,7 @@ namespace Selnotor.Ghostcontrol.GameMechanics
             GameManager.BattleManager.BehaviourActions.RandomMove(FieldPosition.GridPosition, this);
 		}
 
-		public override void Attack(Hunter hunter, bool specialAttack = false)
+		public override void Attack(Management.Hunter hunter, bool specialAttack = false)
 		{
 			if (!Profile.hasAttacked) 
 			{

@@ -4,14 +4,10 @@ using System.Linq;
 using UnityEngine;
 
 using Garvetra.Pathfinding.Core;
-using Garvetra.Pathfinding.Core.Collections;
 using Garvetra.Helper;
 using Selnotor.Ghostcontrol.Entities;
 using Selnotor.Ghostcontrol.GameMechanics;
-using Selnotor.Ghostcontrol.GameMechanics.Paths;
-using Selnotor.Ghostcontrol.IO.Configuration;
 using Selnotor.Ghostcontrol.Management;
-using Miletro;
 
 namespace Selnotor.Ghostcontrol.GameMechanics
 {
@@ -49,7 +45,7 @@ namespace Selnotor.Ghostcontrol.GameMechanics
                 }
             }
 
-            this.GameManager.BattleManager.BehaviourActions.randomTeleport(this);
+            GameManager.BattleManager.BehaviourActions.randomTeleport(this);
 
 	        if (GameManager.GameTimeSimulator.IsNighttime)
 	        {
@@ -69,7 +65,7 @@ namespace Selnotor.Ghostcontrol.GameMechanics
 
 	        Vertex<VertexData> ghostV;
 	        GameManager.Pathfinding.FieldPositionToVertex(FieldPosition.GridPosition, out ghostV);
-	        foreach (var h in this.GameManager.BattleManager.Hunters)
+	        foreach (var h in GameManager.BattleManager.Hunters)
 	        {
 		        if(h.Profile.isDead)
 			        continue;
@@ -85,12 +81,12 @@ namespace Selnotor.Ghostcontrol.GameMechanics
 				        Profile.Discovered = true;
 				        OnDiscovered();
 			        }
-			        this.gameObject.renderer.enabled = true;
+			        this.GameObject.renderer.enabled = true;
 					Profile.IsSighted = true;
 
-			        this.GameManager.BattleManager.SelectHunter(h.Index, false, true);
+			        GameManager.BattleManager.SelectHunter(h.Index, false, true);
 
-			        string pani = StringEx.FormatEx("l:SCTPanik", GameManager.DefaultResources);
+			        string pani = Strings.FormatEx("l:SCTPanik", GameManager.DefaultResources);
 			        GameManager.ScrollingCombatText.HUDTextTransformed(String.Format("{0}", pani),
 				        GameManager.BattleManager.CurrentHunter.Gameobject.transform.position, Color.red, "hunter", 1f);
 			        GameManager.BattleManager.CurrentHunter.Profile.lastDamageTaken = 100;
@@ -102,12 +98,12 @@ namespace Selnotor.Ghostcontrol.GameMechanics
 			Profile.PlayDirectedAnimation(true);
 	        if (!hunterOnField)
 	        {
-		        this.gameObject.renderer.enabled = false;
+		        this.GameObject.renderer.enabled = false;
 				Profile.IsSighted = false;
 	        }
         }
 
-		public override void Attack(Hunter hunter, bool specialAttack = false)
+		public override void Attack(Management.Hunter hunter, bool specialAttack = false)
 		{
 			if (!Profile.hasAttacked)
 			{

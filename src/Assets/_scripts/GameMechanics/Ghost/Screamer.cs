@@ -5,15 +5,11 @@ using System.Linq;
 using UnityEngine;
 
 using Garvetra.Pathfinding.Core;
-using Garvetra.Pathfinding.Core.Collections;
 using Garvetra.Helper;
 using Selnotor.Ghostcontrol.Management;
 using Selnotor.Ghostcontrol.Entities;
 using Selnotor.Ghostcontrol;
 using Selnotor.Ghostcontrol.GameMechanics;
-using Selnotor.Ghostcontrol.GameMechanics.Paths;
-using Selnotor.Ghostcontrol.IO.Configuration;
-using Miletro;
 
 namespace Selnotor.Ghostcontrol.GameMechanics
 {
@@ -92,7 +88,7 @@ namespace Selnotor.Ghostcontrol.GameMechanics
 					}
 				}
 
-				Hunter hunterNearTrap = null;
+				Management.Hunter hunterNearTrap = null;
 				if (!actionDone && Profile.checkIfHunterNearbyAndInSight(Profile._movementPoints + 1 + Profile._attackReach + 2,  out hunterNearTrap))
 				{
 					if (GameManager.BattleManager.BehaviourActions.ApproachAndAttack(FieldPosition.GridPosition, this))
@@ -143,7 +139,7 @@ namespace Selnotor.Ghostcontrol.GameMechanics
 				
 				if (Profile.CurrentAPs == 2 || !Profile.blockFleeing)
 				{
-   					Hunter hunterNearTrap = null;
+   					Management.Hunter hunterNearTrap = null;
    					if (Profile.checkIfHunterNearbyAndInSight(Profile._movementPoints + 1 + Profile._attackReach + 2, out hunterNearTrap))
    					{
 				            if (actionDone && Profile.CurrentAPs == 2)
@@ -189,7 +185,7 @@ namespace Selnotor.Ghostcontrol.GameMechanics
             GameManager.BattleManager.BehaviourActions.RandomMove(FieldPosition.GridPosition, this);
 		}
 
-		public override void Attack(Hunter hunter, bool specialAttack = false)
+		public override void Attack(Management.Hunter hunter, bool specialAttack = false)
 		{
 			if (!Profile.hasAttacked) 
 			{

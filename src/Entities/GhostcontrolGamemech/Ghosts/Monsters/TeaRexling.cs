@@ -23,7 +23,7 @@ namespace Selnotor.Ghostcontrol.GameMechanics
             Debug.Log ("FEHLER - trexling bewegt sich! Oo");
         }
 
-        public override void Attack (Hunter hunter, bool specialAttack = false)
+        public override void Attack (Management.Hunter hunter, bool specialAttack = false)
         {
 
         }

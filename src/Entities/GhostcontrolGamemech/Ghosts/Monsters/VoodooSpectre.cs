@@ -85,7 +85,7 @@ namespace Selnotor.Ghostcontrol.GameMechanics
 
             /* jäger nach beiden prinzipien nahe bei spawn (wird getriggert wenn ich sehen kann und sehr nahe bin */
 
-            Hunter hunter;
+            Management.Hunter hunter;
 
             if (Profile.checkIfHunterNearbyAndInSight(Profile._movementPoints + 1 + Profile._attackReach + 2, out hunter, false, false) && !hasAlreadyTriedAttacking) {
                 if (GameManager.BattleManager.BehaviourActions.ApproachAndAttack (FieldPosition.GridPosition, this, false)) {
@@ -117,7 +117,7 @@ namespace Selnotor.Ghostcontrol.GameMechanics
             GameManager.BattleManager.BehaviourActions.RandomMove (FieldPosition.GridPosition, this);
         }
 
-        public override void Attack (Hunter hunter, bool specialAttack = false)
+        public override void Attack (Management.Hunter hunter, bool specialAttack = false)
         {
             if (!Profile.hasAttacked) {
                 GameManager.SoundManager.PlayRandom2DSound (GameManager.SoundManager.SpectreAttack, ref GameManager.SoundManager.PreloadedAttack, uuid, SoundGroup.Effects);

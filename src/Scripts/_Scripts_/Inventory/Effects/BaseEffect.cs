@@ -3,6 +3,7 @@ using Selnotor.Ghostcontrol.GameMechanics;
 using Selnotor.Ghostcontrol.Management;
 using Garvetra.Helper;
 using UnityEngine;
+using Hunter = Selnotor.Ghostcontrol.Management.Hunter;
 
 namespace Selnotor.Ghostcontrol.Interface
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Selnotor.Ghostcontrol;
 using Selnotor.Ghostcontrol.Entities;
 using Selnotor.Ghostcontrol.Management;
-using Selnotor.UI.Helper;
 using Garvetra.Helper;
 using Garvetra.Pathfinding.Core;
 using UnityEngine;
@@ -64,7 +63,7 @@ namespace Selnotor.Ghostcontrol.GameMechanics
 						}
 						flag = true;
 					}
-					Hunter hunter;
+					Management.Hunter hunter;
 					if (!Profile.blockFleeing && !flag && Profile.checkIfHunterNearbyAndInSight(Profile._movementPoints + 1 + Profile._attackReach + 2, out hunter, false, false) && GameManager.BattleManager.BehaviourActions.Flee(hunter.Position.data.GridPosition, this))
 					{
 						this.Profile.hasAttackedLastRound = false;
@@ -105,7 +104,7 @@ namespace Selnotor.Ghostcontrol.GameMechanics
 						}
 						flag = true;
 					}
-					Hunter hunter2;
+					Management.Hunter hunter2;
 					if (!flag && Profile.checkIfHunterNearbyAndInSight(Profile._movementPoints + 1 + Profile._attackReach + 2, out hunter2, false, false) && GameManager.BattleManager.BehaviourActions.ApproachAndAttack(this.FieldPosition.GridPosition, this, false))
 					{
 						return;
@@ -130,7 +129,7 @@ namespace Selnotor.Ghostcontrol.GameMechanics
 			}
 		}
 
-		public override void Attack(Hunter hunter, bool specialAttack = false)
+		public override void Attack(Management.Hunter hunter, bool specialAttack = false)
 		{
 			if (!Profile.hasAttacked)
 			{

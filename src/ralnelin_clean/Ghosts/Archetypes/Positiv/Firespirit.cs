@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Selnotor.Ghostcontrol;
 using Selnotor.Ghostcontrol.Entities;
 using Selnotor.Ghostcontrol.Management;
-using Selnotor.UI.Helper;
 using Garvetra.Helper;
 using UnityEngine;
 
@@ -48,7 +47,7 @@ namespace Selnotor.Ghostcontrol.GameMechanics
 			}
 		}
 
-		public override void Attack(Hunter hunter, bool specialAttack = false)
+		public override void Attack(Management.Hunter hunter, bool specialAttack = false)
 		{
 			if (!Profile.hasAttacked)
 			{

@@ -215,7 +215,7 @@ namespace Selnotor.Ghostcontrol.GameMechanics
                                     {
                                         var teamTraps = new List<Trap>();
                                         var teamtrapsWithFreeSlots = new List<Trap>();
-                                        foreach (Hunter hunter in GameManager.BattleManager.Hunters)
+                                        foreach (Management.Hunter hunter in GameManager.BattleManager.Hunters)
                                         {
                                             teamTraps.AddRange(hunter.Profile.Inventory.Contents.Where(kv => kv.Value is Trap).Select(kv => kv.Value).Cast<Trap>());
 

@@ -664,7 +664,7 @@ namespace Selnotor.Ghostcontrol.Management
                 {
                     h.Profile.isPanicking = false;
                     h.Position.data.BlockedByHunter.Add(h.Index);
-                    h.hunter.SetCorrectIdleAnimation(Hunter.BattleStance.Idle);
+                    h.hunter.SetCorrectIdleAnimation(GameMechanics.Hunter.BattleStance.Idle);
                     h.Profile.LevelUps = 0;
                     h.Profile.StrengthUps = 0;
                     h.Profile.ConstitutionUps = 0;
@@ -738,7 +738,7 @@ namespace Selnotor.Ghostcontrol.Management
             foreach (var h in GameManager.BattleManager.Hunters)
             {
                 h.Position.data.BlockedByHunter.Add(h.Index);
-                h.hunter.SetCorrectIdleAnimation(Hunter.BattleStance.Idle);
+                h.hunter.SetCorrectIdleAnimation(GameMechanics.Hunter.BattleStance.Idle);
                 h.hunter.PlayDirectedAnimation();
             }
 
@@ -771,7 +771,7 @@ namespace Selnotor.Ghostcontrol.Management
         public static List<string> GetAllSettings()
         {
             SimpleDataTable result =
-                GameManager.GameDb.QueryGeneric("SELECT Name FROM LevelSettings WHERE Name <> \"HQ\" AND Name <> \"Boss\"");
+                GameManager.GameDb.QueryGeneric("SELECT Name FROM LevelSettings WHERE Name <> 'HQ' AND Name <> 'Boss'");
 
             return result.rows.Select(row => DatabaseHelper.Get<string>(row, "Name")).ToList();
         }

@@ -12,15 +12,11 @@ namespace Selnotor.Ghostcontrol.GameMechanics
 
     using Entities;
 
-    using Extensions;
-
     using Management;
 
     using Garvetra.Pathfinding.Core;
 
     using Garvetra.Helper;
-
-    using UI;
 
     using UnityEngine;
 
@@ -63,7 +59,7 @@ namespace Selnotor.Ghostcontrol.GameMechanics
 
             if (Profile.CurrentAPs == 2)
             {
-                Hunter theHunter;
+                Management.Hunter theHunter;
 
                 if (Profile.checkIfHunterNearbyAndInSight(Profile._attackReach + 2, out theHunter)
                     && GameManager.BattleManager.BehaviourActions.ApproachAndAttack(FieldPosition.GridPosition, this))
@@ -76,7 +72,7 @@ namespace Selnotor.Ghostcontrol.GameMechanics
             }
             else if (Profile.CurrentAPs == 1)
             {
-                Hunter theHunter;
+                Management.Hunter theHunter;
 
                 if (!Profile.hasAttacked
                     && Profile.checkIfHunterNearbyAndInSight(Profile._attackReach + 2, out theHunter)
@@ -98,7 +94,7 @@ namespace Selnotor.Ghostcontrol.GameMechanics
         {
             if (Profile.wasHit)
             {
-                Hunter hunter = GameManager.BattleManager.Hunters[Profile.wasHitByHunterIndex];
+                Management.Hunter hunter = GameManager.BattleManager.Hunters[Profile.wasHitByHunterIndex];
                 if (!hunter.Profile.isDead && !hunter.Profile.isPanicking)
                 {
                     bool dontPathToHim = false;
@@ -150,7 +146,7 @@ namespace Selnotor.Ghostcontrol.GameMechanics
                 }
             }
 
-            Hunter nearbyHunter;
+            Management.Hunter nearbyHunter;
             if (Profile.checkIfHunterNearbyAndInSight(99999, out nearbyHunter))
             {
                 Vertex<VertexData> currVertex = GameManager.Pathfinding.Graph
@@ -202,7 +198,7 @@ namespace Selnotor.Ghostcontrol.GameMechanics
             return false;
         }
 
-        public override void Attack(Hunter hunter, bool specialAttack = false)
+        public override void Attack(Management.Hunter hunter, bool specialAttack = false)
         {
                 if (!Profile.hasAttacked) Profile.hasAttacked = true;
 

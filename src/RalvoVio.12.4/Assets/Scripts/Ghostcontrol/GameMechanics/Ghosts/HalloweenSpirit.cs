@@ -75,7 +75,7 @@ namespace Selnotor.Ghostcontrol.GameMechanics
             GameManager.BattleManager.BehaviourActions.RandomMove(FieldPosition.GridPosition, this);
         }
 
-        public override void Attack(Hunter hunter, bool specialAttack = false)
+        public override void Attack(Management.Hunter hunter, bool specialAttack = false)
         {
             if (!Profile.hasAttacked)
             {

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+namespace Selnotor.Ghostcontrol.Management
+{
+	[System.Serializable]
+	public class FuelBarFrame {
+		public GameObject Main;
+		public UISlider FuelBar;
+	}
+}

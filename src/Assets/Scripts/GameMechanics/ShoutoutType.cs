@@ -1,0 +1,40 @@
+namespace Selnotor.Ghostcontrol.GameMechanics
+{
+    /**
+     * Situations a hunter shouts out in. The names are the Condition keys of the Shoutouts tables.
+     */
+    public enum ShoutoutType
+    {
+        Random,
+        Entering_the_scene,
+        Nacht,
+        Kinderzimmer,
+        Friedhof,
+        Halloween,
+        Discovered,
+        Discovered_Ghost,
+        Geist_geht_ausser_Sicht,
+        Viele_Geister,
+        Shooting,
+        Schuss_verfehlt,
+        Getroffen,
+        Falle_platziert,
+        Falle_ausgeloest,
+        Falle_verfehlt,
+        Geist_gefangen,
+        Sensor,
+        Low_Sanity,
+        Hit_Sanity_below70,
+        Hit_Sanity_above70,
+        High_Damage,
+        Schaden_am_Haus,
+        Job_Done,
+        Poltergeist,
+        Slimeball,
+        Pest_Slimeball,
+        Pest_Pestling,
+        Swarm_Swarmling,
+        Lich_Ghoul,
+        Lich_Ghoul_Fluent_App
+    }
+}

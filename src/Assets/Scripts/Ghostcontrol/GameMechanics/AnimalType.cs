@@ -1,0 +1,8 @@
+namespace Selnotor.Ghostcontrol.GameMechanics
+{
+	public enum AnimalType
+	{
+		Cat,
+		Dog
+	}
+}

@@ -1,0 +1,7 @@
+namespace Garvetra.Core
+{
+	/// <summary>
+	/// Tells that something happened.
+	/// </summary>
+	public delegate void NotifyEvent();
+}

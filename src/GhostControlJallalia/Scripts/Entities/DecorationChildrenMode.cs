@@ -1,0 +1,9 @@
+/// <summary>
+/// How many of its children a VariableDecoration shows
+/// </summary>
+public enum DecorationChildrenMode
+{
+    One,
+    Some,
+    All
+}

@@ -1,0 +1,13 @@
+// Stands in for NGUI's UILabel: a text widget that keeps its text.
+using UnityEngine;
+
+public class UILabel : UIWidget
+{
+	[SerializeField] string mText = "";
+
+	public string text
+	{
+		get { return mText; }
+		set { mText = value ?? ""; }
+	}
+}

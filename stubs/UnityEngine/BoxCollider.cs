@@ -1,0 +1,7 @@
+// Stands in for the Unity engine: UnityEngine.BoxCollider (the stand-in's Collider is already a box).
+namespace UnityEngine
+{
+	public class BoxCollider : Collider
+	{
+	}
+}

@@ -1,0 +1,133 @@
+// Stands in for the Unity engine: UnityEngine.Component, the base of everything attached to a GameObject.
+using System;
+
+namespace UnityEngine
+{
+	public class Component : Object
+	{
+		internal GameObject gameObjectValue;
+
+		public GameObject gameObject
+		{
+			get
+			{
+				if (m_Destroyed)
+					throw new MissingReferenceException("The object of type '" + GetType().Name + "' has been destroyed but you are still trying to access it.");
+				return gameObjectValue;
+			}
+		}
+
+		public Transform transform
+		{
+			get { return gameObject == null ? null : gameObjectValue.transform; }
+		}
+
+		public override string name
+		{
+			get { return gameObjectValue == null ? base.name : gameObjectValue.name; }
+			set
+			{
+				if (gameObjectValue == null)
+					base.name = value;
+				else
+					gameObjectValue.name = value;
+			}
+		}
+
+		public string tag
+		{
+			get { return gameObject.tag; }
+			set { gameObject.tag = value; }
+		}
+
+		public Renderer renderer
+		{
+			get { return GetComponent<Renderer>(); }
+		}
+
+		public AudioSource audio
+		{
+			get { return GetComponent<AudioSource>(); }
+		}
+
+		public Collider collider
+		{
+			get { return GetComponent<Collider>(); }
+		}
+
+		public T GetComponent<T>()
+		{
+			return gameObject.GetComponent<T>();
+		}
+
+		public Component GetComponent(Type type)
+		{
+			return gameObject.GetComponent(type);
+		}
+
+		public Component GetComponent(string type)
+		{
+			return gameObject.GetComponent(type);
+		}
+
+		public T[] GetComponents<T>()
+		{
+			return gameObject.GetComponents<T>();
+		}
+
+		public T GetComponentInChildren<T>()
+		{
+			return gameObject.GetComponentInChildren<T>();
+		}
+
+		public T[] GetComponentsInChildren<T>()
+		{
+			return gameObject.GetComponentsInChildren<T>(false);
+		}
+
+		public T[] GetComponentsInChildren<T>(bool includeInactive)
+		{
+			return gameObject.GetComponentsInChildren<T>(includeInactive);
+		}
+
+		public void SendMessage(string methodName)
+		{
+			gameObject.SendMessage(methodName);
+		}
+
+		public void SendMessage(string methodName, object value)
+		{
+			gameObject.SendMessage(methodName, value);
+		}
+
+		public void SendMessage(string methodName, SendMessageOptions options)
+		{
+			gameObject.SendMessage(methodName, options);
+		}
+
+		public void SendMessage(string methodName, object value, SendMessageOptions options)
+		{
+			gameObject.SendMessage(methodName, value, options);
+		}
+
+		public void BroadcastMessage(string methodName)
+		{
+			gameObject.BroadcastMessage(methodName);
+		}
+
+		public void BroadcastMessage(string methodName, object parameter)
+		{
+			gameObject.BroadcastMessage(methodName, parameter);
+		}
+
+		public void BroadcastMessage(string methodName, SendMessageOptions options)
+		{
+			gameObject.BroadcastMessage(methodName, options);
+		}
+
+		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
+		{
+			gameObject.BroadcastMessage(methodName, parameter, options);
+		}
+	}
+}

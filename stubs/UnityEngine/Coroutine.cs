@@ -1,0 +1,26 @@
+// Stands in for the Unity engine: UnityEngine.Coroutine, a running coroutine (EngineLoop resumes it).
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public sealed class Coroutine : YieldInstruction
+	{
+		internal readonly MonoBehaviour owner;
+		internal readonly IEnumerator routine;
+		internal readonly string methodName;
+		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+		internal object wait;
+		internal float resumeAt;
+		internal int lastStep;
+		internal bool done;
+
+		internal Coroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+		{
+			this.owner = owner;
+			this.routine = routine;
+			this.methodName = methodName;
+			stack.Push(routine);
+		}
+	}
+}

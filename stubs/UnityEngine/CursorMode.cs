@@ -1,0 +1,9 @@
+// Stands in for the Unity engine: UnityEngine.CursorMode.
+namespace UnityEngine
+{
+	public enum CursorMode
+	{
+		Auto,
+		ForceSoftware
+	}
+}

@@ -1,0 +1,16 @@
+// Stands in for the Unity engine: UnityEngine.Gizmos, editor drawing (nothing is drawn).
+namespace UnityEngine
+{
+	public static class Gizmos
+	{
+		public static Color color { get; set; }
+
+		public static void DrawLine(Vector3 from, Vector3 to)
+		{
+		}
+
+		public static void DrawIcon(Vector3 center, string name)
+		{
+		}
+	}
+}

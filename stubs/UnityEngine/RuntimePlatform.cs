@@ -1,0 +1,12 @@
+// Stands in for the Unity engine: UnityEngine.RuntimePlatform.
+namespace UnityEngine
+{
+	public enum RuntimePlatform
+	{
+		OSXEditor = 0,
+		OSXPlayer = 1,
+		WindowsPlayer = 2,
+		WindowsEditor = 7,
+		LinuxPlayer = 13
+	}
+}
