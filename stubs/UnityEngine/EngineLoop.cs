@@ -326,11 +326,12 @@ namespace UnityEngine
 			Component component = obj as Component;
 			if (go != null)
 			{
-				Transform parent = go.transform.parentValue;
-				BeforeDestroy(go.transform);
-				MarkDestroyed(go.transform);
+				Transform transform = go.transform;
+				Transform parent = transform.parentValue;
+				BeforeDestroy(transform);
+				MarkDestroyed(transform);
 				if (parent != null)
-					parent.children.Remove(go.transform);
+					parent.children.Remove(transform);
 			}
 			else if (component is Transform)
 				Debug.LogError("Can't destroy Transform component of '" + component.name + "'. If you want to destroy the game object, please call 'Destroy' on the game object instead.");
