@@ -143,7 +143,7 @@ namespace UnityEngine
 				if (typeof(Component).IsAssignableFrom(require.m_Type0) && GetComponent(require.m_Type0) == null)
 					AddComponent(require.m_Type0);
 			}
-			Component c = (Component)Activator.CreateInstance(componentType, true);
+			Component c = (Component)CreateInstance(componentType);
 			EngineLoop.FillSerializedDefaults(c);
 			c.gameObjectValue = this;
 			components.Add(c);

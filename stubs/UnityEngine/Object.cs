@@ -143,7 +143,7 @@ namespace UnityEngine
 			{
 				if (c is Transform || c.m_Destroyed)
 					continue;
-				Component copy = (Component)Activator.CreateInstance(c.GetType(), true);
+				Component copy = (Component)CreateInstance(c.GetType());
 				Behaviour b = c as Behaviour;
 				if (b != null)
 					((Behaviour)copy).enabledValue = b.enabledValue;
@@ -230,10 +230,16 @@ namespace UnityEngine
 			}
 			if (t.IsValueType && t.Namespace == "UnityEngine")
 				return value;
-			object instance = t.IsValueType || HasDefaultConstructor(t) ? Activator.CreateInstance(t, true) : RuntimeHelpers.GetUninitializedObject(t);
+			object instance = t.IsValueType ? Activator.CreateInstance(t) : CreateInstance(t);
 			foreach (FieldInfo f in SerializedFields(t))
 				f.SetValue(instance, CopyValue(f.GetValue(value), map, depth + 1));
 			return instance;
+		}
+
+		// As Unity, a script without a parameterless constructor is still created.
+		internal static object CreateInstance(Type t)
+		{
+			return HasDefaultConstructor(t) ? Activator.CreateInstance(t, true) : RuntimeHelpers.GetUninitializedObject(t);
 		}
 
 		static bool HasDefaultConstructor(Type t)

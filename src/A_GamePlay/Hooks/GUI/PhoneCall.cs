@@ -22,7 +22,7 @@ namespace Selnotor.Ghostcontrol.Management
 			button.gameObject.SetActive(answer.Active);
 			if (!answer.Active)
 				return;
-			button.GetComponentInChildren<UILabel>().text = answer.Text;
+			button.GetComponentsInChildren<UILabel>(true)[0].text = answer.Text;
 			button.Action = answer.Action;
 			button.LevelSetting = answer.LevelSetting;
 			button.Lifetime = answer.Lifetime;

@@ -1,0 +1,25 @@
+using UnityEngine;
+
+using Selnotor.Ghostcontrol.Management;
+
+namespace Selnotor.Ghostcontrol.Interface
+{
+    // a city button of the city selection: the company starts there, then the player creates the team leader
+    public class SelectCity : MonoBehaviour
+    {
+        public GameManager.City City;
+
+        private void OnClick()
+        {
+            if (GameManager.CurrentCity != City)
+            {
+                GameManager.CurrentCity = City;
+                GameManager.CitySpecifics.CurrentLanguage = City.ToString();
+                GameManager.CurrentTeamPositionOnMap = GameManager.MarkerManager.GetMarker().HQs[GameManager.CurrentHQID];
+                GameManager.CityPathfinding.Build();
+            }
+            GameManager.GuiReference.CitySelection.Hide();
+            GameManager.GuiReference.HunterSelection.Show();
+        }
+    }
+}

@@ -1,0 +1,41 @@
+using System.IO;
+using Ghostcontrol.Host;
+using Xunit;
+
+// The game's statics and the engine stand-in are one per process: the tests run one after the other.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Ghostcontrol.Tests
+{
+	// A fresh game started as the player starts it (the host's scene, a new savegame database), driven by the player's commands.
+	public class Game
+	{
+		readonly StringWriter output = new StringWriter();
+		readonly Commands commands;
+
+		public Game(int seed = 1)
+		{
+			string savegame = Path.Combine(Path.GetTempPath(), "ghostcontrol-test-" + System.Guid.NewGuid().ToString("N") + ".db");
+			new Scene(savegame) { Seed = seed }.Load();
+			commands = new Commands(output);
+		}
+
+		// Runs the commands and returns what they printed.
+		public string Run(params string[] lines)
+		{
+			int start = output.GetStringBuilder().Length;
+			foreach (string line in lines)
+				commands.Run(line);
+			return output.ToString().Substring(start);
+		}
+
+		// A new game in London with the first portrait as leader, on the city map.
+		public static Game NewGame(int seed = 1)
+		{
+			var game = new Game(seed);
+			game.Run("click GUI/SplashScreen", "click GUI/CitySelection/London", "click GUI/HunterSelection/portrait1",
+				"click GUI/HunterSelection/Start", "frames 5");
+			return game;
+		}
+	}
+}
