@@ -68,6 +68,8 @@ namespace Ghostcontrol.Host
 				if (field.GetValue(prefabs) == null)
 					field.SetValue(prefabs, Scene.Prefab(field.Name, typeof(tk2dSprite), typeof(tk2dSpriteAnimator), typeof(MeshRenderer)));
 			}
+			// a trap that catches a ghost plays its catch on its first child
+			Scene.Child(prefabs.GenericTrap, "Catch", typeof(tk2dSprite), typeof(tk2dSpriteAnimator), typeof(MeshRenderer));
 		}
 
 		static GameObject TeamSlot(string name)
@@ -100,6 +102,12 @@ namespace Ghostcontrol.Host
 			Inspector.Add<TooltipReference>(store.Icon.gameObject);
 			Inspector.Add<BoxCollider>(store.Icon.gameObject);
 			Inspector.Add<DragDropItem>(store.Icon.gameObject).IsShopItem = true;
+			// an item dropped on a row of the store is sold
+			Inspector.Add<DragDropContainer>(store.Icon.gameObject).useParent = true;
+			ItemSlotReference row = storeSlot.AddComponent<ItemSlotReference>();
+			row.Icon = store.Icon;
+			row.Background = store.Background;
+			row.TooltipReference = storeSlot.GetComponent<TooltipReference>();
 			gui.Stores.EquipmentStore.EquipStoreSlotPrefab = storeSlot;
 			gui.Stores.CarStore.ShopPrefab = Scene.Prefab("CarShopItem", typeof(CarShopItem));
 			Inspector.Add<CarShopAction>(gui.Stores.CarStore.ShopPrefab.GetComponent<CarShopItem>().Button);
@@ -114,12 +122,14 @@ namespace Ghostcontrol.Host
 			}
 		}
 
-		// An inventory slot: its background, and the icon of its item that the player points at, drags and right-clicks.
+		// An inventory slot: its background, and the icon of its item that the player points at, drags and right-clicks;
+		// both take a dragged item for the slot.
 		static GameObject Slot(string name)
 		{
 			GameObject slot = Scene.Prefab(name);
-			GameObject background = Scene.Child(slot, "Background", typeof(UISprite), typeof(ItemSlotAutoActive));
-			GameObject icon = Scene.Child(slot, "Icon", typeof(UISprite), typeof(BoxCollider), typeof(ItemSlotAutoActive), typeof(TooltipReference), typeof(DragDropItem));
+			GameObject background = Scene.Child(slot, "Background", typeof(UISprite), typeof(BoxCollider), typeof(ItemSlotAutoActive), typeof(DragDropContainer));
+			GameObject icon = Scene.Child(slot, "Icon", typeof(UISprite), typeof(BoxCollider), typeof(ItemSlotAutoActive), typeof(TooltipReference), typeof(DragDropItem), typeof(DragDropContainer));
+			background.GetComponent<DragDropContainer>().useParent = icon.GetComponent<DragDropContainer>().useParent = true;
 			ItemSlotReference reference;
 			try
 			{
@@ -153,7 +163,7 @@ namespace Ghostcontrol.Host
 		}
 
 		// The furniture of a headquarter, in the first room of its level: the storage the upgrades show, the tutorial's
-		// arrows, the desk (team), the car (equipment) and the safe (savegames) the player clicks.
+		// arrows, the desk (team), the car (equipment), the safe (savegames), the ecto tank and the gate the player clicks.
 		static void Headquarter(GameObject room)
 		{
 			GameObject hq = Scene.Child(room, "HQ", typeof(tk2dUIItem), typeof(HQTutorial));
@@ -166,8 +176,10 @@ namespace Ghostcontrol.Host
 				reference.StorageSets[i] = Scene.Child(hq, "StorageSet" + i, typeof(tk2dSprite));
 				reference.GhostStorageSets[i] = Scene.Child(hq, "GhostStorageSet" + i, typeof(tk2dSprite));
 			}
-			foreach (Type opener in new[] { typeof(OpenHQTeam), typeof(OpenHQEquipment), typeof(OpenSavegameDlg) })
-				Scene.Child(hq, opener == typeof(OpenHQTeam) ? "Desk" : opener == typeof(OpenHQEquipment) ? "Car" : "Safe", typeof(tk2dSprite), typeof(BoxCollider), typeof(tk2dUIItem), opener);
+			string[] names = { "Desk", "Car", "Safe", "EctoTank", "Gate" };
+			Type[] openers = { typeof(OpenHQTeam), typeof(OpenHQEquipment), typeof(OpenSavegameDlg), typeof(OpenEctotank), typeof(HQGate) };
+			for (int i = 0; i < names.Length; i++)
+				Scene.Child(hq, names[i], typeof(tk2dSprite), typeof(BoxCollider), typeof(tk2dUIItem), openers[i]);
 			hq.transform.Find("Safe").GetComponent<OpenSavegameDlg>().SaveMode = true;
 		}
 
@@ -207,6 +219,19 @@ namespace Ghostcontrol.Host
 					if (type >= Room.EntityType.WindowNorth)
 						field.AddComponent<Selnotor.Ghostcontrol.Entities.Window>().Direction = Sides[opening];
 				}
+			}
+			// a piece of furniture in the middle of the north wall, not in the way: its worth makes a mission's pay and damage
+			if (room.Pattern[room.Dimensions.X / 2, 0] == Room.EntityType.Floor)
+			{
+				GameObject place = floor.transform.Find("A" + (room.Dimensions.X / 2 + 1)).gameObject;
+				GameObject furniture = Scene.Child(prefab, "Furniture", typeof(tk2dSprite), typeof(Decoration), typeof(DecorationValue));
+				furniture.transform.localPosition = place.transform.localPosition;
+				furniture.GetComponent<Decoration>().BlockedFields = new GameObject[0];
+				DecorationValue value = furniture.GetComponent<DecorationValue>();
+				value.Fields = new[] { place };
+				value.ValueVeryEarly = 1000;
+				value.Lifepoints = 20;
+				value.DecoType = DecorationValue.DecorationType.Wood;
 			}
 			return prefab;
 		}

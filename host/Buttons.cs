@@ -100,6 +100,13 @@ namespace Ghostcontrol.Host
 			Inspector.Add<SubmitToConsole>(gui.Console.Input.gameObject);
 			Inspector.Add<TutorialButton>(gui.Tutorial.closeButton.gameObject);
 			Button<CloseCompletionWindow>(gui.CompletionWindow.Main, "Close");
+			Button<CloseObjective>(gui.Objective.Main, "Close");
+			Inspector.Add<AchievementPopup>(gui.Achievements.Main);
+			// the tooltips: money, car, hunters (team portraits, inventory windows)
+			Inspector.Add<FinanceTooltip>(gui.MainGui.Budget.Main);
+			Inspector.Add<ShowCarTooltip>(gui.HQ.EquipmentManagement.CarSprite.gameObject);
+			Inspector.Add<ShowCarTooltip>(gui.Stores.EquipmentStore.CarSprite.gameObject);
+			Inspector.Add<ShowHunterTooltip>(gui.HunterInventories.HunterInventoryPrefab.GetComponent<HunterInventoryGUIReference>().Portrait.gameObject);
 			Button<Selnotor.Ghostcontrol.Interface.PurchaseHQ>(gui.PurchaseHQ.Main, "Buy");
 			Button<HidePurchaseHQ>(gui.PurchaseHQ.Main, "Close");
 			SavegameSlot[] slots = { gui.SavegameDlg.Slot1, gui.SavegameDlg.Slot2, gui.SavegameDlg.Slot3 };
@@ -111,18 +118,28 @@ namespace Ghostcontrol.Host
 			}
 			Button<HideSavegames>(gui.SavegameDlg.Main, "Close");
 			Button<Selnotor.Ghostcontrol.Interface.BackToMenu>(gui.GameOver.Main, "BackToMenu");
-			Button<EnterSerialNumber>(gui.SerialNumber.Main, "Enter", b => b.input = Scene.Child(gui.SerialNumber.Main, "Input", typeof(UIInput)).GetComponent<UIInput>());
-			Button<PasteSerial>(gui.SerialNumber.Main, "Paste");
+			UIInput serial = Scene.Child(gui.SerialNumber.Main, "Input", typeof(UIInput)).GetComponent<UIInput>();
+			Scene.Child(gui.SerialNumber.Main, "Enter").AddComponent<EnterSerialNumber>().input = serial;
+			Scene.Child(gui.SerialNumber.Main, "Paste").AddComponent<PasteSerial>().input = serial;
 			Button<CloseSerialDlg>(gui.SerialNumber.Main, "Close");
 			Button<OpenSerialDlg>(gui.DemoEnded.Main, "EnterSerial");
 			Button<CloseDemoEnded>(gui.DemoEnded.Main, "Close");
 			Button<CloseTimeout>(gui.Timeout.Main, "Close");
 			Inspector.Add<CloseIntro>(gui.Intro.Main);
 			Inspector.Add<CloseCredits>(gui.Credits.Main);
+			Scene.Child(gui.Credits.Main, "Text", typeof(UILabel)).AddComponent<ScrollCredits>().Speed = 40;
 			Button<QuitApp>(gui.Quit.Main, "Yes");
 			Button<HideQuitDlg>(gui.Quit.Main, "No");
 			Button<BackToMenu>(gui.Quit.Main, "BackToMenu");
 			Inspector.Add<FillCarFuel>(gui.Stores.GasStation.FillButton.gameObject);
+			Inspector.Add<PayHospital>(gui.Hospital.Button.gameObject);
+			Button<CloseStore>(gui.Stores.EquipmentStore.Main, "Close", b => b.Store = MarkerStore.StoreType.EquipmentStore);
+			Button<CloseStore>(gui.Stores.CarStore.Main, "Close", b => b.Store = MarkerStore.StoreType.CarStore);
+			Button<CloseStore>(gui.Stores.GasStation.Main, "Close", b => b.Store = MarkerStore.StoreType.GasStation);
+			Button<CloseHQMenu>(gui.HQ.TeamManagement.Main, "Close", b => b.Closes = CloseHQMenu.Menu.Team);
+			Button<CloseHQMenu>(gui.HQ.EquipmentManagement.Main, "Close", b => b.Closes = CloseHQMenu.Menu.Equipment);
+			Button<CloseHQMenu>(gui.Ectotank.Main, "Close", b => b.Closes = CloseHQMenu.Menu.Ectotank);
+			Button<UpgradeGhostTank>(gui.Ectotank.UpgradeGroup, "Upgrade");
 
 			// the team and the battle
 			HunterGUI[] team = { gui.Team.Hunter1, gui.Team.Hunter2, gui.Team.Hunter3 };
@@ -130,6 +147,7 @@ namespace Ghostcontrol.Host
 			{
 				Inspector.Add<SelectHunterByPortrait>(team[i].Portrait.gameObject).HunterIndex = i;
 				Inspector.Add<OpenHunterBySlotInBattle>(team[i].MainPanel.gameObject).HunterIndex = i;
+				Inspector.Add<ShowHunterTooltip>(team[i].MainPanel.gameObject);
 			}
 			HuntingBar bar = gui.BattleGui.HuntingBar;
 			foreach (HuntingBar.Button button in Enum.GetValues(typeof(HuntingBar.Button)))

@@ -147,6 +147,8 @@ namespace Ghostcontrol.Host
 			Inspector.Add<tk2dCamera>(camera);
 			Inspector.Add<CenterCamera>(camera);
 			Inspector.Add<AudioSource>(camera);
+			// fades the walls in front of the field under the mouse (FieldSelector's tweens report to the camera)
+			Inspector.Add<SpriteAlphaUpdater>(camera);
 
 			GameObject manager = Root("Manager");
 			GameObject level = Root("Level");
@@ -282,7 +284,11 @@ namespace Ghostcontrol.Host
 				go.transform.localPosition = new Vector3(count % 6 * 100, 50 + count / 6 * 50, 0);
 				go.GetComponent<Junction>().Neighbours = new[] { crossings[count++ % 6] };
 				if (type != null)
+				{
 					Inspector.Add(go, type);
+					// the cursor over a place the team drives to
+					Inspector.Add<CustomCursor>(go).Cursor = CursorType.Stats;
+				}
 				return go;
 			};
 			m.HQs = new GameObject[3];
@@ -291,13 +297,17 @@ namespace Ghostcontrol.Host
 			{
 				m.HQs[i] = marker("HQ" + (i + 1), typeof(AutoToggleHQMarker));
 				m.HQs[i].GetComponent<AutoToggleHQMarker>().HQID = i;
+				m.HQs[i].AddComponent<MarkerHQ>();
 				m.PurchaseHQs[i] = marker("BuyHQ" + (i + 1), typeof(AutoToggleHQBuyMarker));
+				m.PurchaseHQs[i].AddComponent<OpenPurchaseHQ>();
 				m.PurchaseHQs[i].GetComponent<AutoToggleHQBuyMarker>().HQID = i;
 				m.PurchaseHQs[i].GetComponent<AutoToggleHQBuyMarker>().ActivatePhase = (GameManager.GamePhase)(i + 1);
 			}
-			m.EquipStores = new[] { marker("EquipStore", null) };
-			m.CarStores = new[] { marker("CarStore", null) };
-			m.GasStations = new[] { marker("GasStation", null) };
+			m.EquipStores = new[] { marker("EquipStore", typeof(MarkerStore)) };
+			m.CarStores = new[] { marker("CarStore", typeof(MarkerStore)) };
+			m.GasStations = new[] { marker("GasStation", typeof(MarkerStore)) };
+			m.CarStores[0].GetComponent<MarkerStore>().Store = MarkerStore.StoreType.CarStore;
+			m.GasStations[0].GetComponent<MarkerStore>().Store = MarkerStore.StoreType.GasStation;
 			m.Hospital = marker("Hospital", typeof(MarkerHospital));
 			// A ghost marker is hidden until a call or the story shows it, so the graph, built from the junctions shown at
 			// the start, doesn't hold it: it sits on a junction of its own name, which the route finds by that name.

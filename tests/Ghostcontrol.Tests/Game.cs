@@ -13,10 +13,13 @@ namespace Ghostcontrol.Tests
 		readonly StringWriter output = new StringWriter();
 		readonly Commands commands;
 
-		public Game(int seed = 1)
+		// The savegame database file; a new Game on the same file is the next start of the game.
+		public readonly string Savegame;
+
+		public Game(int seed = 1, string savegame = null)
 		{
-			string savegame = Path.Combine(Path.GetTempPath(), "ghostcontrol-test-" + System.Guid.NewGuid().ToString("N") + ".db");
-			new Scene(savegame) { Seed = seed }.Load();
+			Savegame = savegame ?? Path.Combine(Path.GetTempPath(), "ghostcontrol-test-" + System.Guid.NewGuid().ToString("N") + ".db");
+			new Scene(Savegame) { Seed = seed }.Load();
 			commands = new Commands(output);
 		}
 

@@ -95,6 +95,7 @@ namespace Selnotor.Ghostcontrol.Management
                 }
 
                 Hunter hunterData = hunters [i];
+                hunterData.Index = i;
 
                 if (i != 2) {
                     hunterData.Gameobject.renderer.enabled = false;

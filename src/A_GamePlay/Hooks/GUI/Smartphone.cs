@@ -25,7 +25,9 @@ namespace Selnotor.Ghostcontrol.Management
 
 		public void SwitchPage(SmartphonePage page, bool animate) {
 			if (page != _currentPage) {
-				_previousPage = _currentPage;
+				// a call goes back to the page under it, not to another call page
+				if (_currentPage == SmartphonePage.Home || _currentPage == SmartphonePage.News)
+					_previousPage = _currentPage;
 				_currentPage = page;
 			}
 			ShowOnly(page);
@@ -35,7 +37,7 @@ namespace Selnotor.Ghostcontrol.Management
 			GetPage(page).SetActive(false);
 		}
 
-		// back to the page that was open before the last switch (a call ends)
+		// back to the page that was open before the call (a call ends)
 		public void SwitchBack() {
 			_currentPage = _previousPage;
 			ShowOnly(_currentPage);

@@ -975,7 +975,8 @@ public class HunterProfile {
 	public void RemoveDebuffs() {
 		for (var i = Effects.Count - 1; i >= 0; i--) {
 			var current = Effects[ i ];
-			current.OnUnequip( Hunter );
+			if (current.RemoveableDebuff)
+				current.OnUnequip( Hunter );
 		}
 
 		Effects.RemoveAll( e => e.RemoveableDebuff );

@@ -364,6 +364,7 @@ namespace Selnotor.Ghostcontrol.Management
                     break;
                             
                 case 11:
+                    GameManager.RemoveState(GameManager.GameState.Waiting);
                     GameManager.GuiReference.Tutorial.ShowDirectly(GameManager.Localization.GetString("Tutorial10Header"), GameManager.Localization.GetString("Tutorial10").Replace("\\n", System.Environment.NewLine), true);
                     GameManager.BattleManager.CurrentAction = BattleManager.BattleAction.Select;
                     GameManager.BattleManager.UpdateAPCursor(true);
