@@ -34,12 +34,12 @@ namespace Ghostcontrol.Tests
 		{
 			var game = NightMission(1);
 			Vector2i door = GameManager.Level.GetRooms().SelectMany(room => room.GetRoomDoors().Keys).OrderBy(field => Steps(field, At(Leader))).First();
-			bool lit = RoomOf(door).Data.IsLit;
+			bool open = DoorAt(door).Open, lit = RoomOf(door).Data.IsLit;
 
 			game.Run("point " + Battle.Field(door.X, door.Y), "key Alpha4");
 			game.Click(door.X, door.Y);
 			Assert.Equal(door, At(Leader));
-			Assert.True(DoorAt(door).Open);
+			Assert.Equal(!open, DoorAt(door).Open);
 
 			game.Run("key Alpha5");
 			game.Click(door.X, door.Y);
