@@ -7,7 +7,7 @@ namespace Selnotor.Ghostcontrol.Management
    /// <summary>
    /// A mission marker on the city map: a click sends the team there, on arrival the battle starts in a level of its setting.
    /// </summary>
-   public class LoadLevel : MonoBehaviour
+   public class LoadLevel : Interface.MapMarker
    {
       //The level that is loaded when UseFixedID is set (the boss levels).
       public int LevelID;
@@ -18,14 +18,6 @@ namespace Selnotor.Ghostcontrol.Management
 
       //Hours until the ghost disappears; int.MaxValue stays.
       public int Lifetime;
-
-      private tk2dUIItem _uiItem;
-
-      private void Start()
-      {
-         _uiItem = GetComponent<tk2dUIItem>();
-         _uiItem.OnClickUIItem += Clicked;
-      }
 
       private void OnEnable()
       {
@@ -49,48 +41,8 @@ namespace Selnotor.Ghostcontrol.Management
             gameObject.SetActive(false);
       }
 
-      private void Clicked(tk2dUIItem clickedUIItem)
+      protected override void Arrived()
       {
-         if (GameManager.ContainsState(GameManager.GameState.BlockOtherMenues))
-         {
-            GameManager.ScrollingCombatText.HUDText(GameManager.Localization.GetString("SCTBlockedWindow"), Color.white, 0.5f);
-            return;
-         }
-
-         if (GameManager.ContainsState(GameManager.GameState.StoreOpened))
-            return;
-
-         if (GameManager.ContainsState(GameManager.GameState.PhoneCall))
-            return;
-
-         if (GameManager.ContainsState(GameManager.GameState.Driving))
-         {
-            GameManager.CityPathfinding.Abort(gameObject);
-            GameManager.CityPathfinding.OnArrive += OnArrive;
-            return;
-         }
-
-         GameManager.GameTime.Speed = GameTime.SimulationSpeed.Normal;
-
-         if (GameManager.CurrentTeamPositionOnMap != gameObject)
-         {
-            GameManager.CityPathfinding.OnArrive += OnArrive;
-            GameManager.CityPathfinding.StartRoute(gameObject);
-         }
-         else
-         {
-            OnArrive();
-         }
-      }
-
-      private void OnArrive()
-      {
-         GameManager.CityPathfinding.OnArrive -= OnArrive;
-
-         if (GameManager.CityPathfinding.Aborted)
-            return;
-
-         GameManager.CurrentTeamPositionOnMap = gameObject;
          GameManager.BattleManager.LastGhostMarker = gameObject;
          GameManager.AchievementController.AchievementEnvironment(LevelSetting);
          GameManager.BattleManager.CleanUp();
