@@ -166,9 +166,17 @@ namespace Ghostcontrol.Host
 		// arrows, the desk (team), the car (equipment), the safe (savegames), the ecto tank and the gate the player clicks.
 		static void Headquarter(GameObject room)
 		{
-			GameObject hq = Scene.Child(room, "HQ", typeof(tk2dUIItem), typeof(HQTutorial));
+			GameObject hq = Scene.Child(room, "HQ", typeof(tk2dUIItem));
 			hq.tag = "HQ";
 			HeadquarterReference reference = Inspector.Add<HeadquarterReference>(hq);
+			// the tutorial's arrows start hidden; the one shown steps the tutorial on when its tip is closed
+			foreach (GameObject arrow in new[] { reference.ArrowCar, reference.ArrowDesk, reference.ArrowGate, reference.ArrowSafe, reference.ArrowEctoTank })
+			{
+				Inspector.Add(arrow, typeof(tk2dSprite));
+				Inspector.Add(arrow, typeof(tk2dUIItem));
+				Inspector.Add(arrow, typeof(HQTutorial));
+				arrow.SetActive(false);
+			}
 			reference.StorageSets = new GameObject[5];
 			reference.GhostStorageSets = new GameObject[5];
 			for (int i = 0; i < 5; i++)

@@ -503,6 +503,7 @@ namespace Selnotor.Ghostcontrol.Management {
 
 		public static void SwitchHQ(int hqIndex) {
 			SceneManager.LoadScene(SceneManager.Scene.HQ);
+			HQBackgroundActivityManager.firstCall = true;
 			switch (hqIndex) {
 				case (int) HQ.London:
 				Level.LoadLevel(13);

@@ -45,6 +45,7 @@ namespace Ghostcontrol.Tests
 			var game = TeamOfTwo();
 			Transform selector = GameManager.GuiReference.Team.TeamSelector.transform;
 			Assert.Equal(0, GameManager.Selection.HunterIndex);
+			Assert.Equal(Manager.Hunters[1].Profile.Name, GameManager.GuiReference.Team.Hunter2.Name.text);
 
 			game.Click(At(Manager.Hunters[1]).X, At(Manager.Hunters[1]).Y);
 			Assert.Equal(1, GameManager.Selection.HunterIndex);

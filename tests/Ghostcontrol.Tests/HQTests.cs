@@ -41,7 +41,9 @@ namespace Ghostcontrol.Tests
 			game.Run("click Level/HQGarage*/HQ/Safe", "click GUI/SavegameDlg/Slot1/SaveButton", "frames 2");
 			GameManager.SavegameDB.Execute("UPDATE Singletons SET Value = '2' WHERE Key = 'GamePhase'");
 			GameManager.SavegameDB.Execute("UPDATE Singletons SET Value = ? WHERE Key = 'Money'", money.ToString());
-			game.Run("click GUI/MainGui/Smartphone/HomePage/Load", "click GUI/SavegameDlg/Slot1/LoadButton", "frames 2", "click Level/HQGarage*/HQ/Gate");
+			game.Run("click GUI/MainGui/Smartphone/HomePage/Load", "click GUI/SavegameDlg/Slot1/LoadButton", "frames 2");
+			Assert.Equal(GameManager.GetHunterInCar(), GameManager.BattleManager.Hunters);
+			game.Run("click Level/HQGarage*/HQ/Gate");
 			Assert.Equal(GameManager.GamePhase.Two, GameManager.Phase);
 			return game;
 		}
@@ -78,6 +80,10 @@ namespace Ghostcontrol.Tests
 			Assert.Equal(SceneManager.Scene.CityLondon, GameManager.SceneManager.CurrentScene);
 			Assert.False(GameManager.GuiReference.Team.Main.activeSelf);
 			Assert.True(GameManager.MarkerManager.GetMarker().Team.activeSelf);
+
+			game.Run("click London/Streets/HQ1", "frames 2");
+			hq = GameObject.FindGameObjectWithTag("HQ").GetComponent<HeadquarterReference>();
+			Assert.DoesNotContain(new[] { hq.ArrowCar, hq.ArrowDesk, hq.ArrowGate, hq.ArrowSafe, hq.ArrowEctoTank }, arrow => arrow.activeSelf);
 		}
 
 		[Fact]
@@ -108,6 +114,8 @@ namespace Ghostcontrol.Tests
 			Assert.Equal(2, GameManager.CarSeats.Contents.Count);
 			Assert.Equal(new[] { Leader, second }, GameManager.BattleManager.Hunters);
 			Assert.Equal(1, second.Index);
+			Assert.True(GameManager.GuiReference.Team.Hunter2.MainPanel.gameObject.activeSelf);
+			Assert.Equal(second.Profile.Name, GameManager.GuiReference.Team.Hunter2.Name.text);
 		}
 
 		[Fact]

@@ -14,7 +14,7 @@ namespace Selnotor.Ghostcontrol.Management
     {
         public GameObject deskHunter;
         public GameObject couchHunter;
-        private bool firstCall = true;
+        public bool firstCall = true;
 
         public void Update ()
         {
@@ -129,6 +129,7 @@ namespace Selnotor.Ghostcontrol.Management
 
                 hunterData.UpdateIcons();
             }
+            GameManager.GuiReference.Team.ShowHunters();
         }
 
 

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace Selnotor.Ghostcontrol.Management
@@ -26,10 +27,16 @@ namespace Selnotor.Ghostcontrol.Management
 		}
 		public void Show() {
 			Main.SetActive(true);
-			int hunters = GameManager.ActiveHunters().Count;
+			ShowHunters();
+		}
+		// a panel for each seated hunter, with his name, portrait and bars
+		public void ShowHunters() {
+			List<Hunter> hunters = GameManager.ActiveHunters();
 			for (int i = 0; i < 3; i++) {
-				if (i < hunters)
+				if (i < hunters.Count) {
 					HunterGUIByIndex(i).Show();
+					hunters[i].UpdateAll();
+				}
 				else
 					HunterGUIByIndex(i).Hide();
 			}
