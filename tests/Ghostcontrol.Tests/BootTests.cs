@@ -30,6 +30,11 @@ namespace Ghostcontrol.Tests
 			Assert.Single(GameManager.GetHunterInCar());
 			Assert.Equal(portrait, GameManager.GetHunterInCar()[0].Profile.PortraitIndex);
 			Assert.Equal("schwer", GameManager.BattleManager.difficulty);
+			MainGUI hud = GameManager.GuiReference.MainGui;
+			Assert.Equal("BudgetCologne", hud.Budget.BugetSack.spriteName);
+			Assert.True(hud.FuelBar.Main.activeSelf);
+			int weeklyCosts = GameManager.CurrentHQ.Rent + GameManager.GetHunterInCar()[0].Profile.Salary;
+			Assert.Equal(GameManager.Finances.GetColoredMoneyText(GameManager.Finances.Balance - weeklyCosts), hud.Budget.EndOfWeekValue.text);
 			Assert.Contains("OnGameStart", GameObject.FindGameObjectWithTag("AI/Cologne").GetComponent<PlayMakerFSM>().Fsm.ReceivedEvents);
 			// the starting kit: a weapon and two traps in the car, an item on the leader
 			Assert.Equal(new[] { 8, 3, 3 }, GameManager.CarInventory.Contents.OrderBy(c => c.Key).Select(c => c.Value.ID));

@@ -69,7 +69,7 @@ namespace Ghostcontrol.Tests
 			Assert.Contains("Cologne - " + GameManager.Localization.GetString("LevelHard"), Gui.SavegameDlg.Slot1.TextLabel.text);
 			Assert.Equal(GameManager.Localization.GetString("EmptySavegame"), Gui.SavegameDlg.Slot2.TextLabel.text);
 			Assert.Contains("LoadButton is disabled", slots);
-			next.Run("click GUI/SavegameDlg/Slot1/LoadButton");
+			next.Run("click GUI/SavegameDlg/Slot1/LoadButton", "frames 5");
 
 			Assert.Equal(saved, Snapshot());
 			Assert.Equal(SceneManager.Scene.HQ, GameManager.SceneManager.CurrentScene);
@@ -92,8 +92,11 @@ namespace Ghostcontrol.Tests
 			Assert.Empty(GameManager.CarInventory.Contents);
 			Assert.Same(GameManager.Cars[0], GameManager.CurrentCar);
 
+			// the clock runs on after "No" in the quit dialog, but the new game starts on the first morning
+			game.Run("click GUI/SplashScreen/Quit", "click GUI/Quit/No", "frames 300");
 			game.Run("click GUI/SplashScreen", "click GUI/CitySelection/SanFrancisco", "click GUI/HunterSelection/Start", "frames 5");
 			Assert.Equal(GameManager.City.SanFrancisco, GameManager.CurrentCity);
+			Assert.InRange(GameManager.GameTimeSimulator.DateTime, new System.DateTime(2014, 1, 1, 8, 0, 0), new System.DateTime(2014, 1, 1, 8, 5, 0));
 			Assert.Single(GameManager.GetHunterInCar());
 			Assert.Equal(3, GameManager.CarInventory.Contents.Count);
 		}

@@ -15,6 +15,9 @@ namespace Selnotor.Ghostcontrol.Interface
             {
                 GameManager.CurrentCity = City;
                 GameManager.CitySpecifics.CurrentLanguage = City.ToString();
+                // the money in the city's currency and its bag, as GameManagerSetup sets them at the start
+                GameManager.Finances.Balance = GameManager.Settings.GetInteger("StartingMoney");
+                GameManager.GuiReference.MainGui.Budget.BugetSack.spriteName = "Budget" + City;
                 GameManager.CurrentTeamPositionOnMap = GameManager.MarkerManager.GetMarker().HQs[GameManager.CurrentHQID];
                 GameManager.CityPathfinding.Build();
             }

@@ -14,12 +14,17 @@ namespace Selnotor.Ghostcontrol.Interface
             HunterSelection selection = GameManager.GuiReference.HunterSelection;
             selection.newHunter.Profile.Name = selection.Input.text;
             GameManager.CarSeats.Contents.Add(1, new HunterItem() { ReferencedHunter = selection.newHunter });
+            GameManager.Finances.UpdateTrend();
             selection.Main.SetActive(false);
+
+            GameManager.GameTimeSimulator.Reset();
+            GameManager.CallManager.AdaptToTimeChange();
 
             GameManager.PrepareNewGame();
             GameManager.InitAI();
             GameManager.SceneManager.LoadScene(Management.SceneManager.CurrentCityScene);
             GameManager.GuiReference.MainGui.Show();
+            GameManager.GuiReference.MainGui.ShowFuelBar();
             GameManager.GuiReference.Battlelog.Show();
             GameManager.BattleLog.Activate();
 

@@ -17,7 +17,9 @@ namespace Selnotor.Ghostcontrol.GameMechanics
         public NotifyEvent OnMove = () => { };
         public NotifyEvent OnChange = () => { };
 
-        private DateTime _dateTime = new DateTime(2014, 1, 1, 8, 0, 0);
+        private static readonly DateTime StartOfGame = new DateTime(2014, 1, 1, 8, 0, 0);
+
+        private DateTime _dateTime = StartOfGame;
 
         public DateTime DateTime
         {
@@ -70,6 +72,15 @@ namespace Selnotor.Ghostcontrol.GameMechanics
         public void Set(int year, int day, int month, int hour, int minute)
         {
             _dateTime = new DateTime(year, month, day, hour, minute, 0);
+            OnChange();
+        }
+
+        /// <summary>
+        /// Sets the calendar back to the first morning, for a new game. No hour or day passes.
+        /// </summary>
+        public void Reset()
+        {
+            _dateTime = StartOfGame;
             OnChange();
         }
     }
