@@ -34,6 +34,9 @@ namespace Ghostcontrol.Host
 		// The seed of UnityEngine.Random for a game that plays the same each time; by default it comes from the clock.
 		public int? Seed { get; set; }
 
+		// A player built with Unity's "Development Build" option (Debug.isDebugBuild); by default a release build.
+		public bool DevelopmentBuild { get; set; }
+
 		public Scene(string savegameFile, string dataFolder = null)
 		{
 			this.dataFolder = dataFolder ?? Path.Combine(AppContext.BaseDirectory, "Data");
@@ -44,6 +47,7 @@ namespace Ghostcontrol.Host
 		public void Load()
 		{
 			EngineLoop.Reset();
+			EngineLoop.DebugBuild = DevelopmentBuild;
 			if (Seed.HasValue)
 				UnityEngine.Random.seed = Seed.Value;
 			GameObject preloader = new GameObject("Preloader");

@@ -7,7 +7,7 @@ namespace UnityEngine
 	{
 		public static bool isDebugBuild
 		{
-			get { return false; }
+			get { return EngineLoop.DebugBuild; }
 		}
 
 		public static void Log(object message)

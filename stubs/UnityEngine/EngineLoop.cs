@@ -12,6 +12,7 @@
 //                                      put under it are never found, awoken or updated; Instantiate
 //                                      clones it into the scene. Make it a prefab before adding components.
 //   EngineLoop.Language                Application.systemLanguage.
+//   EngineLoop.DebugBuild              Debug.isDebugBuild: a player built with "Development Build".
 //   EngineLoop.QuitRequested, RequestedLevel, CursorTexture   what the game asked of the player.
 //   EngineLoop.Reset()                 destroys every object and clears all static state.
 using System;
@@ -25,6 +26,7 @@ namespace UnityEngine
 	{
 		public static float FrameTime = 1f / 30f;
 		public static SystemLanguage Language = SystemLanguage.English;
+		public static bool DebugBuild;
 		public static bool QuitRequested { get; internal set; }
 		public static string RequestedLevel { get; internal set; }
 		public static Texture2D CursorTexture { get; internal set; }
@@ -121,6 +123,7 @@ namespace UnityEngine
 			RequestedLevel = null;
 			CursorTexture = null;
 			Language = SystemLanguage.English;
+			DebugBuild = false;
 			Time.Reset();
 			Input.Reset();
 			Screen.Reset();
