@@ -16,10 +16,10 @@ namespace Ghostcontrol.Tests
 		// The savegame database file; a new Game on the same file is the next start of the game.
 		public readonly string Savegame;
 
-		public Game(int seed = 1, string savegame = null)
+		public Game(int seed = 1, string savegame = null, bool developmentBuild = false)
 		{
 			Savegame = savegame ?? Path.Combine(Path.GetTempPath(), "ghostcontrol-test-" + System.Guid.NewGuid().ToString("N") + ".db");
-			new Scene(Savegame) { Seed = seed }.Load();
+			new Scene(Savegame) { Seed = seed, DevelopmentBuild = developmentBuild }.Load();
 			commands = new Commands(output);
 		}
 
@@ -32,10 +32,10 @@ namespace Ghostcontrol.Tests
 			return output.ToString().Substring(start);
 		}
 
-		// A new game in London with the first portrait as leader, on the city map.
-		public static Game NewGame(int seed = 1)
+		// A new game in London with the first portrait as leader, on the city map (in a development build if asked).
+		public static Game NewGame(int seed = 1, bool developmentBuild = false)
 		{
-			var game = new Game(seed);
+			var game = new Game(seed, null, developmentBuild);
 			game.Run("click GUI/SplashScreen", "click GUI/CitySelection/London", "click GUI/HunterSelection/portrait1",
 				"click GUI/HunterSelection/Start", "frames 5");
 			return game;

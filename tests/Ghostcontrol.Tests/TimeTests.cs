@@ -187,23 +187,36 @@ namespace Ghostcontrol.Tests
 			Assert.Contains(name, Tooltip());
 		}
 
-		// Ctrl+K would open the developer console only in the editor or a debug build: not here.
+		// Ctrl+K opens the developer console in a development build, and the line submitted there goes to the script
+		// console; in a release build it stays closed.
 		[Fact]
-		public void TheConsoleStaysClosedOutsideTheEditorAndDebugBuilds()
+		public void TheConsoleOpensInADevelopmentBuildOnly()
 		{
-			var game = Game.NewGame();
-			string output = game.Run("key LeftControl+K", "type GUI/Console/Input help");
+			var game = Game.NewGame(developmentBuild: true);
+			game.Run("key LeftControl+K", "type GUI/Console/Input help");
+			Assert.True(Gui.Console.Main.activeSelf);
+			var log = new System.IO.StringWriter();
+			System.IO.TextWriter console = System.Console.Out;
+			System.Console.SetOut(log);
+			game.Run("key Return");
+			System.Console.SetOut(console);
+			Assert.Contains("Executing \"help\"", log.ToString());
 			Assert.False(Gui.Console.Main.activeSelf);
-			Assert.Contains("is hidden", output);
+			game = Game.NewGame();
+			Assert.Contains("is hidden", game.Run("key LeftControl+K", "type GUI/Console/Input help"));
 		}
 
-		// F12 takes a screenshot in every build; the cheat keys act only in the editor or a debug build.
+		// F12 takes a screenshot in every build; the cheat keys (A money, F8 six hours) act only in a development build.
 		[Fact]
-		public void OnlyTheScreenshotKeyWorksOutsideTheEditorAndDebugBuilds()
+		public void TheCheatKeysActInADevelopmentBuildOnly()
 		{
-			var game = Game.NewGame();
+			var game = Game.NewGame(developmentBuild: true);
 			int money = GameManager.Finances.Balance;
 			DateTime time = GameManager.GameTimeSimulator.DateTime;
+			game.Run("key A", "key F8");
+			Assert.Equal(money + 4000, GameManager.Finances.Balance);
+			Assert.InRange((GameManager.GameTimeSimulator.DateTime - time).TotalMinutes, 360, 365);
+			game = Game.NewGame();
 			game.Run("key F12", "key A", "key F8");
 			Assert.Contains("Screenshot", Gui.Battlelog.Text.text);
 			Assert.Equal(money, GameManager.Finances.Balance);
