@@ -1,4 +1,4 @@
-// Stands in for NGUI's UIInput: an input field that keeps its text, mirrors it in its label and submits on Return while selected.
+// Stands in for NGUI's UIInput: an input field that keeps its text, mirrors it in its label, deletes its last character on Backspace and submits on Return while selected.
 using UnityEngine;
 
 public class UIInput : MonoBehaviour
@@ -23,6 +23,8 @@ public class UIInput : MonoBehaviour
 
 	void Update()
 	{
+		if (selected && Input.GetKeyDown(KeyCode.Backspace) && mText.Length > 0)
+			text = mText.Substring(0, mText.Length - 1);
 		if (selected && Input.GetKeyDown(KeyCode.Return))
 		{
 			GameObject receiver = eventReceiver != null ? eventReceiver : gameObject;

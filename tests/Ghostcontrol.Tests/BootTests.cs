@@ -22,13 +22,17 @@ namespace Ghostcontrol.Tests
 			Assert.True(GameManager.GuiReference.CitySelection.Main.activeSelf);
 			game.Run("click GUI/CitySelection/Cologne", "click GUI/HunterSelection/portrait2", "click GUI/HunterSelection/hard");
 			int portrait = int.Parse(GameManager.GuiReference.HunterSelection.portrait2.spriteName);
-			game.Run("click GUI/HunterSelection/Start", "frames 5");
+			// the portrait's name is deleted and the leader's typed
+			game.Run("type GUI/HunterSelection/Input");
+			game.Run(GameManager.GuiReference.HunterSelection.Input.text.Select(c => "key Backspace").ToArray());
+			game.Run("type GUI/HunterSelection/Input Ada Byron", "click GUI/HunterSelection/Start", "frames 5");
 
 			Assert.Equal(GameManager.City.Cologne, GameManager.CurrentCity);
 			Assert.True(GameManager.ContainsState(GameManager.GameState.GameStarted));
 			Assert.True(GameManager.MarkerManager.GetMarker().Team.activeInHierarchy);
 			Assert.Single(GameManager.GetHunterInCar());
 			Assert.Equal(portrait, GameManager.GetHunterInCar()[0].Profile.PortraitIndex);
+			Assert.Equal("Ada Byron", GameManager.GetHunterInCar()[0].Profile.Name);
 			Assert.Equal("schwer", GameManager.BattleManager.difficulty);
 			Assert.Contains("OnGameStart", GameObject.FindGameObjectWithTag("AI/Cologne").GetComponent<PlayMakerFSM>().Fsm.ReceivedEvents);
 			// the starting kit: a weapon and two traps in the car, an item on the leader
