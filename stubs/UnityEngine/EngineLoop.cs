@@ -3,7 +3,7 @@
 // The host drives the game through this class:
 //   EngineLoop.RunFrame()              one frame: pending Start, Update, coroutines, LateUpdate, end-of-frame
 //                                      destruction and WaitForEndOfFrame coroutines, then Time advances by
-//                                      FrameTime and this frame's input is cleared.
+//                                      FrameTime, this frame's input is cleared and a new display mode applied.
 //   EngineLoop.FrameTime               seconds a frame lasts (Time.deltaTime).
 //   EngineLoop.PressKey(KeyCode), PressMouseButton(int), MousePosition
 //                                      input for the next frame (pressed for that one frame).
@@ -63,6 +63,7 @@ namespace UnityEngine
 			ResumeCoroutines(true);
 			Time.Advance(FrameTime);
 			Input.EndFrame();
+			Screen.EndFrame();
 		}
 
 		public static void PressKey(KeyCode key)

@@ -194,12 +194,15 @@ namespace Ghostcontrol.Tests
 		public void TheDisplayModeSwitchesBetweenFullscreenAndWindowed()
 		{
 			var game = new Game();
+			// the button offers the other mode
 			game.Run("key Escape", "click GUI/Options/DisplayMode");
 			Assert.True(Screen.fullScreen);
-			game.Run("click GUI/Options/DisplayMode");
-			Assert.False(Screen.fullScreen);
 			Assert.Equal("GUI-Options-Mode-Window", Gui.Options.DisplayMode.spriteName);
 			Assert.Equal(GameManager.Localization.GetString("DisplayWindowed"), Gui.Options.DisplayLabel.text);
+			game.Run("click GUI/Options/DisplayMode");
+			Assert.False(Screen.fullScreen);
+			Assert.Equal("GUI-Options-Mode-Fullscreen", Gui.Options.DisplayMode.spriteName);
+			Assert.Equal(GameManager.Localization.GetString("DisplayFullscreen"), Gui.Options.DisplayLabel.text);
 			// the checkbox starts checked: unchecking it does nothing, checking it again goes windowed
 			game.Run("click GUI/Options/DisplayMode");
 			game.Run("click GUI/Options/Windowed");
