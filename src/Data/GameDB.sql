@@ -217,7 +217,7 @@ INSERT INTO Localization VALUES
 ('SCTTutorial1', NULL, 'Try again!', 'Noch einmal!', 'Encore une fois !'),
 ('SCTTutorial2', NULL, 'Follow the instructions', 'Folge den Anweisungen', 'Suivez les instructions'),
 ('TooMuchWeight', NULL, 'Too much weight', 'Zu schwer', 'Trop lourd'),
-('HQInventoryFull', NULL, 'The HQ storage is full', 'Das HQ-Lager ist voll', 'L''entrepôt du QG est plein'),
+('HQInventoryFull', NULL, 'The storage is full', 'Der Stauraum ist voll', 'L''espace de rangement est plein'),
 ('NotEnoughAP', NULL, 'Not enough action points', 'Nicht genug Aktionspunkte', 'Pas assez de points d''action'),
 ('NotEnoughMoney', NULL, 'Not enough money', 'Nicht genug Geld', 'Pas assez d''argent'),
 ('NotPossible', NULL, 'Not possible', 'Nicht möglich', 'Impossible'),

@@ -134,8 +134,9 @@ namespace Ghostcontrol.Tests
 		public void TheStoreRefusesAFullCarAndWhatIsTooDear()
 		{
 			var game = AtTheEquipmentStore();
-			for (int i = 0; i < 4; i++)
+			for (int i = 0; i < 3; i++)
 				game.Run("click " + Store + "EquipStore/11_Slot/Icon right");
+			Assert.Contains("The storage is full", game.Run("click " + Store + "EquipStore/11_Slot/Icon right", "show GUI/Camera"));
 			Assert.True(GameManager.CarInventory.IsFull);
 			Assert.Equal(10000 - 3 * 2200, Money);
 
