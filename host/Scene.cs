@@ -234,6 +234,16 @@ namespace Ghostcontrol.Host
 				Inspector.Add<GetItemAnimation>(hunter.GetSprite.gameObject);
 			Child(gui.AITeam1, "Name", typeof(UILabel));
 			Child(gui.AITeam2, "Name", typeof(UILabel));
+			// the labels that no script writes: LocalizeUILabel puts the text of its key in them
+			HQEquip equip = gui.HQ.EquipmentManagement;
+			UILabel[] labels = { gui.SerialNumber.ErrorLabel, gui.Ectotank.FuelNotAvailable, gui.Ectotank.NitroNotAvailable, gui.Ectotank.UpgradeLabel,
+				equip.WindowHeader, equip.CarInventoryHeader, equip.HQInventoryHeader, equip.HeaderTeam, equip.HeaderSeats };
+			string[] keys = { "SerialNumberInvalid", "EctoMotorNeeded", "EctoMotorNeeded", "GhostTankUpgradeLabel",
+				"HQTutorialCarHeader", "StoreCarStorage", "StoreHQStorage", "Team", "Seats" };
+			for (int i = 0; i < labels.Length; i++)
+				Inspector.Add<Selnotor.Ghostcontrol.Localization.LocalizeUILabel>(labels[i].gameObject).Key = keys[i];
+			// the tank upgrade's label goes with the upgrade, which is hidden once the tank takes no more
+			gui.Ectotank.UpgradeLabel.transform.parent = gui.Ectotank.UpgradeGroup.transform;
 			gui.MainGui.Smartphone.Arrow.transform.parent.gameObject.AddComponent<Selnotor.Ghostcontrol.Interface.Smartphone>();
 			Buttons.Wire(gui);
 			Smartphone phone = gui.MainGui.Smartphone;

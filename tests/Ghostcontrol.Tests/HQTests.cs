@@ -203,6 +203,7 @@ namespace Ghostcontrol.Tests
 			var game = InHQ();
 			game.Run("click Level/HQGarage*/HQ/Car", "click GUI/Tutorial/closeButton");
 			Assert.True(GameManager.Statistics.TutorialCar);
+			Assert.Equal(GameManager.Localization.GetString("StoreHQStorage"), GameManager.GuiReference.HQ.EquipmentManagement.HQInventoryHeader.text);
 			BasicItem beamer = GameManager.CarInventory.Contents[1];
 			game.Run("drag " + Equip + "CarInv/01_Slot/Icon " + Equip + "HQInv/01_Slot/Background");
 			Assert.Equal(beamer.Name, GameManager.HQInventory.Contents[1].Name);
@@ -281,6 +282,7 @@ namespace Ghostcontrol.Tests
 			game.Run("click Level/HQGarage*/HQ/EctoTank", "click GUI/Tutorial/closeButton");
 			Assert.Equal("100", GameManager.GuiReference.Ectotank.EctoLevelHigh.text);
 			Assert.False(GameManager.GuiReference.Ectotank.Fuel1.gameObject.activeSelf);
+			Assert.Equal(GameManager.Localization.GetString("EctoMotorNeeded"), GameManager.GuiReference.Ectotank.FuelNotAvailable.text);
 			game.Run("click GUI/Ectotank/UpgradeGroup/Upgrade", "click GUI/Ectotank/UpgradeGroup/Upgrade");
 			Assert.Equal(10000 - 2 * 2000, Money);
 			Assert.Equal("200", GameManager.GuiReference.Ectotank.EctoLevelHigh.text);

@@ -235,6 +235,7 @@ namespace Ghostcontrol.Tests
 			// an empty clipboard pasted, then a well-formed code with a store ID
 			game.Run("click GUI/SerialNumber/Paste", "click GUI/SerialNumber/Enter");
 			Assert.True(Gui.SerialNumber.ErrorLabel.gameObject.activeSelf);
+			Assert.Equal(GameManager.Localization.GetString("SerialNumberInvalid"), Gui.SerialNumber.ErrorLabel.text);
 			game.Run("type GUI/SerialNumber/Input 1A2B-3C4D-5E6F-0042", "click GUI/SerialNumber/Enter");
 			Assert.True(Gui.SerialNumber.Main.activeSelf);
 			Assert.False(GameManager.Savegames.ContainsGlobalSingleton("Serial"));
