@@ -197,12 +197,15 @@ namespace Ghostcontrol.Tests
 		public void TheDisplayModeSwitchesBetweenFullscreenAndWindowed()
 		{
 			var game = new Game();
+			// the button offers the other mode
 			game.Run("key Escape", "click GUI/Options/DisplayMode");
 			Assert.True(Screen.fullScreen);
-			game.Run("click GUI/Options/DisplayMode");
-			Assert.False(Screen.fullScreen);
 			Assert.Equal("GUI-Options-Mode-Window", Gui.Options.DisplayMode.spriteName);
 			Assert.Equal(GameManager.Localization.GetString("DisplayWindowed"), Gui.Options.DisplayLabel.text);
+			game.Run("click GUI/Options/DisplayMode");
+			Assert.False(Screen.fullScreen);
+			Assert.Equal("GUI-Options-Mode-Fullscreen", Gui.Options.DisplayMode.spriteName);
+			Assert.Equal(GameManager.Localization.GetString("DisplayFullscreen"), Gui.Options.DisplayLabel.text);
 			// the checkbox starts checked: unchecking it does nothing, checking it again goes windowed
 			game.Run("click GUI/Options/DisplayMode");
 			game.Run("click GUI/Options/Windowed");
@@ -235,6 +238,7 @@ namespace Ghostcontrol.Tests
 			// an empty clipboard pasted, then a well-formed code with a store ID
 			game.Run("click GUI/SerialNumber/Paste", "click GUI/SerialNumber/Enter");
 			Assert.True(Gui.SerialNumber.ErrorLabel.gameObject.activeSelf);
+			Assert.Equal(GameManager.Localization.GetString("SerialNumberInvalid"), Gui.SerialNumber.ErrorLabel.text);
 			game.Run("type GUI/SerialNumber/Input 1A2B-3C4D-5E6F-0042", "click GUI/SerialNumber/Enter");
 			Assert.True(Gui.SerialNumber.Main.activeSelf);
 			Assert.False(GameManager.Savegames.ContainsGlobalSingleton("Serial"));
