@@ -109,25 +109,5 @@ namespace UnityEngine
 		{
 			gameObject.SendMessage(methodName, value, options);
 		}
-
-		public void BroadcastMessage(string methodName)
-		{
-			gameObject.BroadcastMessage(methodName);
-		}
-
-		public void BroadcastMessage(string methodName, object parameter)
-		{
-			gameObject.BroadcastMessage(methodName, parameter);
-		}
-
-		public void BroadcastMessage(string methodName, SendMessageOptions options)
-		{
-			gameObject.BroadcastMessage(methodName, options);
-		}
-
-		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
-		{
-			gameObject.BroadcastMessage(methodName, parameter, options);
-		}
 	}
 }

@@ -257,7 +257,7 @@ namespace UnityEngine
 				if (script != null)
 				{
 					Disable(script);
-					StopCoroutines(script, null);
+					StopCoroutines(script);
 				}
 			}
 			foreach (Transform child in t.children.ToArray())
@@ -277,7 +277,7 @@ namespace UnityEngine
 					script.m_Started = true;
 					IEnumerator routine = Call(script, "Start") as IEnumerator;
 					if (routine != null)
-						StartCoroutine(script, routine, null);
+						StartCoroutine(script, routine);
 				}
 			}
 		}
@@ -363,7 +363,7 @@ namespace UnityEngine
 		static void BeforeDestroy(MonoBehaviour script)
 		{
 			Disable(script);
-			StopCoroutines(script, null);
+			StopCoroutines(script);
 			if (script.m_Awoken)
 			{
 				script.m_Awoken = false;
@@ -390,25 +390,25 @@ namespace UnityEngine
 
 		#region Coroutines
 
-		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			if (owner.gameObjectValue != null && !owner.gameObjectValue.activeInHierarchy)
 			{
 				Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
 				return null;
 			}
-			Coroutine c = new Coroutine(owner, routine, methodName);
+			Coroutine c = new Coroutine(owner, routine);
 			Step(c);
 			if (!c.done)
 				coroutines.Add(c);
 			return c;
 		}
 
-		internal static void StopCoroutines(MonoBehaviour owner, Predicate<Coroutine> match)
+		internal static void StopCoroutines(MonoBehaviour owner)
 		{
 			foreach (Coroutine c in coroutines)
 			{
-				if (c.owner == (object)owner && (match == null || match(c)))
+				if (c.owner == (object)owner)
 					c.done = true;
 			}
 		}
@@ -584,7 +584,7 @@ namespace UnityEngine
 				received = true;
 				IEnumerator routine = Invoke(script, m, value) as IEnumerator;
 				if (routine != null)
-					StartCoroutine(script, routine, name);
+					StartCoroutine(script, routine);
 			}
 			return received;
 		}
