@@ -13,19 +13,9 @@ namespace UnityEngine
 		readonly Transform _transform;
 		string _tag = "Untagged";
 
-		public GameObject() : this("New Game Object")
-		{
-		}
-
 		public GameObject(string name) : this(name, false)
 		{
 			EngineLoop.Register(_transform);
-		}
-
-		public GameObject(string name, params Type[] components) : this(name)
-		{
-			foreach (Type t in components)
-				AddComponent(t);
 		}
 
 		// A GameObject outside the scene until EngineLoop.Register takes it in (used while cloning).
@@ -121,16 +111,6 @@ namespace UnityEngine
 			get { return GetComponent<Renderer>(); }
 		}
 
-		public AudioSource audio
-		{
-			get { return GetComponent<AudioSource>(); }
-		}
-
-		public Collider collider
-		{
-			get { return GetComponent<Collider>(); }
-		}
-
 		public T AddComponent<T>() where T : Component
 		{
 			return (T)AddComponent(typeof(T));
@@ -163,16 +143,6 @@ namespace UnityEngine
 			foreach (Component c in components)
 			{
 				if (!c.m_Destroyed && type.IsInstanceOfType(c))
-					return c;
-			}
-			return null;
-		}
-
-		public Component GetComponent(string type)
-		{
-			foreach (Component c in components)
-			{
-				if (!c.m_Destroyed && c.GetType().Name == type)
 					return c;
 			}
 			return null;
@@ -229,16 +199,6 @@ namespace UnityEngine
 			result.AddRange(GetComponents<T>());
 			foreach (Transform child in _transform.children)
 				child.gameObjectValue.CollectInChildren(result, includeInactive);
-		}
-
-		public void SendMessage(string methodName)
-		{
-			SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-		}
-
-		public void SendMessage(string methodName, object value)
-		{
-			SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
 		}
 
 		public void SendMessage(string methodName, SendMessageOptions options)

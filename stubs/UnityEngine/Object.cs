@@ -75,22 +75,11 @@ namespace UnityEngine
 
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
-			return Spawn(original, position);
-		}
-
-		public static Object Instantiate(Object original)
-		{
-			return Spawn(original, null);
-		}
-
-		static Object Spawn(Object original, Vector3? position)
-		{
 			Object clone = Clone(original);
 			GameObject go = clone as GameObject ?? (clone as Component)?.gameObject;
 			if (go != null)
 			{
-				if (position.HasValue)
-					go.transform.position = position.Value;
+				go.transform.position = position;
 				EngineLoop.Activated(go.transform);
 			}
 			return clone;

@@ -56,11 +56,6 @@ namespace UnityEngine
 			set { SetParent(value, true); }
 		}
 
-		public void SetParent(Transform parent)
-		{
-			SetParent(parent, true);
-		}
-
 		// Moves this transform under another one; with worldPositionStays it keeps its place and size in the world.
 		public void SetParent(Transform parent, bool worldPositionStays)
 		{
