@@ -13,11 +13,6 @@ namespace UnityEngine
 			keys = new Keyframe[0];
 		}
 
-		public AnimationCurve(params Keyframe[] keys)
-		{
-			this.keys = keys;
-		}
-
 		public float Evaluate(float time)
 		{
 			if (keys.Length == 0)

@@ -15,12 +15,6 @@ namespace UnityEngine
 			EngineLoop.QuitRequested = true;
 		}
 
-		// The whole game lives in one scene: the request is recorded and the host loads it.
-		public static void LoadLevel(string name)
-		{
-			EngineLoop.RequestedLevel = name;
-		}
-
 		public static AsyncOperation LoadLevelAsync(string levelName)
 		{
 			EngineLoop.RequestedLevel = levelName;

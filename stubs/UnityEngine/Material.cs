@@ -7,10 +7,6 @@ namespace UnityEngine
 	{
 		readonly Dictionary<string, float> floats = new Dictionary<string, float>();
 
-		public Material()
-		{
-		}
-
 		public Material(Material source)
 		{
 			name = source.name;

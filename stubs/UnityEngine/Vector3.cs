@@ -87,17 +87,6 @@ namespace UnityEngine
 			return new Vector3(a.x / d, a.y / d, a.z / d);
 		}
 
-		// Equal when closer than Unity's tolerance.
-		public static bool operator ==(Vector3 a, Vector3 b)
-		{
-			return (a - b).sqrMagnitude < 9.99999944E-11f;
-		}
-
-		public static bool operator !=(Vector3 a, Vector3 b)
-		{
-			return !(a == b);
-		}
-
 		public bool Equals(Vector3 other)
 		{
 			return x.Equals(other.x) && y.Equals(other.y) && z.Equals(other.z);

@@ -25,11 +25,6 @@ public class tk2dSpriteAnimator : MonoBehaviour
 		set { currentClip = value; }
 	}
 
-	public bool Playing
-	{
-		get { return playing; }
-	}
-
 	/// <summary>Plays the clip of that name: the library's clip, or a short clip played once when the library has none of that name.</summary>
 	public void Play(string name)
 	{
