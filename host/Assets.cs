@@ -130,16 +130,7 @@ namespace Ghostcontrol.Host
 			GameObject background = Scene.Child(slot, "Background", typeof(UISprite), typeof(BoxCollider), typeof(ItemSlotAutoActive), typeof(DragDropContainer));
 			GameObject icon = Scene.Child(slot, "Icon", typeof(UISprite), typeof(BoxCollider), typeof(ItemSlotAutoActive), typeof(TooltipReference), typeof(DragDropItem), typeof(DragDropContainer));
 			background.GetComponent<DragDropContainer>().useParent = icon.GetComponent<DragDropContainer>().useParent = true;
-			ItemSlotReference reference;
-			try
-			{
-				reference = slot.AddComponent<ItemSlotReference>();
-			}
-			catch (MissingMethodException)
-			{
-				// ItemSlotReference has no parameterless constructor, which Unity doesn't need but the engine stand-in does
-				return slot;
-			}
+			ItemSlotReference reference = slot.AddComponent<ItemSlotReference>();
 			reference.Background = background.GetComponent<UISprite>();
 			reference.Icon = icon.GetComponent<UISprite>();
 			reference.TooltipReference = icon.GetComponent<TooltipReference>();
