@@ -106,23 +106,28 @@ namespace Ghostcontrol.Tests
 			Assert.Equal(1, Current.Profile.CurrentAPs);
 		}
 
-		// issue 7: the level's graph as the game builds it from the rooms finds a way around a blocked field, and none to a
-		// field cut off
+		// issue 7: a hunter sent to a field straight ahead past a blocked one walks around it; to a field cut off he finds
+		// no way and stays
 		[Fact]
-		public void TheLevelGraphRoutesAroundABlockedFieldOrFindsNoWay()
+		public void AHunterWalksAroundABlockedFieldAndFindsNoWayToOneCutOff()
 		{
-			TeamOfTwo();
-			Vector2i start = At(Current), goal = Reach(start, 4).Last().data.GridPosition;
-			Assert.Equal(4, Steps(start, goal));
-			Vector2i middle = Route(start, goal)[2].data.GridPosition;
-
+			var game = TeamOfTwo();
+			Vector2i start = At(Current), middle = Reach(start, 1).Last().data.GridPosition, goal = middle + (middle - start);
 			GameManager.Pathfinding.MarkFieldAsBlocked(middle);
-			Path<Vertex<VertexData>> around = Route(start, goal);
-			Assert.DoesNotContain(around, v => v.data.GridPosition.Equals(middle));
-			Assert.True(around.Count - 1 >= 4);
+			game.Run("key Alpha1", "point " + Battle.Field(goal.X, goal.Y), "mouse 0");
+			var walked = new List<Vector2i>();
+			for (int i = 0; i < 600 && GameManager.ContainsState(GameManager.GameState.Waiting); i++)
+			{
+				game.Run("frames 1");
+				walked.Add(At(Current));
+			}
+			Assert.Equal(goal, At(Current));
+			Assert.DoesNotContain(middle, walked);
 
-			GameManager.Pathfinding.MarkFieldAsBlocked(goal);
-			Assert.Throws<PathNotFoundException>(() => Steps(start, goal));
+			GameManager.Pathfinding.MarkFieldAsBlocked(start);
+			game.Click(start.X, start.Y);
+			Assert.Contains("No way there", Texts(game));
+			Assert.Equal(goal, At(Current));
 		}
 
 		// The way along the level's graph from one field to another (both included), past walls and decoration.

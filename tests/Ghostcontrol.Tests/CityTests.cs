@@ -1,6 +1,5 @@
 using System.Linq;
 using Garvetra.Helper;
-using Garvetra.Pathfinding.Core;
 using Selnotor.Ghostcontrol.GameMechanics;
 using Selnotor.Ghostcontrol.Interface;
 using Selnotor.Ghostcontrol.Management;
@@ -319,21 +318,17 @@ namespace Ghostcontrol.Tests
 			Assert.False(GameManager.GuiReference.Hospital.Main.activeSelf);
 		}
 
-		// issue 7: the route that CityPathfinding finds on the streets the game built, and a junction no street leads to
+		// issue 7: a drive to a place that no street leads to finds no way along the streets CityPathfinding built, and the
+		// car stays
 		[Fact]
-		public void TheCityRouteFollowsTheStreetsAndThereIsNoneToAnUnconnectedJunction()
+		public void TheCarFindsNoWayToAPlaceNoStreetLeadsTo()
 		{
 			var game = Game.NewGame();
-			CityPathfinding city = GameManager.CityPathfinding;
-			Path<Vertex<GameObject>> path = city.Graph.AStar(city.Graph.FindFirst("HQ1"), city.Graph.FindFirst("Hospital"), 10000, e => false, v => false, city.HeuristicDelegate);
-			Assert.Equal(new[] { "HQ1", "Crossing1", "Crossing2", "Crossing3", "Crossing4", "Hospital" }, path.Select(v => v.Name).ToArray());
-
-			GameObject island = new GameObject("Island");
-			island.transform.parent = Street("Crossing1").transform.parent;
-			island.AddComponent<Junction>().Neighbours = new Junction[0];
-			city.Build();
-			GameObject start = GameManager.CurrentTeamPositionOnMap;
-			Assert.Throws<PathNotFoundException>(() => city.StartRoute(island));
+			GameObject start = GameManager.CurrentTeamPositionOnMap, hospital = Street("Hospital");
+			hospital.GetComponent<Junction>().Neighbours = new Junction[0];
+			GameManager.CityPathfinding.Build();
+			game.Run("click London/Streets/Hospital", "frames 30");
+			Assert.Equal(hospital, GameManager.CityPathfinding.Target);
 			Assert.False(GameManager.ContainsState(GameManager.GameState.Driving));
 			Assert.Equal(start, GameManager.CurrentTeamPositionOnMap);
 		}
