@@ -232,10 +232,14 @@ namespace Ghostcontrol.Tests
 			// an empty clipboard pasted, then a well-formed code with a store ID
 			game.Run("click GUI/SerialNumber/Paste", "click GUI/SerialNumber/Enter");
 			Assert.True(Gui.SerialNumber.ErrorLabel.gameObject.activeSelf);
-			game.Run("type GUI/SerialNumber/Input 1A2B-3C4D-5E6F-0042", "click GUI/SerialNumber/Enter");
+			game.Run("type GUI/SerialNumber/Input 1A2B-3C4D-5E6F-0042", "click GUI/SerialNumber/Enter", "frames 30");
 			Assert.True(Gui.SerialNumber.Main.activeSelf);
 			Assert.False(GameManager.Savegames.ContainsGlobalSingleton("Serial"));
 			Assert.False(GameManager.IsRegistered(true));
+			// the online update check runs only for a registered copy
+			Assert.False(OnlineUpdateManager.Instance.UpdateRoutine);
+			Assert.False(OnlineUpdateManager.Instance.Finished);
+			Assert.False(Gui.Updater.Main.activeSelf);
 
 			game.Run("click GUI/SerialNumber/Close");
 			Assert.False(Gui.SerialNumber.Main.activeSelf);
@@ -247,20 +251,6 @@ namespace Ghostcontrol.Tests
 			game.Run("click GUI/SplashScreen/Unregistered/Buy");
 			System.Console.SetOut(console);
 			Assert.Contains("OpenURL " + GameManager.Localization.GetString("BuyLink"), log.ToString());
-		}
-
-		[Fact]
-		public void TheUpdateCheckStopsWithoutARegisteredSerial()
-		{
-			var game = new Game();
-			game.Run("click GUI/SplashScreen/Unregistered/EnterSerial", "type GUI/SerialNumber/Input 1A2B-3C4D-5E6F-0042",
-				"click GUI/SerialNumber/Enter", "frames 30");
-			OnlineUpdateManager updater = OnlineUpdateManager.Instance;
-			Assert.True(updater.Enabled);
-			Assert.False(updater.UpdateRoutine);
-			Assert.False(updater.Finished);
-			Assert.False(GameManager.Savegames.ContainsGlobalSingleton("Serial"));
-			Assert.False(Gui.Updater.Main.activeSelf);
 		}
 
 		[Fact]
