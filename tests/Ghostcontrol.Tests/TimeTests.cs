@@ -77,11 +77,12 @@ namespace Ghostcontrol.Tests
 			Assert.False(Gui.GameOver.Main.activeSelf);
 		}
 
-		// Finances.OnNextDay: every seventh day the costs are withdrawn; the second overdrawn week in a row ends the game.
+		// Finances.OnNextDay: every seventh day the costs are withdrawn; the second overdrawn week in a row ends the game, and
+		// the game over's button leads back to the menu.
 		[Fact]
-		public void OnlyTheSecondOverdrawnWeekInARowEndsTheGame()
+		public void OnlyTheSecondOverdrawnWeekInARowEndsTheGameAndItsButtonLeadsBackToTheMenu()
 		{
-			Game.NewGame();
+			var game = Game.NewGame();
 			int costs = WeeklyCosts();
 			Action week = () => GameManager.GameTimeSimulator.MoveByHours(24 * 7);
 			GameManager.Finances.Balance = costs + 10;
@@ -102,16 +103,6 @@ namespace Ghostcontrol.Tests
 			Assert.True(Gui.GameOver.Main.activeSelf);
 			Assert.Equal(GameManager.Settings.GetInteger("StartingMoney"), GameManager.Finances.Balance);
 			Assert.Equal(7, GameManager.Finances.RestDaysInWeek);
-		}
-
-		[Fact]
-		public void TwoOverdrawnWeeksEndTheGameAndItsButtonLeadsBackToTheMenu()
-		{
-			var game = Game.NewGame();
-			GameManager.Finances.Balance = 0; // the money spent
-			for (int day = 0; day < 14; day++)
-				NextDay(game);
-			Assert.True(Gui.GameOver.Main.activeSelf);
 			Assert.True(Gui.SplashScreen.Main.activeSelf);
 			Assert.False(Gui.MainGui.Main.activeSelf);
 			Assert.Empty(GameManager.GetHunterInCar());
