@@ -273,20 +273,26 @@ namespace Ghostcontrol.Tests
 			return GameManager.GameDb.QueryGeneric("SELECT Count(*) Anzahl FROM " + table).rows[0].Get<int>("Anzahl");
 		}
 
+		// In Cologne's equipment store the player points at a weapon on sale and at the car.
 		[Fact]
 		public void TheTooltipsResolveTheirTokensFromLocalizationSettingsAndTheCity()
 		{
 			var game = new Game();
-			game.Run("click GUI/SplashScreen", "click GUI/CitySelection/Cologne");
-			Weapon weapon = GameManager.Items.Weapons.First(w => w.ID == 8);
-			string tooltip = TooltipReference.GetWeaponToolTip(weapon);
-			Assert.StartsWith(GameManager.Settings.GetString("HighlightGreen") + weapon.Name + "[-]\n", tooltip);
-			Assert.Contains(GameManager.Localization.GetString("Range") + ":[-] " + weapon.Range + "\n", tooltip);
-			Assert.DoesNotMatch(new Regex(@"\[[A-Z]\w*\]"), tooltip);
+			game.Run("click GUI/SplashScreen", "click GUI/CitySelection/Cologne", "click GUI/HunterSelection/portrait1",
+				"click GUI/HunterSelection/Start", "frames 5", "click Cologne/Streets/EquipStore");
+			for (int i = 0; i < 100 && !Gui.Stores.EquipmentStore.Main.activeSelf; i++)
+				game.Run("frames 10");
+			var onSale = Gui.Stores.EquipmentStore.Inventory.Contents.First(slot => slot.Value is Weapon);
+			Weapon weapon = (Weapon)onSale.Value;
+			game.Run("point GUI/Stores/EquipmentStore/EquipStore/" + onSale.Key + "_Slot/Icon");
+			UILabel tooltip = Commands.Find("GUI/Tooltip/Text").GetComponent<UILabel>();
+			Assert.StartsWith(GameManager.Settings.GetString("HighlightGreen") + weapon.Name + "[-]\n", tooltip.text);
+			Assert.Contains(GameManager.Localization.GetString("Range") + ":[-] " + weapon.Range + "\n", tooltip.text);
+			Assert.DoesNotMatch(new Regex(@"\[[A-Z]\w*\]"), tooltip.text);
 
-			string car = TooltipReference.GetCarTooltip(GameManager.CurrentCar);
-			Assert.Contains(" km/h\n", car);
-			Assert.Contains("/km\n", car);
+			game.Run("point GUI/Stores/EquipmentStore/CarSprite");
+			Assert.Contains(" km/h\n", tooltip.text);
+			Assert.Contains("/km\n", tooltip.text);
 		}
 
 		[Fact]
