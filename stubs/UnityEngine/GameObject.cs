@@ -13,19 +13,9 @@ namespace UnityEngine
 		readonly Transform _transform;
 		string _tag = "Untagged";
 
-		public GameObject() : this("New Game Object")
-		{
-		}
-
 		public GameObject(string name) : this(name, false)
 		{
 			EngineLoop.Register(_transform);
-		}
-
-		public GameObject(string name, params Type[] components) : this(name)
-		{
-			foreach (Type t in components)
-				AddComponent(t);
 		}
 
 		// A GameObject outside the scene until EngineLoop.Register takes it in (used while cloning).
@@ -121,16 +111,6 @@ namespace UnityEngine
 			get { return GetComponent<Renderer>(); }
 		}
 
-		public AudioSource audio
-		{
-			get { return GetComponent<AudioSource>(); }
-		}
-
-		public Collider collider
-		{
-			get { return GetComponent<Collider>(); }
-		}
-
 		public T AddComponent<T>() where T : Component
 		{
 			return (T)AddComponent(typeof(T));
@@ -163,16 +143,6 @@ namespace UnityEngine
 			foreach (Component c in components)
 			{
 				if (!c.m_Destroyed && type.IsInstanceOfType(c))
-					return c;
-			}
-			return null;
-		}
-
-		public Component GetComponent(string type)
-		{
-			foreach (Component c in components)
-			{
-				if (!c.m_Destroyed && c.GetType().Name == type)
 					return c;
 			}
 			return null;
@@ -231,16 +201,6 @@ namespace UnityEngine
 				child.gameObjectValue.CollectInChildren(result, includeInactive);
 		}
 
-		public void SendMessage(string methodName)
-		{
-			SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-		}
-
-		public void SendMessage(string methodName, object value)
-		{
-			SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-		}
-
 		public void SendMessage(string methodName, SendMessageOptions options)
 		{
 			SendMessage(methodName, null, options);
@@ -252,35 +212,6 @@ namespace UnityEngine
 		{
 			if (!EngineLoop.Deliver(this, methodName, value) && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
-		}
-
-		public void BroadcastMessage(string methodName)
-		{
-			BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver);
-		}
-
-		public void BroadcastMessage(string methodName, object parameter)
-		{
-			BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver);
-		}
-
-		public void BroadcastMessage(string methodName, SendMessageOptions options)
-		{
-			BroadcastMessage(methodName, null, options);
-		}
-
-		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
-		{
-			if (!Broadcast(methodName, parameter) && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
-		}
-
-		bool Broadcast(string methodName, object parameter)
-		{
-			bool received = EngineLoop.Deliver(this, methodName, parameter);
-			foreach (Transform child in _transform.children.ToArray())
-				received |= child.gameObjectValue.Broadcast(methodName, parameter);
-			return received;
 		}
 
 		// Finds an active object by name, or by a path of names separated by '/' (a leading '/'
