@@ -19,11 +19,13 @@ namespace Ghostcontrol.Tests
 		public Game(int seed = 1, string savegame = null, bool developmentBuild = false)
 		{
 			Savegame = savegame ?? Path.Combine(Path.GetTempPath(), "ghostcontrol-test-" + System.Guid.NewGuid().ToString("N") + ".db");
+			// what the game logs goes where the commands print, as the host prints it
+			System.Console.SetOut(output);
 			new Scene(Savegame) { Seed = seed, DevelopmentBuild = developmentBuild }.Load();
 			commands = new Commands(output);
 		}
 
-		// Runs the commands and returns what they printed.
+		// Runs the commands and returns what they printed and what the game logged meanwhile.
 		public string Run(params string[] lines)
 		{
 			int start = output.GetStringBuilder().Length;

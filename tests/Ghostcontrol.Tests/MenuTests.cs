@@ -252,12 +252,7 @@ namespace Ghostcontrol.Tests
 			Assert.False(Gui.SerialNumber.Main.activeSelf);
 			Assert.True(Gui.SplashScreen.Unregistered.activeSelf);
 			Assert.False(Gui.SplashScreen.Registered.activeSelf);
-			var log = new System.IO.StringWriter();
-			System.IO.TextWriter console = System.Console.Out;
-			System.Console.SetOut(log);
-			game.Run("click GUI/SplashScreen/Unregistered/Buy");
-			System.Console.SetOut(console);
-			Assert.Contains("OpenURL " + GameManager.Localization.GetString("BuyLink"), log.ToString());
+			Assert.Contains("OpenURL " + GameManager.Localization.GetString("BuyLink"), game.Run("click GUI/SplashScreen/Unregistered/Buy"));
 		}
 
 		[Fact]

@@ -186,12 +186,7 @@ namespace Ghostcontrol.Tests
 			var game = Game.NewGame(developmentBuild: true);
 			game.Run("key LeftControl+K", "type GUI/Console/Input help");
 			Assert.True(Gui.Console.Main.activeSelf);
-			var log = new System.IO.StringWriter();
-			System.IO.TextWriter console = System.Console.Out;
-			System.Console.SetOut(log);
-			game.Run("key Return");
-			System.Console.SetOut(console);
-			Assert.Contains("Executing \"help\"", log.ToString());
+			Assert.Contains("Executing \"help\"", game.Run("key Return"));
 			Assert.False(Gui.Console.Main.activeSelf);
 			game = Game.NewGame();
 			Assert.Contains("is hidden", game.Run("key LeftControl+K", "type GUI/Console/Input help"));
