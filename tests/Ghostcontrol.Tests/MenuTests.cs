@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Text.RegularExpressions;
 using Garvetra.Helper;
 using Ghostcontrol.Host;
 using Selnotor.Ghostcontrol.GameMechanics;
@@ -273,28 +272,6 @@ namespace Ghostcontrol.Tests
 		static int Count(string table)
 		{
 			return GameManager.GameDb.QueryGeneric("SELECT Count(*) Anzahl FROM " + table).rows[0].Get<int>("Anzahl");
-		}
-
-		// In Cologne's equipment store the player points at a weapon on sale and at the car.
-		[Fact]
-		public void TheTooltipsResolveTheirTokensFromLocalizationSettingsAndTheCity()
-		{
-			var game = new Game();
-			game.Run("click GUI/SplashScreen", "click GUI/CitySelection/Cologne", "click GUI/HunterSelection/portrait1",
-				"click GUI/HunterSelection/Start", "frames 5", "click Cologne/Streets/EquipStore");
-			for (int i = 0; i < 100 && !Gui.Stores.EquipmentStore.Main.activeSelf; i++)
-				game.Run("frames 10");
-			var onSale = Gui.Stores.EquipmentStore.Inventory.Contents.First(slot => slot.Value is Weapon);
-			Weapon weapon = (Weapon)onSale.Value;
-			game.Run("point GUI/Stores/EquipmentStore/EquipStore/" + onSale.Key + "_Slot/Icon");
-			UILabel tooltip = Commands.Find("GUI/Tooltip/Text").GetComponent<UILabel>();
-			Assert.StartsWith(GameManager.Settings.GetString("HighlightGreen") + weapon.Name + "[-]\n", tooltip.text);
-			Assert.Contains(GameManager.Localization.GetString("Range") + ":[-] " + weapon.Range + "\n", tooltip.text);
-			Assert.DoesNotMatch(new Regex(@"\[[A-Z]\w*\]"), tooltip.text);
-
-			game.Run("point GUI/Stores/EquipmentStore/CarSprite");
-			Assert.Contains(" km/h\n", tooltip.text);
-			Assert.Contains("/km\n", tooltip.text);
 		}
 
 		[Fact]

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Selnotor.Ghostcontrol.GameMechanics;
 using Selnotor.Ghostcontrol.Inventory;
 using Selnotor.Ghostcontrol.Management;
@@ -170,8 +171,13 @@ namespace Ghostcontrol.Tests
 			Assert.StartsWith(GameManager.Settings.GetString("HighlightGold") + name, Tooltip());
 			game.Run("click Level/HQ*/HQ/Car", "point GUI/HQ/EquipmentManagement/CarSprite");
 			Assert.Contains(GameManager.CurrentCar.Stats.Name, Tooltip());
+			Assert.Contains(" " + GameManager.CitySpecifics.GetString("CarSpeedUnit") + "\n", Tooltip());
+			// a weapon: its name and range, with no token left over
 			game.Run("point GUI/HQ/EquipmentManagement/CarInv/01_Slot/Icon");
-			Assert.Contains(GameManager.CarInventory.Contents[1].Name, Tooltip());
+			Weapon weapon = (Weapon)GameManager.CarInventory.Contents[1];
+			Assert.StartsWith(GameManager.Settings.GetString("HighlightGreen") + weapon.Name + "[-]\n", Tooltip());
+			Assert.Contains(GameManager.Localization.GetString("Range") + ":[-] " + weapon.Range + "\n", Tooltip());
+			Assert.DoesNotMatch(new Regex(@"\[[A-Z]\w*\]"), Tooltip());
 			game.Run("point GUI/HQ/EquipmentManagement/Seats/01_Slot/Icon");
 			Assert.Contains(name, Tooltip());
 			game.Run("click GUI/HQ/EquipmentManagement/Seats/01_Slot/Icon right", "point GUI/HunterInventories/HunterInventoryParent/HunterInventory(Clone)/Portrait");
