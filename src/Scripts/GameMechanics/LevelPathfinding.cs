@@ -56,10 +56,10 @@ namespace Selnotor.Ghostcontrol.GameMechanics
 
         public LevelPathfinding()
         {
-            Grid = new GameObject[LevelWidth][];
+            Grid = new GameObject[LevelHeight][];
 
             for (int i = 0; i < Grid.Length; i++)
-                Grid[i] = new GameObject[LevelHeight];
+                Grid[i] = new GameObject[LevelWidth];
         }
 
         public int getGridSize()
@@ -255,12 +255,12 @@ namespace Selnotor.Ghostcontrol.GameMechanics
                 return false;
 
             if (Room.FieldHasDoor(Grid[y][x], direction, out d))
-                node.data.AffectedDoor.Add(direction, d);
+                node.data.AffectedDoor[direction] = d;
             else
             {
                 GameObject wall;
                 if (Room.FieldHasWall(Grid[y][x], direction, out wall))
-                    node.data.ConnectedWalls.Add(direction, wall);
+                    node.data.ConnectedWalls[direction] = wall;
             }
 
             BasicGhost ghost;
@@ -339,7 +339,7 @@ namespace Selnotor.Ghostcontrol.GameMechanics
 
         public bool InBounds(Vector2i field)
         {
-            return field.X < Grid.Length && field.Y < Grid[field.X].Length;
+            return field.Y >= 0 && field.X >= 0 && field.Y < Grid.Length && field.X < Grid[field.Y].Length;
         }
 
         public GameObject GetField(int x, int y)
