@@ -162,7 +162,7 @@ namespace Ghostcontrol.Host
 			go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
 			if (go.activeInHierarchy)
 				go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
-			if (go.activeInHierarchy && !right)
+			if (go.activeInHierarchy)
 				go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 			// NGUI: a second click within a quarter second is a double click
 			if (go.activeInHierarchy && !right && go == clicked && Time.realtimeSinceStartup < clickTime + 0.25f)
