@@ -48,7 +48,7 @@ namespace Ghostcontrol.Host
 				{
 					FillField(value, main, under, name, depth + 1);
 					object mainValue = main.GetValue(value);
-					container = mainValue as GameObject ?? ((Component)mainValue).gameObject;
+					container = mainValue as GameObject ?? ((mainValue as Component) != null ? ((Component)mainValue).gameObject : Scene.Child(under, name));
 				}
 				foreach (FieldInfo f in Fields(type).Where(f => f != main))
 					FillField(value, f, container, f.Name, depth + 1);
