@@ -420,7 +420,10 @@ namespace FenneLio
 		{
 			_remainingDelay -= delta;
 			if (_remainingDelay > 0)
+			{
+				_lastRealTime = Time.realtimeSinceStartup;
 				return;
+			}
 
 			base.Update(delta);
 		}
