@@ -253,7 +253,7 @@ namespace Ghostcontrol.Tests
 		[Fact]
 		public void ATrapCatchesAWeakenedGhost()
 		{
-			var game = TeamOfTwo(2);
+			var game = TeamOfTwo(7);
 			BasicGhost ghost = Manager.Ghosts[0];
 			int life = ghost.Profile.life;
 			bool failed = false;

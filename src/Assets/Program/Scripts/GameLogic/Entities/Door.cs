@@ -44,7 +44,7 @@ namespace Selnotor.Ghostcontrol.Entities
         private void Start()
         {
             GameManager.Doors.Add(this);
-            Open = false;
+            Open = DoorInitiallyOpen;
         }
 
     }
