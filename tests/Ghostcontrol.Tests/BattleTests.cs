@@ -204,7 +204,7 @@ namespace Ghostcontrol.Tests
 		[Fact]
 		public void AttacksAGhostThatAHitDamagesAndStuns()
 		{
-			var game = TeamOfTwo();
+			var game = TeamOfTwo(8);
 			BasicGhost ghost = Manager.Ghosts[0];
 			Approach(game, 1, ghost, 1);
 			string name = Current.Profile.Name.Split(' ').Last();
@@ -253,7 +253,7 @@ namespace Ghostcontrol.Tests
 		[Fact]
 		public void ATrapCatchesAWeakenedGhost()
 		{
-			var game = TeamOfTwo(7);
+			var game = TeamOfTwo(3);
 			BasicGhost ghost = Manager.Ghosts[0];
 			int life = ghost.Profile.life;
 			bool failed = false;

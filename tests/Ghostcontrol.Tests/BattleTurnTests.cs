@@ -98,7 +98,7 @@ namespace Ghostcontrol.Tests
 		[Fact]
 		public void TheGhostsTurnMovesAShotGhostTowardsItsHunter()
 		{
-			var game = Battle.Mission(2, Battle.Arm);
+			var game = Battle.Mission(10, Battle.Arm);
 			BasicGhost ghost = Manager.Ghosts.First(g => g.Profile.IsSighted);
 			Vector2i at = ghost.FieldPosition.GridPosition;
 			game.Run("point " + Battle.Field(at.X, at.Y), "key Alpha1");
@@ -113,7 +113,7 @@ namespace Ghostcontrol.Tests
 		[Fact]
 		public void AShotGhostWithNoWayToItsHunterDoesNotReachHer()
 		{
-			var game = Battle.Mission(2, Battle.Arm);
+			var game = Battle.Mission(10, Battle.Arm);
 			BasicGhost ghost = Manager.Ghosts.First(g => g.Profile.IsSighted);
 			Vector2i at = ghost.FieldPosition.GridPosition;
 			game.Run("point " + Battle.Field(at.X, at.Y), "key Alpha1");
@@ -132,7 +132,7 @@ namespace Ghostcontrol.Tests
 		[Fact]
 		public void HoveringShowsTooltipsAndFadesTheWallsAndHShowsTheKeys()
 		{
-			var game = Battle.Mission(2, Battle.Arm);
+			var game = Battle.Mission(10, Battle.Arm);
 			Vector2i ghost = Manager.Ghosts.First(g => g.Profile.IsSighted).FieldPosition.GridPosition;
 			game.Run("point " + Battle.Field(At(Leader).X, At(Leader).Y), "frames 40");
 			Assert.Contains(Leader.Profile.Name, Text("GUI/Tooltip/Text"));

@@ -171,7 +171,7 @@ namespace Selnotor.Ghostcontrol.Management
                     return;
                 }
 
-                if (_path.Count > 2)
+                if (_path.Count >= 2)
                 {
                     _path.RemoveAt(0);
                 }
@@ -180,8 +180,9 @@ namespace Selnotor.Ghostcontrol.Management
                 Currentpath = path.ToArray();
             }
 
-            var distance = Mathf.RoundToInt(Vector3.Distance(Currentpath[CurrentNodeIndex].position,
-                                                             Currentpath[CurrentNodeIndex + 1]
+            var distance = Mathf.RoundToInt(Vector3.Distance(GameManager.CurrentTeamPositionOnMap.transform.position,
+                                                             Currentpath[CurrentNodeIndex +
+                                                                         (GameManager.CurrentCar.Stats.IsFlying ? 1 : 0)]
                                                                      .position));
             CurrentPathLength = distance;
 
