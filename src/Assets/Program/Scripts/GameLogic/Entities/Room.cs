@@ -239,16 +239,16 @@ namespace Selnotor.Ghostcontrol.Entities
 
         public bool HasDoor(Direction direction)
         {
-            var entities = new[]
+            var entities = new Dictionary<Direction, EntityType>
                                {
-                                   EntityType.DoorNorth, EntityType.DoorEast, EntityType.DoorSouth,
-                                   EntityType.DoorWest
+                                   { Direction.Top, EntityType.DoorNorth }, { Direction.Right, EntityType.DoorEast },
+                                   { Direction.Bottom, EntityType.DoorSouth }, { Direction.Left, EntityType.DoorWest }
                                };
             for (var x = 0; x < Dimensions.X; x++)
             {
                 for (var y = 0; y < Dimensions.Y; y++)
                 {
-                    if (entities.Contains(Pattern[x, y]))
+                    if (entities.ContainsKey(direction) && Pattern[x, y] == entities[direction])
                     {
                         return true;
                     }
