@@ -55,7 +55,9 @@ namespace Selnotor.Ghostcontrol.GameMechanics
                 for (int y = 0; y < r.Dimensions.Y; y++)
                 {
                     if (r.Pattern[x, y] != Room.EntityType.Nothing &&
-                        _grid[roomPosition.X + x, roomPosition.Y + y] != Room.EntityType.Nothing)
+                        (roomPosition.X + x < 0 || roomPosition.Y + y < 0 ||
+                         roomPosition.X + x >= _gridSize || roomPosition.Y + y >= _gridSize ||
+                         _grid[roomPosition.X + x, roomPosition.Y + y] != Room.EntityType.Nothing))
                     {
                         return false;
                     }
