@@ -387,7 +387,7 @@ public class BehaviourActions{
     public void randomTeleport(BasicGhost currentGhost){
         int tmpAcc = 0; //Endlosschleifenpalliativ
         do{
-		    int randomFieldX = Random.Range(0, GameManager.Pathfinding.Grid.Length );
+		    int randomFieldX = Random.Range(0, GameManager.Pathfinding.Grid[0].Length );
             int randomFieldY = Random.Range(0, GameManager.Pathfinding.Grid.Length );
             var targetPosition = new Vector2i(randomFieldX, randomFieldY);
 
