@@ -513,7 +513,8 @@ namespace Selnotor.Ghostcontrol.GameMechanics
 
                             Vector2i randomVector = lineOfSightTiles[0];
 
-                            if (GameManager.Pathfinding.Grid[randomVector.Y][randomVector.X] != null)
+                            if (GameManager.Pathfinding.InBounds(randomVector) &&
+                                GameManager.Pathfinding.Grid[randomVector.Y][randomVector.X] != null)
                             {
                                 GameObject targetGameObject =
                                     GameManager.Pathfinding.Grid[randomVector.Y][randomVector.X].gameObject;
@@ -1242,7 +1243,7 @@ namespace Selnotor.Ghostcontrol.GameMechanics
             {
                 GUIHunter.Profile.CurrentMPs = GUIHunter.Profile.CurrentMPs - 1;
                 Vector2i nextPosition = new Vector2i(0, 0);
-                if (GUIHunter.Profile.CurrentMPs <= Path.Count())
+                if (GUIHunter.Profile.CurrentMPs >= 1 && GUIHunter.Profile.CurrentMPs <= Path.Count())
                 {
                     nextPosition.X = Path[GUIHunter.Profile.CurrentMPs - 1].data.GridPosition.X;
                     nextPosition.Y = Path[GUIHunter.Profile.CurrentMPs - 1].data.GridPosition.Y;
@@ -1580,8 +1581,8 @@ namespace Selnotor.Ghostcontrol.GameMechanics
             //Abbruch, falls auf nächstem FIELD ein geist oder hunter steht
             if (CurrentAction != BattleAction.Panic && CurrentAction != BattleAction.Die && !GUIHunter.Profile.isPanicking && !GUIHunter.Profile.isDead)
             {
-                if (GameManager.BattleManager.Ghosts.Any(ghost => ghost.FieldPosition.GridPosition.Equals(tempPosition)) ||
-                    GameManager.BattleManager.Hunters.Any(hunter => hunter.Position.data.GridPosition.Equals(tempPosition) && !hunter.Profile.isDead))
+                if (GameManager.BattleManager.Ghosts.Any(ghost => ghost.FieldPosition.GridPosition.Equals(tempPosition.data.GridPosition)) ||
+                    GameManager.BattleManager.Hunters.Any(hunter => hunter.Position.data.GridPosition.Equals(tempPosition.data.GridPosition) && !hunter.Profile.isDead))
                 {
                     Debug.Log("Auf nächster position steht ein geist oder hunter, ABBRUCH der bewegung!");
                     _currentNodeIndex = _currentNodeIndex - 1;
@@ -2307,11 +2308,11 @@ namespace Selnotor.Ghostcontrol.GameMechanics
                             everyRoomsVisible = false;
                         }
                     }
-                    if (everyRoomsVisible && GameManager.Statistics.MissionsCompleted > 0)
-                    {
-                        GameManager.AchievementController.AchievementExplorer();
-                    }
                 }
+            }
+            if (everyRoomsVisible && GameManager.Statistics.MissionsCompleted > 0)
+            {
+                GameManager.AchievementController.AchievementExplorer();
             }
         }
 
@@ -2408,8 +2409,8 @@ namespace Selnotor.Ghostcontrol.GameMechanics
             var animator = GetComponent<tk2dSpriteAnimator>();
             animator.AnimationCompleted = delegate(tk2dSpriteAnimator spriteAnimator, tk2dSpriteAnimationClip clip)
             {
-                animator.Play(clip);
                 animator.AnimationCompleted = null;
+                PlayAnimation(animationName);
             };
             
         }
