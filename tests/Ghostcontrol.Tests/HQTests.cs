@@ -134,6 +134,9 @@ namespace Ghostcontrol.Tests
 			game.Run("click " + Store + "CarInv/1_Slot/Icon right", "drag " + Store + "CarInv/2_Slot/Icon " + Store + "EquipStore/3_Slot/Icon");
 			Assert.Equal(10000 - 1600 + 400 + 200, Money);
 			Assert.False(GameManager.CarInventory.Contents.ContainsKey(1) || GameManager.CarInventory.Contents.ContainsKey(2));
+			// a hunter dragged onto the store stays in his seat
+			game.Run("drag " + Store + "CarSeats/01_Slot/Icon " + Store + "EquipStore/3_Slot/Icon");
+			Assert.True(GameManager.CarSeats.Contents.ContainsKey(1));
 			game.Run("click " + Store + "Close");
 			Assert.False(GameManager.ContainsState(GameManager.GameState.StoreOpened));
 		}

@@ -121,7 +121,8 @@ namespace Selnotor.Ghostcontrol.Interface
                     if (GameManager.ContainsState(GameManager.GameState.ShopOpened))
                     {
                         if (CanEquip(TooltipReference.GetItem().Clone(), GameManager.CarInventory,
-                            GameManager.CarInventory.GetFirstEmptySlotID()))
+                            GameManager.CarInventory.GetFirstEmptySlotID()) &&
+                            !ViolatesUniqueLimit(item, GameManager.CarInventory))
                         {
                             BuyItemtoCar(item.Clone());
                             return true;
@@ -227,6 +228,7 @@ namespace Selnotor.Ghostcontrol.Interface
                 else if (TargetInventoryIsShop())
                 {
                     // some inventory to shop
+                    if (!IsItem() || !CanUnequip(TooltipReference.GetItem(), TooltipReference.ReferencedInventory)) return;
                     GameManager.Finances.Deposit(TooltipReference.GetItem().SellValue, false);
                     RemoveSourceItem();
                 }
@@ -333,9 +335,9 @@ namespace Selnotor.Ghostcontrol.Interface
                         if (!CanUnequip(targetReference.TooltipReference.GetItem(),
                             targetReference.TooltipReference.ReferencedInventory)) return;
 
-                        if (!CanEquip(TooltipReference.GetItem(), TooltipReference.ReferencedInventory, TooltipReference.SlotID)) return;
+                        if (!CanEquip(TooltipReference.GetItem(), targetReference.TooltipReference.ReferencedInventory, targetReference.TooltipReference.SlotID)) return;
                         if (!CanEquip(targetReference.TooltipReference.GetItem(),
-                            targetReference.TooltipReference.ReferencedInventory, targetReference.TooltipReference.SlotID)) return;
+                            TooltipReference.ReferencedInventory, TooltipReference.SlotID)) return;
 
                         if (ViolatesUniqueLimitBySwap()) return;
 
