@@ -290,8 +290,11 @@ namespace Ghostcontrol.Tests
 			var game = TeamOfTwo();
 			game.Run("click GUI/Team/Hunter2/Portrait");
 			Assert.Equal(2, Current.Profile.CurrentAPs);
+			float intelligence = Current.Profile.IntelligenceEP;
 			game.Run("click GUI/BattleGui/HuntingBar/ButtonSensor");
 			Assert.Equal(1, Current.Profile.CurrentAPs);
+			// the first scan of the mission teaches intelligence
+			Assert.True(Current.Profile.IntelligenceEP > intelligence);
 			Assert.Contains("Ghosts in the building: " + Manager.Ghosts.Count + ".", GameManager.GuiReference.Battlelog.Text.text);
 			Assert.Equal(Manager.Ghosts.Count + " ghosts in here!", Current.hunter.ShoutoutSizer.ContentLabel.text);
 			Assert.True(GameManager.Statistics.AchievementSensor);

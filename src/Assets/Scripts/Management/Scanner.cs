@@ -40,7 +40,7 @@ namespace Selnotor.Ghostcontrol.Management
                 hunter.Profile.usedScanner = true;
                 float xp = GameManager.BattleManager.GainEP_Intelligence_ScannerUsedFirstTime*
                            GameManager.BattleManager.Ghosts.Count;
-                hunter.Profile.GainEP(HunterProfile.ProfileValue.Constitution, xp);
+                hunter.Profile.GainEP(HunterProfile.ProfileValue.Intelligence, xp);
             }
 
             Sensor usedSensor = GameManager.BattleManager.CurrentHunter.Profile.getMainSensor();
@@ -197,7 +197,8 @@ namespace Selnotor.Ghostcontrol.Management
             foreach (Vector2i gridPosition in arr)
             {
                 RoomEntity room;
-                if (GameManager.Pathfinding.Grid[gridPosition.Y][gridPosition.X] != null &&
+                if (GameManager.Pathfinding.InBounds(gridPosition) &&
+                    GameManager.Pathfinding.Grid[gridPosition.Y][gridPosition.X] != null &&
                     GameManager.Level.GetRoom(gridPosition, out room))
                 {
                     room.Data.IsVisible = true;
