@@ -47,6 +47,7 @@ namespace Selnotor.Ghostcontrol.Interface
 
             if (item is Inventory.HunterItem)
             {
+                UnregisterEvents();
                 _hunter = (item as Inventory.HunterItem).ReferencedHunter;                
                 OpenInventory();
             }
@@ -59,6 +60,7 @@ namespace Selnotor.Ghostcontrol.Interface
 
         public void OpenInventory(Hunter hunter)
         {
+            UnregisterEvents();
             _hunter = hunter;
             OpenInventory();
         }
@@ -117,6 +119,10 @@ namespace Selnotor.Ghostcontrol.Interface
 
         private void OnChanged(Inventory.Inventory inventory)
         {
+            if (!GameManager.GuiReference.HunterInventories.OpenWindows.ContainsKey(_hunter.Profile.Name))
+            {
+                return;
+            }
             var ginv = GameManager.GuiReference.HunterInventories.OpenWindows[_hunter.Profile.Name].GetComponent<HunterInventoryGUIReference>();
             ginv.BuildInventory(inventory);
         }
@@ -150,6 +156,10 @@ namespace Selnotor.Ghostcontrol.Interface
 
         private void OnProfileChanged()
         {
+            if (!GameManager.GuiReference.HunterInventories.OpenWindows.ContainsKey(_hunter.Profile.Name))
+            {
+                return;
+            }
             UpdateGUI();
         }
 
