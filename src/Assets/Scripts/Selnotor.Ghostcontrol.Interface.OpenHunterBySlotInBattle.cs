@@ -43,19 +43,27 @@ namespace Selnotor.Ghostcontrol.Interface
                 return;
             }
             
+            UnregisterEvents();
             Hunter = GameManager.BattleManager.Hunters[HunterIndex];
             OpenHunterInventory();
         }
 
         private void OnClick()
         {
+            if (GameManager.BattleManager.Hunters.Count - 1 < HunterIndex)
+            {
+                return;
+            }
+            
             if (!GameManager.ContainsState(GameManager.GameState.Battle) && UICamera.currentTouchID == -1)
             {
+                UnregisterEvents();
                 Hunter = GameManager.BattleManager.Hunters[HunterIndex];
                 OpenHunterInventory();
             }
             else if (UICamera.currentTouchID == -2)
             {
+                UnregisterEvents();
                 Hunter = GameManager.BattleManager.Hunters[HunterIndex];
                 OpenHunterInventory();
             }
