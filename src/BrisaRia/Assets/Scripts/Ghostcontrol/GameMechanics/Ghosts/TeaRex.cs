@@ -368,16 +368,21 @@ namespace Selnotor.Ghostcontrol.GameMechanics
                                             endVer.data.ConnectedWalls.Remove(
                                                 dirEndd);
                                         }
-                                        GameObject endWall =
+                                        Transform endWallTransform =
                                             GameManager.Pathfinding.Grid[newPos.Y][
                                                         newPos.X].gameObject.transform
-                                                .Find("WallE")
-                                                .gameObject;
+                                                .Find("WallE");
+                                        GameObject endWall = endWallTransform != null
+                                            ? endWallTransform.gameObject
+                                            : null;
                                         GameObject curWall =
                                             obj.transform.GetChild(i).gameObject;
-                                        Collections.TryRemove(
-                                            curEdge.Data.ConnectedWalls,
-                                            endWall);
+                                        if (endWall != null)
+                                        {
+                                            Collections.TryRemove(
+                                                curEdge.Data.ConnectedWalls,
+                                                endWall);
+                                        }
                                         Collections.TryRemove(
                                             curEdge.Data.ConnectedWalls,
                                             curWall);
@@ -385,10 +390,13 @@ namespace Selnotor.Ghostcontrol.GameMechanics
                                             GameManager.WallToggler.Walls,
                                             curWall);
                                         UnityEngine.Object.Destroy(curWall);
-                                        Collections.TryRemove(
-                                            GameManager.WallToggler.Walls,
-                                            endWall);
-                                        UnityEngine.Object.Destroy(endWall);
+                                        if (endWall != null)
+                                        {
+                                            Collections.TryRemove(
+                                                GameManager.WallToggler.Walls,
+                                                endWall);
+                                            UnityEngine.Object.Destroy(endWall);
+                                        }
                                         Collections.TryRemove(
                                             startVer.data.ConnectedWalls,
                                             Direction.Left);
@@ -432,16 +440,21 @@ namespace Selnotor.Ghostcontrol.GameMechanics
                                             endVer.data.ConnectedWalls.Remove(
                                                 dirEndd);
                                         }
-                                        GameObject endWall =
+                                        Transform endWallTransform =
                                             GameManager.Pathfinding.Grid[newPos.Y][
                                                         newPos.X].gameObject.transform
-                                                .Find("WallW")
-                                                .gameObject;
+                                                .Find("WallW");
+                                        GameObject endWall = endWallTransform != null
+                                            ? endWallTransform.gameObject
+                                            : null;
                                         GameObject curWall =
                                             obj.transform.GetChild(i).gameObject;
-                                        Collections.TryRemove(
-                                            curEdge.Data.ConnectedWalls,
-                                            endWall);
+                                        if (endWall != null)
+                                        {
+                                            Collections.TryRemove(
+                                                curEdge.Data.ConnectedWalls,
+                                                endWall);
+                                        }
                                         Collections.TryRemove(
                                             curEdge.Data.ConnectedWalls,
                                             curWall);
@@ -449,10 +462,13 @@ namespace Selnotor.Ghostcontrol.GameMechanics
                                             GameManager.WallToggler.Walls,
                                             curWall);
                                         UnityEngine.Object.Destroy(curWall);
-                                        Collections.TryRemove(
-                                            GameManager.WallToggler.Walls,
-                                            endWall);
-                                        UnityEngine.Object.Destroy(endWall);
+                                        if (endWall != null)
+                                        {
+                                            Collections.TryRemove(
+                                                GameManager.WallToggler.Walls,
+                                                endWall);
+                                            UnityEngine.Object.Destroy(endWall);
+                                        }
                                         Collections.TryRemove(
                                             startVer.data.ConnectedWalls,
                                             Direction.Right);
@@ -496,16 +512,21 @@ namespace Selnotor.Ghostcontrol.GameMechanics
                                             endVer.data.ConnectedWalls.Remove(
                                                 dirEndd);
                                         }
-                                        GameObject endWall =
+                                        Transform endWallTransform =
                                             GameManager.Pathfinding.Grid[newPos.Y][
                                                         newPos.X].gameObject.transform
-                                                .Find("WallN")
-                                                .gameObject;
+                                                .Find("WallN");
+                                        GameObject endWall = endWallTransform != null
+                                            ? endWallTransform.gameObject
+                                            : null;
                                         GameObject curWall =
                                             obj.transform.GetChild(i).gameObject;
-                                        Collections.TryRemove(
-                                            curEdge.Data.ConnectedWalls,
-                                            endWall);
+                                        if (endWall != null)
+                                        {
+                                            Collections.TryRemove(
+                                                curEdge.Data.ConnectedWalls,
+                                                endWall);
+                                        }
                                         Collections.TryRemove(
                                             curEdge.Data.ConnectedWalls,
                                             curWall);
@@ -513,10 +534,13 @@ namespace Selnotor.Ghostcontrol.GameMechanics
                                             GameManager.WallToggler.Walls,
                                             curWall);
                                         UnityEngine.Object.Destroy(curWall);
-                                        Collections.TryRemove(
-                                            GameManager.WallToggler.Walls,
-                                            endWall);
-                                        UnityEngine.Object.Destroy(endWall);
+                                        if (endWall != null)
+                                        {
+                                            Collections.TryRemove(
+                                                GameManager.WallToggler.Walls,
+                                                endWall);
+                                            UnityEngine.Object.Destroy(endWall);
+                                        }
                                         Collections.TryRemove(
                                             startVer.data.ConnectedWalls,
                                             Direction.Bottom);
