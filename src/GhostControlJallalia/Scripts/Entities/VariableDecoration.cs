@@ -61,11 +61,11 @@ public class VariableDecoration : MonoBehaviour
             Decoration childInfo = child.GetComponent<Decoration>();
             HueShaderVaration shaderVariation = child.GetComponent<HueShaderVaration>();
 
-            if (shaderVariation != null && UnityEngine.Random.Range(0.0f, 1.0f) <= childInfo.ColorShiftProbability && renderer != null)
+            if (shaderVariation != null && UnityEngine.Random.Range(0.0f, 1.0f) <= childInfo.ColorShiftProbability && child.renderer != null)
             {
-                Material mat = new Material(renderer.sharedMaterial);
+                Material mat = new Material(child.renderer.sharedMaterial);
                 mat.SetFloat("_Shift", UnityEngine.Random.Range(-0.6f, 0.6f));
-                renderer.sharedMaterial = mat;
+                child.renderer.sharedMaterial = mat;
             }
 
             VariableDecoration childDecoration = child.GetComponent<VariableDecoration>();
