@@ -3084,6 +3084,7 @@ namespace Selnotor.Ghostcontrol.Management
                 if (test == null)
                 {
                     Debug.Log("trexling invalid positioN!");
+                    newPosition.RemoveAt(0);
                     continue;
                 }
                 ling.FieldPosition = test.data;
