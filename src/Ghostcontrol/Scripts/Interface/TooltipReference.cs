@@ -521,6 +521,7 @@ namespace Selnotor.Ghostcontrol.Interface
 				case OtherItem.ItemType.Glasses:
 					itemType = "Glasses";
 					break;
+				case OtherItem.ItemType.Siren:
 				case OtherItem.ItemType.SpaceUpgrade:
 				case OtherItem.ItemType.Ectomotor:
 					itemType = "CarUpgrade";
