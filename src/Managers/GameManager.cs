@@ -125,9 +125,9 @@ namespace Selnotor.Ghostcontrol.Management {
 				if (Phase == GamePhase.One && value == GamePhase.Two && ContainsState(GameState.GameStarted) && Statistics.TutorialCarstoreState == 0)
 					Statistics.TutorialCarstoreState = 1;
 				_phase = value;
+				RemoveActivePhaseConditions();
 				switch (_phase) {
 					case GamePhase.One:
-						RemoveActivePhaseConditions();
 						Conditions.TryAdd ("PHASE1");
 						Conditions.TryAdd ("GAMEPHASE1_ACTIVE");
 						break;
@@ -438,6 +438,11 @@ namespace Selnotor.Ghostcontrol.Management {
 			CallManager.RemoveDelegate();
 			CallManager = new CallManager ();
 			_phase = GamePhase.One;
+			Conditions.TryRemove ("PHASE2");
+			Conditions.TryRemove ("PHASE3");
+			Conditions.TryRemove ("PHASE4");
+			Conditions.TryRemove ("PHASE5");
+			Phase = GamePhase.One;
 			_state.Clear();
 			_currentHQID = 0;
 			_currentCar = Cars[0];
