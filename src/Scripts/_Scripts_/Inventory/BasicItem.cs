@@ -46,7 +46,10 @@ namespace Selnotor.Ghostcontrol.Inventory
 
       public virtual BasicItem Clone()
       {
-         var clone = this;
+         var clone = (BasicItem)MemberwiseClone();
+         clone.Constraints = Constraints.ToList();
+         clone.SpecialAbilities = SpecialAbilities.ToList();
+         clone.Effects = Effects.ToList();
          return clone;
       }
 
