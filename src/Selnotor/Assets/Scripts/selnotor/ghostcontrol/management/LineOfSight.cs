@@ -276,9 +276,15 @@ namespace Selnotor.Ghostcontrol.Management
         {
 
             RoomEntity fromRoom;
-            GameManager.Level.GetRoom(from, out fromRoom);
+            if (!GameManager.Level.GetRoom(from, out fromRoom))
+            {
+                return false;
+            }
             RoomEntity toR;
-            GameManager.Level.GetRoom(to, out toR);
+            if (!GameManager.Level.GetRoom(to, out toR))
+            {
+                return false;
+            }
 
             int pathMaxCount = 99999;
 
