@@ -159,7 +159,7 @@ namespace Selnotor.Ghostcontrol.Demo
                 if (Input.GetKeyDown(KeyCode.F12))
                 {
                     var now = DateTime.Now;
-                    var today = now.ToString("dd MM yyyy");
+                    var today = now.ToString("dd MM yyyy HH mm ss fff");
                     var name = string.Format(@"{0}.png", today);
 
                     Application.CaptureScreenshot(name);
