@@ -529,7 +529,8 @@ namespace Selnotor.Ghostcontrol.Interface
                     break;
             }
 
-            if (GameManager.Statistics.EnvironmentSettingHouse &&
+            if (!GameManager.Statistics.AchievementEnvironment &&
+                GameManager.Statistics.EnvironmentSettingHouse &&
                 GameManager.Statistics.EnvironmentSettingOffice &&
                 GameManager.Statistics.EnvironmentSettingSubway &&
                 GameManager.Statistics.EnvironmentSettingRestaurant &&
