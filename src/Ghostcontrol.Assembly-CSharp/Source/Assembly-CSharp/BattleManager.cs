@@ -2554,7 +2554,7 @@ namespace Selnotor.Ghostcontrol.Management
 
                 if (GameManager.Level.LevelID != 37)
                 {
-                    if (!this.LightSwitchUsed)
+                    if (!this.LightSwitchUsed && !GameManager.Statistics.AchievementDarkness)
                     {
                         GameManager.AchievementController.AchievementDarkness();
                     }
