@@ -2554,7 +2554,7 @@ namespace Selnotor.Ghostcontrol.Management
 
                 if (GameManager.Level.LevelID != 37)
                 {
-                    if (!this.LightSwitchUsed)
+                    if (!this.LightSwitchUsed && !GameManager.Statistics.AchievementDarkness)
                     {
                         GameManager.AchievementController.AchievementDarkness();
                     }
@@ -3084,6 +3084,7 @@ namespace Selnotor.Ghostcontrol.Management
                 if (test == null)
                 {
                     Debug.Log("trexling invalid positioN!");
+                    newPosition.RemoveAt(0);
                     continue;
                 }
                 ling.FieldPosition = test.data;
