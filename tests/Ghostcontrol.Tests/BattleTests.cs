@@ -81,7 +81,7 @@ namespace Ghostcontrol.Tests
 			Assert.Equal("GUI-Huntingbar-Door-Active", bar.ButtonDoor.normalSprite);
 		}
 
-		// issue 7 and 10: the hunter walks to a field within his action point's steps, along the way the level's graph finds
+		// The hunter walks to a field within his action point's steps, along the way the level's graph finds
 		[Fact]
 		public void MovesAHunterWithinHisActionPoints()
 		{
@@ -107,7 +107,7 @@ namespace Ghostcontrol.Tests
 			Assert.Equal(1, Current.Profile.CurrentAPs);
 		}
 
-		// issue 7: a hunter sent to a field straight ahead past a blocked one walks around it; to a field cut off he finds
+		// A hunter sent to a field straight ahead past a blocked one walks around it; to a field cut off he finds
 		// no way and stays
 		[Fact]
 		public void AHunterWalksAroundABlockedFieldAndFindsNoWayToOneCutOff()
@@ -199,7 +199,7 @@ namespace Ghostcontrol.Tests
 			game.Click(target.X, target.Y);
 		}
 
-		// issue 10: a shot hits or misses by the range precision table; a hit takes the weapon's damage off the ghost, the
+		// A shot hits or misses by the range precision table; a hit takes the weapon's damage off the ghost, the
 		// shock rod's also stuns it
 		[Fact]
 		public void AttacksAGhostThatAHitDamagesAndStuns()
@@ -248,7 +248,7 @@ namespace Ghostcontrol.Tests
 			Assert.Contains(Current.Profile.Inventory.Contents.Values, item => item.Name == "Pocket Trap");
 		}
 
-		// issue 10: the trap under a ghost tries to catch it when it is hit and when its turn begins, the likelier the weaker
+		// The trap under a ghost tries to catch it when it is hit and when its turn begins, the likelier the weaker
 		// the ghost; the trap fails (in this game twice), then holds the ghost and its ectoplasm
 		[Fact]
 		public void ATrapCatchesAWeakenedGhost()

@@ -88,7 +88,7 @@ namespace Ghostcontrol.Tests
 			Assert.Equal(second, heading.text);
 		}
 
-		// issue 9: a call raised over game time and answered
+		// A call raised over game time and answered
 		[Fact]
 		public void ACallRingsAndSpaceTakesIt()
 		{
@@ -318,7 +318,7 @@ namespace Ghostcontrol.Tests
 			Assert.False(GameManager.GuiReference.Hospital.Main.activeSelf);
 		}
 
-		// issue 7: a drive to a place that no street leads to finds no way along the streets CityPathfinding built, and the
+		// A drive to a place that no street leads to finds no way along the streets CityPathfinding built, and the
 		// car stays
 		[Fact]
 		public void TheCarFindsNoWayToAPlaceNoStreetLeadsTo()
@@ -333,7 +333,7 @@ namespace Ghostcontrol.Tests
 			Assert.Equal(start, GameManager.CurrentTeamPositionOnMap);
 		}
 
-		// issue 9: each hour turns Big Ben's hands, round the twelve hours
+		// Each hour turns Big Ben's hands, round the twelve hours
 		[Fact]
 		public void BigBenShowsTheHour()
 		{

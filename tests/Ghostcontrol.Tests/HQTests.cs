@@ -230,7 +230,7 @@ namespace Ghostcontrol.Tests
 			Assert.False(GameManager.ContainsState(GameManager.GameState.StoreOpened));
 		}
 
-		// issue 10: an item's effect changes the hunter's values when equipped and back when taken off
+		// An item's effect changes the hunter's values when equipped and back when taken off
 		[Fact]
 		public void EquipsSwapsAndTrashesItemsOnAHunterWithTheirEffects()
 		{
