@@ -901,7 +901,7 @@ namespace Selnotor.Ghostcontrol.GameMechanics
                 switch (direction)
                 {
                     case Direction.Bottom:
-                        newPos = new Vector2i(start.X - (1 * i), start.Y - (1 * i));
+                        newPos = new Vector2i(start.X + (1 * i), start.Y + (1 * i));
                         if (GameManager.BattleManager.Hunters.Any(hunter => hunter.Position.data.GridPosition.Equals(newPos)))
                         {
                             var targetedHunter = GameManager.BattleManager.Hunters.Where(hunter => hunter.Position.data.GridPosition.Equals(newPos)).ToList()[0];
@@ -916,7 +916,7 @@ namespace Selnotor.Ghostcontrol.GameMechanics
                         break;
 
                     case Direction.Top:
-                        newPos = new Vector2i(start.X + (1 * i), start.Y + (1*i));
+                        newPos = new Vector2i(start.X - (1 * i), start.Y - (1*i));
                         if (GameManager.BattleManager.Hunters.Any(hunter => hunter.Position.data.GridPosition.Equals(newPos)))
                         {
                             var targetedHunter = GameManager.BattleManager.Hunters.Where(hunter => hunter.Position.data.GridPosition.Equals(newPos)).ToList()[0];
@@ -930,7 +930,7 @@ namespace Selnotor.Ghostcontrol.GameMechanics
 
 
                     case Direction.Left:
-                        newPos = new Vector2i(start.X - (1 * i), start.Y + (1 * i));
+                        newPos = new Vector2i(start.X + (1 * i), start.Y - (1 * i));
                         if (GameManager.BattleManager.Hunters.Any(hunter => hunter.Position.data.GridPosition.Equals(newPos)))
                         {
                             var targetedHunter = GameManager.BattleManager.Hunters.Where(hunter => hunter.Position.data.GridPosition.Equals(newPos)).ToList()[0];
@@ -943,7 +943,7 @@ namespace Selnotor.Ghostcontrol.GameMechanics
                         break;
 
                     case Direction.Right:
-                        newPos = new Vector2i(start.X + (1 * i), start.Y - (1 * i));
+                        newPos = new Vector2i(start.X - (1 * i), start.Y + (1 * i));
                         if (GameManager.BattleManager.Hunters.Any(hunter => hunter.Position.data.GridPosition.Equals(newPos)))
                         {
                             var targetedHunter = GameManager.BattleManager.Hunters.Where(hunter => hunter.Position.data.GridPosition.Equals(newPos)).ToList()[0];

@@ -1,5 +1,6 @@
 using System.Linq;
 using Garvetra.Helper;
+using Garvetra.Pathfinding.Core;
 using Ghostcontrol.Host;
 using Selnotor.Ghostcontrol.Entities;
 using Selnotor.Ghostcontrol.GameMechanics;
@@ -129,6 +130,31 @@ namespace Ghostcontrol.Tests
 			Assert.Equal(2, Leader.Profile.CurrentAPs);
 		}
 
+		// A captain's lightning leaves the ghost along a diagonal as far as it sees and shocks the hunter standing in its way
+		[Fact]
+		public void AnElectrifiedGhostShocksTheHunterInTheWayOfItsBolt()
+		{
+			var game = Battle.Mission(10, Battle.Arm);
+			BasicGhost ghost = Manager.Ghosts.First(g => g.Profile.IsSighted);
+			Vector2i at = ghost.FieldPosition.GridPosition;
+			// the leader walks to a field that the bolt in its direction reaches and the one the other way does not (he
+			// stops short where he sights another ghost)
+			Vector2i field = at;
+			for (int i = 0; i < 2 && !field.Equals(At(Leader)); i++)
+			{
+				game.Run("point " + Battle.Field(At(Leader).X, At(Leader).Y), "key Alpha1");
+				field = new[] { new Vector2i(1, 1), new Vector2i(-1, -1), new Vector2i(1, -1), new Vector2i(-1, 1) }
+					.SelectMany(step => Enumerable.Range(1, 5).Where(k => BoltReach(at, new Vector2i(-step.X, -step.Y)) < k).Select(k => at + new Vector2i(step.X * k, step.Y * k)))
+					.First(f => GameManager.Pathfinding.HighlightedFields.ContainsKey(f) && Sees(at, f));
+				game.Click(field.X, field.Y);
+			}
+			Assert.Equal(field, At(Leader));
+
+			ghost.Profile.Abilities.Add(new GhostSpecialAbility("Electrified", true, 4));
+			game.Run("key Return", "frames 300");
+			Assert.Contains(Tip("BattlelogDMGLightning"), GameManager.GuiReference.Battlelog.Text.text);
+		}
+
 		[Fact]
 		public void HoveringShowsTooltipsAndFadesTheWallsAndHShowsTheKeys()
 		{
@@ -236,6 +262,19 @@ namespace Ghostcontrol.Tests
 		static int Steps(Vector2i a, Vector2i b)
 		{
 			return System.Math.Max(System.Math.Abs(a.X - b.X), System.Math.Abs(a.Y - b.Y));
+		}
+
+		// How far the ghost's bolt reaches in a direction: the farthest field up to five steps that it sees
+		static int BoltReach(Vector2i from, Vector2i step)
+		{
+			return Enumerable.Range(1, 5).Where(k => Sees(from, from + new Vector2i(step.X * k, step.Y * k))).DefaultIfEmpty(0).Max();
+		}
+
+		static bool Sees(Vector2i from, Vector2i to)
+		{
+			Vertex<VertexData> vertex;
+			GameManager.Pathfinding.FieldPositionToVertex(to, out vertex);
+			return vertex != null && GameManager.LineOfSight.HasLineOfSight(from, to, new FilterEdges<EdgeData, VertexData>(PathFindingFilter.EdgeFilterBlockWallsAndDoors), true);
 		}
 
 		static string Text(string path)
