@@ -143,9 +143,11 @@ namespace Ghostcontrol.Tests
 			for (int i = 0; i < 2 && !field.Equals(At(Leader)); i++)
 			{
 				game.Run("point " + Battle.Field(At(Leader).X, At(Leader).Y), "key Alpha1");
-				field = new[] { new Vector2i(1, 1), new Vector2i(-1, -1), new Vector2i(1, -1), new Vector2i(-1, 1) }
-					.SelectMany(step => Enumerable.Range(1, 5).Where(k => BoltReach(at, new Vector2i(-step.X, -step.Y)) < k).Select(k => at + new Vector2i(step.X * k, step.Y * k)))
-					.First(f => GameManager.Pathfinding.HighlightedFields.ContainsKey(f) && Sees(at, f));
+				field = (from step in new[] { new Vector2i(1, 1), new Vector2i(-1, -1), new Vector2i(1, -1), new Vector2i(-1, 1) }
+					let back = BoltReach(at, new Vector2i(-step.X, -step.Y))
+					from k in Enumerable.Range(1, 5)
+					where back < k
+					select at + new Vector2i(step.X * k, step.Y * k)).First(f => GameManager.Pathfinding.HighlightedFields.ContainsKey(f) && Sees(at, f));
 				game.Click(field.X, field.Y);
 			}
 			Assert.Equal(field, At(Leader));
